@@ -1,0 +1,8 @@
+using FenneNia.NetCore.Packet;
+
+namespace FenneNia.Domain.Entity.Club
+{
+    public class GetApplyListReq : IMessage
+    {
+    }
+}

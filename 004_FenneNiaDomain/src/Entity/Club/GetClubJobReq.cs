@@ -1,0 +1,9 @@
+using FenneNia.NetCore.Packet;
+
+namespace FenneNia.Domain.Entity.Club
+{
+    public class GetClubJobReq : IMessage
+    {
+        
+    }
+}

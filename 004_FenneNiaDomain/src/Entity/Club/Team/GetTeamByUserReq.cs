@@ -1,0 +1,13 @@
+using FenneNia.NetCore.Packet;
+
+namespace FenneNia.Domain.Entity.Club.Team
+{
+    public class GetTeamByUserReq : IMessage
+    {
+
+        public long ClubId { get; set; }
+        public long GameId { get; set; }
+    }
+
+
+}

@@ -1,0 +1,11 @@
+using FenneNia.Domain.Entity.MessageReq;
+
+namespace FenneNia.Domain.Entity
+{
+    public class GetRegionListArgsReq : GameMessageReqBase
+    {
+        public GetRegionListArgsReq()
+        {
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using FenneNia.NetCore.Packet;
+
+namespace FenneNia.Domain.Entity.IM
+{
+    public class GetBuddyListReq : IMessage
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace FenneNia.Domain.Entity.MessageReq
+{
+    public class CancelMatchArgsReq : GameMessageReqBase
+    {
+    }
+}

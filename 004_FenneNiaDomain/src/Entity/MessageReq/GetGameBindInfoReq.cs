@@ -1,0 +1,9 @@
+namespace FenneNia.Domain.Entity.MessageReq
+{
+    public class GetGameBindInfoReq : GameMessageReqBase
+    {
+        public GetGameBindInfoReq()
+        {
+        }
+    }
+}

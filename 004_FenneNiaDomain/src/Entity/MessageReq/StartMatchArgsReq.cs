@@ -1,0 +1,7 @@
+namespace FenneNia.Domain.Entity.MessageReq
+{
+	public class StartMatchArgsReq: GameMessageReqBase
+	{
+		public int BetGold { get; set; }
+	}
+}

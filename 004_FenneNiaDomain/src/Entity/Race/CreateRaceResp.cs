@@ -1,0 +1,6 @@
+using FenneNia.NetCore.Packet;
+
+namespace FenneNia.Domain.Entity.Race {
+    public class CreateRaceResp : IMessage {
+    }
+}

@@ -1,0 +1,8 @@
+using FenneNia.NetCore.Packet;
+
+namespace FenneNia.Domain.Entity.Sign {
+    public class SignMessageReqBase : IMessage {
+        public SignMessageReqBase() {
+        }
+    }
+}

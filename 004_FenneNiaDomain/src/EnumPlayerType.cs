@@ -1,0 +1,9 @@
+namespace FenneNia.Domain
+{
+    public enum EnumPlayerType
+    {
+        Nomal = 0,    //普通用户
+
+        Referee = 1,  //裁判
+    }
+}

@@ -1,0 +1,15 @@
+namespace FenneNia.Domain
+{
+    /// <summary>
+    /// 游戏设置类型
+    /// 0: 综合设置, 1：游戏设置，2：平台设置
+    /// </summary>
+    public enum EnumSettingType
+    {
+        Synthesis = 0,
+
+        Game = 1,
+
+        Platform = 2
+    }
+}

@@ -1,0 +1,9 @@
+using System.Windows;
+
+namespace FenneNia.Hearthstone.Interfaces
+{
+    interface IMatchTypeView
+    {
+        void ShowTypeDetailsView();
+    }
+}

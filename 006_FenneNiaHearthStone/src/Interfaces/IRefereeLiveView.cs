@@ -1,0 +1,7 @@
+namespace FenneNia.Hearthstone.Interfaces
+{
+    interface IRefereeLiveView
+    {
+        void ChangeUrl(string url);
+    }
+}

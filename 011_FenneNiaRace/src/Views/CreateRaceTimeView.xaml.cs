@@ -1,0 +1,18 @@
+/*
+ * Code-behind for a user control that only loads its XAML; no data context is set here.
+ */
+using System.Windows.Controls;
+
+namespace FenneNia.Race.Views
+{
+    /// <summary>
+    /// CreateRaceTimeView.xaml 的交互逻辑
+    /// </summary>
+    public partial class CreateRaceTimeView : UserControl
+    {
+        public CreateRaceTimeView()
+        {
+            InitializeComponent();
+        }
+    }
+}
