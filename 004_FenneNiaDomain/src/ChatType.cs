@@ -22,6 +22,11 @@ namespace FenneNia.Domain
         ToWarMsg = 0x10,    /* 约战消息 */
         ToWarTeamMsg = 0x20, /* 约战房间消息 */
         HsDirectSysMsg = 0x05,  /* 私聊系统消息: Type_Message_Chat_DT; */
+
+        System = 0x40,
+        Referee = 0x41,
+        Alert = 0x42,
+        Game = 0x43
     }
 
     public enum EnumTeamType
@@ -30,5 +35,8 @@ namespace FenneNia.Domain
         Red = 0x02,
         All = 0x03,
         Sys = 0x04,
+
+        LEFT = Blue,
+        RIGHT = Red
     }
 }

@@ -9,5 +9,8 @@ namespace FenneNia.Domain
         Club = 1,  //俱乐部群
         Corp = 2,   //战队群 
         Channel = 3,  //频道群（系统群)
+
+        Corps = Corp,
+        ClubMsgChat = 4
     }
 }

@@ -11,6 +11,30 @@ namespace FenneNia.Domain
         LOL = 1,
         
         [Description("炉石传说")]
-        Hearthstone = 2
+        Hearthstone = 2,
+
+        [Description("大厅")]
+        DaTing = 3,
+
+        Init = 10,
+        Free = 11,
+        Ranking = 12,
+        Direct = 13,
+        CreateRoom = 14,
+
+        CF = 20,
+        GameWarFight = 21,
+        WarFight = 22,
+        Rank = 23,
+        Friendly = 24,
+        英雄联盟1 = 25,
+        英雄联盟2 = 26,
+
+        League_of_Legends = LOL,
+        Game_LOL = LOL,
+        Game_NBA = 30,
+        WeGame = 31,
+        Team = 32,
+        Single = 33
     }
 }

@@ -9,5 +9,8 @@ namespace FenneNia.Domain
         DirectJoin = 1, //直接加入
         ReacJoin = 2,  //预订座位
         RefereeJoin = 3,  // 裁判加入
+
+        COMMON = 4,
+        RACE = 5
     }
 }

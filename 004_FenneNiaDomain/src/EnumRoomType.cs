@@ -13,6 +13,13 @@ namespace FenneNia.Domain
 
         RefereeCreate = 3,
 
-        RefereeJoin = 4
+        RefereeJoin = 4,
+
+        CreateRoom = NomalCreate,
+        JoinRoom = NomalJoin,
+        COMMON = 5,
+        RACE = 6,
+        COMMONREFEREE = 7,
+        RACEREFEREE = 8
     }
 }

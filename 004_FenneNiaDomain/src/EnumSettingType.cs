@@ -10,6 +10,12 @@ namespace FenneNia.Domain
 
         Game = 1,
 
-        Platform = 2
+        Platform = 2,
+
+        None = 3,
+        GameInfo = 4,
+        Hearthstone = 5,
+        HsSetting = 6,
+        GameSetting = 7
     }
 }

@@ -8,6 +8,17 @@ namespace FenneNia.Domain
     {
         Greetings = 0,  //招呼
         TvLive = 1,     //直播
+
+        Preview = 2,
+        BtnClickOpen = 3,
+        AutoAssignGuideOpen = 4,
+        InstantBarrage = 5,
+        Vedio = 6,
+        N1 = 7,
+        Relive = 8,
+        Common = 9,
+        PlayerType = 10,
+        AnchorType = 11
     }
     #endregion
 }

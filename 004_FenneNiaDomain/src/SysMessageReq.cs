@@ -47,6 +47,16 @@ namespace FenneNia.Domain
             this._onResult = onResult;
         }
 
+        public SysMessageReq(string name, string content)
+            : this(name, content, SysMessageType.NoticeType, null)
+        {
+        }
+
+        public SysMessageReq(string name, string content, SysMessageType messageType)
+            : this(name, content, messageType, null)
+        {
+        }
+
         public void SetResult(SysMessageResp respone)
         {
             if (_onResult == null) return;

@@ -13,7 +13,21 @@ namespace FenneNia.Domain
         /// <summary>
         /// 邀请消息
         /// </summary>
-        InvitationType = 0x01
+        InvitationType = 0x01,
+
+        Info = NoticeType,
+        OnlyOne = NoticeType,
+        OK = NoticeType,
+        Message = NoticeType,
+        NORMAL = NoticeType,
+        NoBtnOkDefault = NoticeType,
+
+        Approve = InvitationType,
+        OkCancel = InvitationType,
+        OkOrCancel = InvitationType,
+        DIALOG = InvitationType,
+        Team = InvitationType,
+        ClubChat = InvitationType
     }
 
     /// <summary>
@@ -34,6 +48,11 @@ namespace FenneNia.Domain
         /// <summary>
         /// 已拒绝
         /// </summary>
-        Rejected = 0x02
+        Rejected = 0x02,
+
+        Yes = Approved,
+        OK = Approved,
+        Success = Approved,
+        Confirm = Approved
     }
 }

@@ -11,6 +11,7 @@ using FenneNia.NetCore;
 using FenneNia.NetCore.Packet;
 using FenneNia.NetCore.Utils;
 using FenneNia.Domain.Constant;
+using MessageNames = FenneNia.Domain.MessageType;
 using FenneNia.NetCore.Events;
 using FenneNia.Infrastructure.Messaging;
 using FenneNia.Infrastructure.LogerHepler;

@@ -19,7 +19,6 @@ using FenneNia.Client.Services;
 using FenneNia.Domain.Constant;
 using FenneNia.Domain.Entity;
 using FenneNia.Domain.Entity.Main;
-using FenneNia.Domain.Exception;
 using FenneNia.NetCore.Packet;
 using FenneNia.NetCore.Utils;
 using FenneNia.Infrastructure.MVVM;

@@ -33,6 +33,7 @@ using FenneNia.NetCore.Packet;
 using FenneNia.NetCore.Utils;
 using FenneNia.Resources;
 using FenneNia.UI.Common.YtWindow;
+using LogerHepler = FenneNia.Infrastructure.LogerHepler;
 
 namespace FenneNia.Client.ViewModels
 {

@@ -16,6 +16,7 @@ using FenneNia.Infrastructure;
 using FenneNia.Infrastructure.Interfaces;
 using FenneNia.Infrastructure.Messaging;
 using FenneNia.UI.Controls;
+using LogerHepler = FenneNia.Infrastructure.LogerHepler;
 
 namespace FenneNia.Client.Views
 {

@@ -6,6 +6,7 @@ using System.Windows.Media.Animation;
 using FenneNia.Client.ViewModels;
 using FenneNia.Infrastructure;
 using FenneNia.Infrastructure.Messaging;
+using LogerHepler = FenneNia.Infrastructure.LogerHepler;
 
 namespace FenneNia.Client.Views
 {

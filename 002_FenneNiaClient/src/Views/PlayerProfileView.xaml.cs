@@ -5,6 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using FenneNia.Client.ViewModels;
 using FenneNia.Infrastructure;
+using LogerHepler = FenneNia.Infrastructure.LogerHepler;
 
 
 namespace FenneNia.Client.Views

@@ -28,6 +28,7 @@ using FenneNia.NetCore.Packet;
 using FenneNia.NetCore.Utils;
 using FenneNia.UI.Controls;
 using FenneNia.Club.Views;
+using LogerHepler = FenneNia.Infrastructure.LogerHepler;
 
 namespace FenneNia.Club.ViewModels
 {

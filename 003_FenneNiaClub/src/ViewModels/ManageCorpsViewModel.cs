@@ -33,6 +33,7 @@ using FenneNia.Infrastructure.MVVM;
 using FenneNia.Infrastructure.Messaging;
 using System.Windows.Threading;
 using FenneNia.Infrastructure.ResExtManager;
+using LogerHepler = FenneNia.Infrastructure.LogerHepler;
 
 
 namespace FenneNia.Club.ViewModels

@@ -12,7 +12,7 @@ using FenneNia.NetCore.Utils;
 
 namespace FenneNia.Domain.Service
 {
-    internal static class ClientService
+    public static class ClientService
     {
         public static string Version = string.Empty;
 

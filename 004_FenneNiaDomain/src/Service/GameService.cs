@@ -5,7 +5,7 @@ using FenneNia.Domain.Models;
 
 namespace FenneNia.Domain.Service
 {
-    static class GameService
+    public static class GameService
     {
         public const string StrMyAreasList = "Get My Areas List";
         public const string StrAreasList = "Get Areas List";

@@ -7,7 +7,7 @@ using FenneNia.Domain.Models;
 
 namespace FenneNia.Domain.Service
 {
-    internal static class ImService
+    public static class ImService
     {
         public const string StrGetBuddyList = "Get Buddy List";
         public const string StrDeleteBuddy = "Delete Buddy";

@@ -3,7 +3,7 @@ using FenneNia.Domain.Models;
 
 namespace FenneNia.Domain.Service
 {
-    static class RewardService
+    public static class RewardService
     {
         public const string StrRewardGiftConfig = "Reward Gift Config";
         public const string StrRewardGift = "Reward Gift";

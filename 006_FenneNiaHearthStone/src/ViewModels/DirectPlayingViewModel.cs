@@ -25,6 +25,7 @@ using FenneNia.NetCore.Packet;
 using FenneNia.NetCore.Utils;
 using FenneNia.Resources;
 using FenneNia.UI.Controls;
+using LogerHepler = FenneNia.Infrastructure.LogerHepler;
 
 
 namespace FenneNia.Hearthstone.ViewModels

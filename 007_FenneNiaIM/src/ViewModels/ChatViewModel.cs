@@ -32,6 +32,7 @@ using FenneNia.Infrastructure.Messaging;
 using FenneNia.Resources;
 using FenneNia.UI.Controls;
 using FenneNia.Domain.Entity.Club.Team;
+using LogerHepler = FenneNia.Infrastructure.LogerHepler;
 
 namespace FenneNia.IM.ViewModels
 {

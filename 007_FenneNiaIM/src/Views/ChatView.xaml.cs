@@ -18,6 +18,7 @@ using FenneNia.IM.Interfaces;
 using FenneNia.IM.Models;
 using FenneNia.IM.ViewModels;
 using FenneNia.IM.ViewModels.Buddy;
+using LogerHepler = FenneNia.Infrastructure.LogerHepler;
 
 namespace FenneNia.IM.Views
 {

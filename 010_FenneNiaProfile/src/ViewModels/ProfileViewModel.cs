@@ -31,6 +31,7 @@ using FenneNia.Profile.Services;
 using FenneNia.Resources;
 using FenneNia.Profile.Views;
 using FenneNia.UI.Controls;
+using LogerHepler = FenneNia.Infrastructure.LogerHepler;
 
 namespace FenneNia.Profile.ViewModels
 {

@@ -1,0 +1,9 @@
+namespace FenneNia.Domain.Interfaces
+{
+    /// <summary>
+    /// 服务标记接口
+    /// </summary>
+    public interface IService
+    {
+    }
+}
