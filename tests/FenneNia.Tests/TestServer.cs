@@ -1,0 +1,63 @@
+using System;
+using System.Threading.Tasks;
+using FenneNia.Domain.Entity.Main;
+using FenneNia.Domain.Service;
+using FenneNia.NetCore.Packet;
+using FenneNia.NetCore.Utils;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace FenneNia.Tests
+{
+    /// <summary>
+    /// The stand-in game server, started once in-process, and the client's one socket to it.
+    /// </summary>
+    public static class TestServer
+    {
+        public static GameServer.GameServer Server { get; } = StartServer();
+
+        private static GameServer.GameServer StartServer()
+        {
+            var server = new GameServer.GameServer(0, 0);
+            server.Start();
+            return server;
+        }
+
+        /// <summary>
+        /// Connects the client's socket if needed, logs in and initialises the services with the uid.
+        /// </summary>
+        public static LoginResp Login(string userName)
+        {
+            if (!SocketClient.Tcp.IsConnected)
+            {
+                string error = null;
+                bool connected = ClientService.Connect("127.0.0.1", (ushort)Server.Port, e => error = e, e => error = e).Result;
+                Assert.True(connected, error);
+            }
+            var login = Call<LoginResp>((onEx, onRes) => ClientService.Login(userName, "secret", onEx, onRes));
+            ServiceBase.Init(login.Body.Uid);
+            return login.Body;
+        }
+
+        /// <summary>
+        /// Runs one service call and waits for its reply packet.
+        /// </summary>
+        public static byte[] Call(Action<Action<Exception>, Action<byte[]>> send, int timeoutMs = 5000)
+        {
+            var reply = new TaskCompletionSource<byte[]>();
+            send(ex => reply.TrySetException(ex), bytes => reply.TrySetResult(bytes));
+            if (!reply.Task.Wait(timeoutMs))
+                throw new TimeoutException("no reply");
+            return reply.Task.Result;
+        }
+
+        public static RpcRespone<T> Call<T>(Action<Action<Exception>, Action<byte[]>> send) where T : IMessage
+        {
+            var bytes = Call(send);
+            var respone = new RpcRespone<T>();
+            respone.Deserialize(ref bytes);
+            return respone;
+        }
+    }
+}
