@@ -18,8 +18,8 @@ namespace FenneNia.Updater
         private static void Main(string[] args)
         {
             log4net.Config.XmlConfigurator.Configure();
-            // With fewer than five arguments, Main returns before any window or mutex exists.
-            if (args.Length < 5) return;
+            // With fewer than the six arguments the view model reads, Main returns before any window or mutex exists.
+            if (args.Length < 6) return;
             System.Windows.Application application = new System.Windows.Application();
             var wnd = new UpdaterWindow(args);
             Mutex mutex = new Mutex(true, "ElectronicNeedleTherapySystem", out var mutexRet);

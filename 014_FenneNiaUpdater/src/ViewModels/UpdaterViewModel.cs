@@ -751,9 +751,9 @@ namespace FenneNia.Updater.ViewModels
                     }
                 }
 
+                RestoreAll();//恢复属性
                 GetFileInfo(_sysTempPath); //获取刚下载完成的压缩包内的文件信息
                 InitBackup();
-                RestoreAll();//恢复属性
                 IsDownLoadComplete = true; //下载完成
                 CurrentStatus = "下载完成"; //向客户端赋值
                 IsDownLoad = false;
