@@ -204,7 +204,8 @@ namespace FenneNia.Client.ViewModels
         }
         /// <summary>
         /// Disposes the timer first so no heartbeat fires during the disconnect. Setting the field
-        /// to null makes a second Dispose skip the timer step.
+        /// to null makes a second Dispose skip the timer step. The socket-close and messenger
+        /// handlers are removed too, so a view model left behind by a relogin no longer reacts.
         /// </summary>
         public void Dispose()
         {
@@ -213,6 +214,9 @@ namespace FenneNia.Client.ViewModels
                 _timer.Dispose();
                 _timer = null;
             }
+            Tcp.OnSocketCloseEvent -= OnOnSocketCloseEventHandle;
+            Messenger.Default.Unregister(this);
+            Messenger.Default.Unregister(PlayerProfile);
             ClientService.Disconnect(true);
         }
 

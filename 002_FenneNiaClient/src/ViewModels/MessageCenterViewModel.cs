@@ -585,7 +585,6 @@ namespace FenneNia.Client.ViewModels
             }
             set
             {
-                _isDelete = value;
                 SetProperty(ref _isDelete, value);
             }
         }

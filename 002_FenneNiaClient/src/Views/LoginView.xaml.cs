@@ -342,7 +342,7 @@ namespace FenneNia.Client.Views
             var checkBox = (CheckBox)sender;
             var isPressed = checkBox.IsChecked;
             if (isPressed != null)
-                _vm.IsRememberPwd = checkBox.IsChecked.Value;
+                _vm.IsAutoLogin = checkBox.IsChecked.Value;
         }
 
         #endregion
@@ -396,6 +396,10 @@ namespace FenneNia.Client.Views
             var length = _vm.UserPassword.Length;
             PwdBox.Password = new string(PwdChar, length);
             if (!string.IsNullOrEmpty(PwdBox.Password)) BtnLogin.Focus();
+
+            //上次登录的账户填入界面与ViewModel
+            if (AccountCombo.SelectedItem is UserConfigModel lastPlayer)
+                SetCtrlsAndVmValueWithOutName(lastPlayer);
 
             CheckUpdate();
         }

@@ -5,6 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using FenneNia.Client.ViewModels;
 using FenneNia.Infrastructure;
+using FenneNia.Infrastructure.MVVM;
 using LogerHepler = FenneNia.Infrastructure.LogerHepler;
 
 
@@ -46,6 +47,12 @@ namespace FenneNia.Client.Views
             var vm = DataContext as PlayerProfileViewModel;
             vm?.ShowPlayerProfileCmd.Execute(null);
             e.Handled = true;
+        }
+
+        private void StatusList_OnSelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            var vm = DataContext as PlayerProfileViewModel;
+            vm?.SelectedStatusChangedCmd.Execute(new ExCommandParameter { Parameter = e });
         }
 
         private void StatusPopup_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)

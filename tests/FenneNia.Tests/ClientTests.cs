@@ -1,0 +1,215 @@
+using System;
+using System.Security;
+using System.Threading;
+using FenneNia.Client.Services;
+using FenneNia.Client.ViewModels;
+using FenneNia.Domain;
+using FenneNia.Domain.Entity.LOLReferee;
+using FenneNia.Domain.Entity.Main;
+using FenneNia.Domain.Entity.MessageResp;
+using FenneNia.Domain.Entity.Setting;
+using FenneNia.Domain.Entity.Sign;
+using FenneNia.Domain.Entity.TvGreetings;
+using FenneNia.Domain.Entity.TvStation;
+using FenneNia.Domain.Models;
+using FenneNia.Infrastructure;
+using FenneNia.Infrastructure.Messaging;
+using Xunit;
+
+namespace FenneNia.Tests
+{
+    /// <summary>
+    /// The client's jobs (002) below its WPF types, against the stand-in server.
+    /// </summary>
+    public class ClientTests
+    {
+        static ClientTests()
+        {
+            // App.OnStartup starts the push routing once; the tests do the same.
+            MessagerService.Start();
+        }
+
+        private static void WaitFor(Func<bool> condition, int timeoutMs = 2000)
+        {
+            for (int i = 0; i < timeoutMs / 20 && !condition(); i++)
+                Thread.Sleep(20);
+            Assert.True(condition());
+        }
+
+        private static SecureString Secure(string text)
+        {
+            var secure = new SecureString();
+            foreach (var c in text)
+                secure.AppendChar(c);
+            return secure;
+        }
+
+        [Theory]
+        [InlineData("", "secret", "用户名不能为空！")]
+        [InlineData("client-bob", "", "密码不能为空！")]
+        public void LoginWithAnEmptyNameOrPasswordShowsItsMessage(string name, string password, string message)
+        {
+            var vm = new LoginViewModel { UserAccount = name, UserPassword = Secure(password) };
+
+            vm.LoginCmd.Execute(null);
+
+            Assert.Equal(message, vm.ResultDescription);
+            Assert.True(vm.IsShowResult);
+            Assert.False(vm.IsLogging);
+        }
+
+        [Theory]
+        [InlineData((short)15052, "PlayerWealthMsg", null)]                       // Messenger only
+        [InlineData((short)15006, null, "NotifyMatchSuccessMsg")]                 // MessageManager only
+        [InlineData((short)15007, "NotifyRoomCreatedMsg", "NotifyRoomCreatedMsg")] // both
+        [InlineData((short)15021, "HsNotifyAllReadiedMsg", "NotifyUsersAllConfirmMsg")] // both, two names
+        public void PushReachesItsChannelsByCommandId(short commandId, string messengerName, string managerName)
+        {
+            var me = TestServer.Login("client-push");
+            var recipient = new object();
+            byte[] byMessenger = null, byManager = null;
+            Messenger.Default.Register<byte[]>(recipient, messengerName ?? "-", b => byMessenger = b);
+            if (managerName != null)
+                MessageManager.HandleMessage<byte[]>(managerName, b => { if (byManager == null) byManager = b; });
+            try
+            {
+                Assert.True(TestServer.Server.Push(me.Uid, commandId, new PlayerWealthResp { Uid = me.Uid }));
+                WaitFor(() => (messengerName == null || byMessenger != null) && (managerName == null || byManager != null));
+            }
+            finally
+            {
+                Messenger.Default.Unregister(recipient);
+            }
+
+            var packet = messengerName != null ? byMessenger : byManager;
+            var header = new FenneNia.NetCore.Packet.RpcRespone<PlayerWealthResp>();
+            header.Deserialize(ref packet);
+            Assert.Equal(commandId, header.Header.CommandId);
+            if (messengerName == null)
+                Assert.Null(byMessenger);
+        }
+
+        [Fact]
+        public void WealthAndLevelPushesUpdateThePlayer()
+        {
+            var me = TestServer.Login("client-wealth");
+            var player = new PlayerModel { Uid = me.Uid };
+            var profile = new PlayerProfileViewModel(player);
+            try
+            {
+                TestServer.Server.Push(me.Uid, 15052, new PlayerWealthResp { Uid = me.Uid, NewWealth = 1234 });
+                TestServer.Server.Push(me.Uid, 15055, new LevelInfo { Level = 3, Experience = 40, NextLevelExperience = 100 });
+                WaitFor(() => player.Wealth == 1234 && player.Level == 3);
+            }
+            finally
+            {
+                Messenger.Default.Unregister(profile);
+            }
+
+            Assert.Equal(40, player.Experience);
+            Assert.Equal(100, player.MaxExperience);
+        }
+
+        [Fact]
+        public void ExchangeServiceRoundTrips111And112()
+        {
+            TestServer.Login("client-gold");
+            var service = new ChangeGoldService();
+
+            var ratio = TestServer.Call<GetConvertRatioReq>((onEx, onRes) => service.GetConvertRatioArgs(onEx, onRes));
+            var convert = TestServer.Call<CovertRatioReq>((onEx, onRes) => service.ConvertRatioArgs(100, 1100, onEx, onRes));
+
+            Assert.Equal(111, ratio.Header.CommandId);
+            Assert.Equal(200, ratio.Header.Code);
+            Assert.Equal(112, convert.Header.CommandId);
+            Assert.Equal(100, convert.Body.Diamond);
+            Assert.Equal(1100, convert.Body.Gold);
+        }
+
+        [Fact]
+        public void SettingServicesSendThePlayersValues()
+        {
+            var me = TestServer.Login("client-setting");
+
+            var invite = TestServer.Call<ChangePlayerInviteReq>((onEx, onRes) => new PlayerSettingService().IsAcceptPlayerInvite(me.Uid, 1, onEx, onRes));
+            var reception = TestServer.Call<ReceptionStatusReq>((onEx, onRes) => new PlayerSettingService().IsAcceptReception(1, onEx, onRes));
+            var referee = TestServer.Call<SetRefereeConfigReq>((onEx, onRes) => new RefereeService().SetRefereeConfigReq("http://127.0.0.1/live", EnumRefereeType.TvReferee, onEx, onRes));
+
+            Assert.Equal(87, invite.Header.CommandId);
+            Assert.Equal(me.Uid, invite.Body.UserId);
+            Assert.Equal(1, invite.Body.InviteGame);
+            Assert.Equal(97, reception.Header.CommandId);
+            Assert.Equal(1, reception.Body.AcceptReception);
+            Assert.Equal(43, referee.Header.CommandId);
+            Assert.Equal("http://127.0.0.1/live", referee.Body.Content);
+            Assert.Equal((int)EnumRefereeType.TvReferee, referee.Body.Type);
+        }
+
+        [Fact]
+        public void ReceptionServiceAsksForAHostAndCancels()
+        {
+            var me = TestServer.Login("client-reception");
+            var service = new TvGreetingService();
+
+            var ask = TestServer.Call<UserWaitReceptionReq>((onEx, onRes) => service.ReleaseReception(me.Uid, onEx, onRes));
+            var cancel = TestServer.Call<UserCancelReceptionReq>((onEx, onRes) => service.UserCancelRefereeRequest(me.Uid, onEx, onRes));
+
+            Assert.Equal(200, ask.Header.CommandId);
+            Assert.Equal(me.Uid, ask.Body.UserId);
+            Assert.Equal(203, cancel.Header.CommandId);
+            Assert.Equal(me.Uid, cancel.Body.UserId);
+        }
+
+        [Fact]
+        public void TvServiceAsksForTheTvAddressWith116()
+        {
+            TestServer.Login("client-tv");
+
+            var reply = TestServer.Call<ChangeTvAddressReq>((onEx, onRes) => new TvService().ChangeTvAddressRatioArgs(onEx, onRes));
+
+            Assert.Equal(116, reply.Header.CommandId);
+            Assert.Equal(200, reply.Header.Code);
+        }
+
+        [Theory]
+        [InlineData(EnumPlayerType.Referee, "游戏库,赛事,俱乐部,主播,活动,商城")]
+        [InlineData(EnumPlayerType.Nomal, "游戏库,赛事,俱乐部,活动,商城")]
+        public void TabsFollowThePlayerType(EnumPlayerType type, string tabs)
+        {
+            var me = TestServer.Login("client-tabs");
+            var vm = new MainWindowViewModel(new PlayerModel { Uid = me.Uid, Type = type });
+            try
+            {
+                Assert.Equal(tabs, string.Join(",", vm.ItemsList.ConvertAll(i => i.DisplayName)));
+            }
+            finally
+            {
+                vm.Dispose();
+            }
+        }
+
+        [Fact]
+        public void SignInSendsSignSuccessAndMarksThePlayerSigned()
+        {
+            var me = TestServer.Login("client-sign");
+            var player = new PlayerModel { Uid = me.Uid };
+            var main = new MainWindowViewModel(player);
+            try
+            {
+                var page = TestServer.Call<GetSignPageReq>((onEx, onRes) => new SignService().GetSignPage(0, onEx, onRes));
+                var sign = TestServer.Call<UserSignWeekReq>((onEx, onRes) => new SignService().UserSignWeek(0, onEx, onRes));
+                Assert.Equal(132, page.Header.CommandId);
+                Assert.Equal(133, sign.Header.CommandId);
+
+                var vm = new SignViewModel();
+                vm.SignCmd.Execute(null);
+                WaitFor(() => player.IsSignIn);
+                Assert.True(vm.SignStatus);
+            }
+            finally
+            {
+                main.Dispose();
+            }
+        }
+    }
+}
