@@ -204,7 +204,7 @@ namespace FenneNia.Tests
                 var vm = new SignViewModel();
                 vm.SignCmd.Execute(null);
                 WaitFor(() => player.IsSignIn);
-                Assert.True(vm.SignStatus);
+                Assert.Equal("签到成功！", vm.ResultDescription);
             }
             finally
             {

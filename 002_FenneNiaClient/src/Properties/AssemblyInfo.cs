@@ -1,10 +1,4 @@
-using System.Reflection;
 using System.Runtime.InteropServices;
-using System.Windows;
 
-[assembly: AssemblyTitle("FenneNia")]
-[assembly: AssemblyProduct("FenneNia")]
+// Title, product, version and InternalsVisibleTo are generated from FenneNia.csproj.
 [assembly: ComVisible(false)]
-[assembly: ThemeInfo(ResourceDictionaryLocation.None, ResourceDictionaryLocation.SourceAssembly)]
-[assembly: AssemblyVersion("1.0.0.0")]
-[assembly: AssemblyFileVersion("1.0.0.0")]
