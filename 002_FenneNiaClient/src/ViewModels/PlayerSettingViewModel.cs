@@ -223,8 +223,7 @@ namespace FenneNia.Client.ViewModels
         {
             var isValid = true;
             // Despite its name, isLocationSame is true when at least one path differs from its
-            // loaded value. Unchanged paths are therefore never re-validated. If loading stopped
-            // early, both lists are empty and nothing is checked.
+            // loaded value. Unchanged paths are therefore never re-validated.
             var isLocationSame = HistoryGameSettingsList.Where((t, i) => t.GamePath != GameSettingsList[i].GamePath).Any();
             if (isLocationSame)
             {
@@ -268,8 +267,8 @@ namespace FenneNia.Client.ViewModels
         public bool IsUserChanged()
         {
             // Only the resize mode, invite, voice and game paths are compared; the greeting switch
-            // and referee stream settings are not. HistoryModel is assigned only when stored
-            // settings were found.
+            // and referee stream settings are not. HistoryModel is assigned when the settings are
+            // loaded.
             if (SelectedModel.ModelId != HistoryModel.ModelId)
             {
                 return true;
@@ -367,9 +366,9 @@ namespace FenneNia.Client.ViewModels
         /// </summary>
         private void LoadUsersConfig()
         {
-            var us = UserSettingUtil.GetInstance().GetUserSetting();
-            // Without stored settings, every field keeps its default and both path lists stay
-            // empty.
+            // Without stored settings (a first run) the dialog starts from an empty setting, so
+            // its lists are filled and its first save writes the file.
+            var us = UserSettingUtil.GetInstance().GetUserSetting() ?? new UserSettingModel();
             if (us == null)
             {
                 return;
