@@ -2,6 +2,8 @@ using System;
 using System.Security;
 using System.Threading;
 using FenneNia.Client.Services;
+using FenneNia.Config.Models;
+using FenneNia.Config.Utils;
 using FenneNia.Client.ViewModels;
 using FenneNia.Domain;
 using FenneNia.Domain.Entity.LOLReferee;
@@ -56,6 +58,32 @@ namespace FenneNia.Tests
             Assert.Equal(message, vm.ResultDescription);
             Assert.True(vm.IsShowResult);
             Assert.False(vm.IsLogging);
+        }
+
+        [Fact]
+        public void RememberedAccountsLoadNewestFirstAndOneCanBeDeleted()
+        {
+            var util = UserConfigUtil.GetInstance();
+            util.SaveConfig(new UserConfigModel { UserName = "client-keep", RememberPwd = 1, UserPwd = DescUtil.Encrypt("pw", DescUtil.GenerateKey()) });
+            util.SaveConfig(new UserConfigModel { UserName = "client-drop", RememberPwd = 0 });
+            try
+            {
+                var vm = new LoginViewModel();
+                Assert.Equal("client-drop", vm.LastPlayer.UserName);
+                Assert.Contains(vm.HistoryPlayers, p => p.UserName == "client-keep");
+
+                vm.DeletePlayerCmd.Execute(vm.LastPlayer);
+
+                Assert.DoesNotContain(vm.HistoryPlayers, p => p.UserName == "client-drop");
+                Assert.Equal("client-keep", vm.LastPlayer.UserName);
+                Assert.Equal("pw", DescUtil.Decrypt(vm.LastPlayer.UserPwd, DescUtil.GenerateKey()));
+                Assert.DoesNotContain(util.LoadAllConfigs("userconfig.xml", typeof(UserConfigModel)), p => p.UserName == "client-drop");
+            }
+            finally
+            {
+                util.DeletePlayerConfig(new UserConfigModel { UserName = "client-keep" });
+                util.DeletePlayerConfig(new UserConfigModel { UserName = "client-drop" });
+            }
         }
 
         [Theory]
