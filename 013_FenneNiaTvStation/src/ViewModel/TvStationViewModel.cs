@@ -217,7 +217,6 @@ namespace FenneNia.TvStation.ViewModel
             get { return _numberCollection; }
             set
             {
-                _numberCollection = value;
                 SetProperty(ref _numberCollection, value);
             }
         }
@@ -772,7 +771,7 @@ namespace FenneNia.TvStation.ViewModel
                     // success, so a rejected or failed send starts no cooldown.
                     _watch.Reset();
                     _watch.Stop();
-                    string content = _msgContent.TrimStart(' ');
+                    string content = (_msgContent ?? "").TrimStart(' ');
                     // Line breaks are removed; an empty result sends nothing and leaves the box as
                     // it is.
                     content = content.Replace("\r\n", "");
