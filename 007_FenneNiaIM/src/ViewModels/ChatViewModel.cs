@@ -650,7 +650,7 @@ namespace FenneNia.IM.ViewModels
                 // Leading spaces and "\r\n" pairs are removed only to test for emptiness. For
                 // example, "  \r\n" becomes empty and nothing is sent, while a real message is
                 // sent as SendMessage unchanged.
-                string sendMessage = _sendMessage.TrimStart(' ');
+                string sendMessage = (_sendMessage ?? "").TrimStart(' ');
                 sendMessage = sendMessage.Replace("\r\n", "");
                 if (string.IsNullOrEmpty(sendMessage))
                     return;

@@ -43,8 +43,7 @@ namespace FenneNia.IM.ViewModels
     {
         #region Fields
         /// <summary>
-        /// Backing field for SelectedBuddy; the delete reply removes whatever node it holds when
-        /// the reply arrives, and incoming chat messages overwrite it.
+        /// Backing field for SelectedBuddy; incoming chat messages overwrite it.
         /// </summary>
         private BuddyNodeModel _selectedBuddy;
         private string _filterText = string.Empty;
@@ -207,7 +206,7 @@ namespace FenneNia.IM.ViewModels
         public BuddyNodeModel SelectedBuddy
         {
             // Never returns null; before any selection it returns an empty placeholder node, so
-            // DeleteBuddyInvoke and the delete reply can read Name and Uid without a null check.
+            // DeleteBuddyInvoke and the delete request can read Name and Uid without a null check.
             get { return _selectedBuddy ?? (_selectedBuddy = new BuddyNodeModel()); }
             set { SetProperty(ref _selectedBuddy, value); }
         }
@@ -410,12 +409,13 @@ namespace FenneNia.IM.ViewModels
         #region Methods
 
         /// <summary>
-        /// Removes every messenger registration for this instance, so pushed messages and reload
-        /// triggers stop reaching it.
+        /// Removes every messenger registration for this instance and the socket close handler, so
+        /// pushed messages and reload triggers stop reaching it.
         /// </summary>
         public void Release()
         {
             Messenger.Default.Unregister(this);
+            SocketClient.Tcp.OnSocketCloseEvent -= OnSocketCloseEventHandler;
         }
 
         /// <summary>
@@ -453,13 +453,13 @@ namespace FenneNia.IM.ViewModels
         {
             try
             {
-                // The request is issued on the UI thread with the Uid read from SelectedBuddy at
-                // that moment; the reply handler reads SelectedBuddy again rather than reusing
-                // this Uid.
+                // The request is issued on the UI thread with the buddy held by SelectedBuddy at
+                // that moment; the reply handler removes that same buddy.
                 Application.Current.Dispatcher.Invoke(() =>
                 {
-                    ImService.DeleteBuddyRequest(SelectedBuddy.Uid,
-                        ex => { InvokeExceptionAction(ex.Message); }, DeleteBuddyRespAction);
+                    var buddy = SelectedBuddy;
+                    ImService.DeleteBuddyRequest(buddy.Uid,
+                        ex => { InvokeExceptionAction(ex.Message); }, bytes => DeleteBuddyRespAction(bytes, buddy));
                 });
             }
             catch (Exception ex)
@@ -477,11 +477,11 @@ namespace FenneNia.IM.ViewModels
         }
 
         /// <summary>
-        /// On success removes the node held by SelectedBuddy, refreshes the counts, hides the
+        /// On success removes the buddy the request was sent for, refreshes the counts, hides the
         /// confirmation and closes that buddy's chat view using its BuddyMode; failures only show
         /// the server's message.
         /// </summary>
-        private void DeleteBuddyRespAction(byte[] bytes)
+        private void DeleteBuddyRespAction(byte[] bytes, BuddyNodeModel buddy)
         {
             // The slice taken here only feeds the header; the typed body or the error is
             // deserialized from the full bytes afterwards, and the same pattern opens every reply
@@ -494,14 +494,14 @@ namespace FenneNia.IM.ViewModels
             {
                 Application.Current.Dispatcher.Invoke(() =>
                 {
-                    BuddiesList.Remove(SelectedBuddy);
+                    BuddiesList.Remove(buddy);
                 });
 
                 SetOnlineStatistics();
                 DeleteBuddyHideInvoke();
-                if (SelectedBuddy!=null)
+                if (buddy!=null)
                 {
-                    DeletedBuddyView(SelectedBuddy.BuddyMode, SelectedBuddy.Uid);
+                    DeletedBuddyView(buddy.BuddyMode, buddy.Uid);
                 }
             }
             else
@@ -624,7 +624,7 @@ namespace FenneNia.IM.ViewModels
                     Content = recvMsg.Text
                 };
                 // Selecting the matched node before forwarding also changes the target of any
-                // later delete command.
+                // later delete command (one already sent keeps its own buddy).
                 SelectedBuddy = buddy;
                 RecvChatMessage(model);
             }
@@ -785,9 +785,9 @@ namespace FenneNia.IM.ViewModels
             switch (status)
             {
                 case (int)StatusCodeType.Online:
-                case (int)StatusCodeType.InGame:
+                case (int)StatusCodeType.Playing:
                 case (int)StatusCodeType.Away:
-                case (int)StatusCodeType.Busy:
+                case (int)StatusCodeType.Busying:
                 case (int)StatusCodeType.Matching:
                     SetOnline(status);
                     break;
@@ -1027,7 +1027,7 @@ namespace FenneNia.IM.ViewModels
                 var body = packet.Body;
                 Application.Current.Dispatcher.Invoke(() =>
                 {
-                    _channelList.Clear();
+                    ChannelList.Clear();
                     foreach (var channel in body.ChannelInfos)
                     {
                         var item = new BuddyNodeModel()
@@ -1038,7 +1038,7 @@ namespace FenneNia.IM.ViewModels
                             Name = channel.ChannelName,
                             Avatar = "/FenneNia.IM;component/Images/channelLogo.png",
                         };
-                        _channelList.Add(item);
+                        ChannelList.Add(item);
                     }
                 });
             }

@@ -9,8 +9,6 @@ using System.Windows.Input;
 using MahApps.Metro.Controls;
 using System;
 using System.ComponentModel;
-using FenneNia.Domain.Properties;
-using FenneNia.Domain.ViewModels;
 using FenneNia.IM.Interfaces;
 using FenneNia.IM.ViewModels;
 using FenneNia.UI.Controls;
@@ -108,6 +106,16 @@ namespace FenneNia.IM.Views
             e.Handled = true;
         }
         #endregion
+
+        private void BtnClose_OnClick(object sender, RoutedEventArgs e)
+        {
+            Close();
+        }
+
+        private void BtnMin_OnClick(object sender, RoutedEventArgs e)
+        {
+            WindowState = WindowState.Minimized;
+        }
 
         private void GridTitle_OnMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {

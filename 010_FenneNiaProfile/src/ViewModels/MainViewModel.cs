@@ -71,6 +71,9 @@ namespace FenneNia.Profile.ViewModels
                         break;
                 }
             }
+            // An unknown name keeps the current workspace.
+            if (workSpace == null)
+                return;
             // The setter raises change notification, so the bound view switches to the new
             // workspace.
             CurrWorkSpace = workSpace;
