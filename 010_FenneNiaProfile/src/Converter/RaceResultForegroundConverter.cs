@@ -1,6 +1,6 @@
 /*
  * Maps a match-result string to the brush used for its text colour, and gives white when no value
- * is bound; converting back always yields an empty string.
+ * is bound or the result is unknown; converting back always yields an empty string.
  */
 using System;
 using System.Globalization;
@@ -31,7 +31,7 @@ namespace FenneNia.Profile.Converter
                 case "平局":
                     return new SolidColorBrush(Color.FromRgb(0, 187, 255));
             }
-            return "";
+            return new SolidColorBrush(Colors.White);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
