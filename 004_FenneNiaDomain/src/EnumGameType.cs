@@ -24,10 +24,12 @@ namespace FenneNia.Domain
 
         CF = 20,
         GameWarFight = 21,
-        WarFight = 22,
-        Rank = 23,
+        // The LOL screens gate each push on these (ImReady: CF/LOL, ReadyGo: WarFight/GameWarFight,
+        // Takeover: Rank/Friendly, ToWar: 英雄联盟1/2) within one match, so the first of each is LOL.
+        WarFight = LOL,
+        Rank = LOL,
         Friendly = 24,
-        英雄联盟1 = 25,
+        英雄联盟1 = LOL,
         英雄联盟2 = 26,
 
         League_of_Legends = LOL,

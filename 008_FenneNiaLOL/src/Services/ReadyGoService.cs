@@ -13,7 +13,7 @@ namespace FenneNia.LOL.Services
     {
         public void CancelMatch(Action<byte[]> onResult)
         {
-            var req = new StartMatchArgsReq();
+            var req = new CancelMatchArgsReq();
             SendRequest(req, 15, onResult, "CancelMatch");
         }
         public void ReportGameOver(Action<byte[]> onResult, string matchId)

@@ -176,7 +176,8 @@ namespace FenneNia.LOL.ViewModels
                 if (_myLabError != value)
                 {
                     _myLabError = value;
-                    iMessageBox.Show(value);
+                    if (!string.IsNullOrEmpty(value))
+                        iMessageBox.Show(value);
                     OnPropertyChanged(() => LabError);
                 }
             }

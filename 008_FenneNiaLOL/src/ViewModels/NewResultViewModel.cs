@@ -673,7 +673,7 @@ namespace FenneNia.LOL.ViewModels
                             // again.
                             if (UserInfo.CardType == 1)
                             {
-                                MessageManager.SendMessage("UpdateFreeGold", packet.Body.ChangeGold);
+                                MessageManager.SendMessage("UpdateFreeGold", (long)packet.Body.ChangeGold);
                                 Messenger.Default.Send<long>((long)packet.Body.ChangeGold, "UpdateHsFreeGold");
                                 UserInfo.CardType = -1;
                             }
@@ -693,7 +693,7 @@ namespace FenneNia.LOL.ViewModels
                             LabContent = "失败";
                             if (UserInfo.CardType == 1)
                             {
-                                MessageManager.SendMessage("UpdateFreeGold", packet.Body.ChangeGold);
+                                MessageManager.SendMessage("UpdateFreeGold", (long)packet.Body.ChangeGold);
                                 Messenger.Default.Send<long>((long)packet.Body.ChangeGold, "UpdateHsFreeGold");
                                 UserInfo.CardType = -1;
                             }

@@ -409,6 +409,7 @@ namespace FenneNia.LOL.ViewModels
                         // seconds, shown as 01:15 after the prefix.
                         var time = new TimeSpan(0, 0, 0, packet.Body.AverageTime);
                         UserInfo.EstimateTime = "预计时间" + (time.Minutes >= 10 ? time.Minutes.ToString() : "0" + time.Minutes) + ":" + (time.Seconds >= 10 ? time.Seconds.ToString() : "0" + time.Seconds);
+                        UserInfo.UserModel.GameType = EnumGameType.LOL;
                         // Asks the main view to switch to the ready screen, through the same
                         // LolOpenView channel this class listens to.
                         MessageManager.SendMessage("LolOpenView", "ReadyGoView");
@@ -462,6 +463,7 @@ namespace FenneNia.LOL.ViewModels
                     // as 01:15.
                     var time = new TimeSpan(0, 0, 0, packet.Body.AverageTime);
                     UserInfo.EstimateTime = "预计时间" + (time.Minutes >= 10 ? time.Minutes.ToString() : "0" + time.Minutes) + ":" + (time.Seconds >= 10 ? time.Seconds.ToString() : "0" + time.Seconds);
+                    UserInfo.UserModel.GameType = EnumGameType.LOL;
                     MessageManager.SendMessage("LolOpenView", "ReadyGoView");
                     var s = new SetTvStationMsg
                     {
@@ -650,13 +652,13 @@ namespace FenneNia.LOL.ViewModels
                     }
                     else
                     {
-                        // For another member, only the slot is cleared; _teamCount is not changed
-                        // on this path.
+                        // For another member, the slot is cleared and the count lowered.
                         for (int i = 0; i < QueueModelList.Count; i++)
                         {
                             if (QueueModelList[i].UserId == packet.Body.KickedUid)
                             {
                                 QueueModelList[i] = new QueueModel();
+                                _teamCount--;
                                 SortQueue(i);
                                 return;
                             }
@@ -1135,17 +1137,13 @@ namespace FenneNia.LOL.ViewModels
             if (resp.Result != SysMessageResult.Confirm) return;
             Messenger.Default.Send("Games", "NavigationTopMsg");
             Messenger.Default.Send("LOL", "NavigationLeftMsg");
-            // The array cast is done only for types 1 and 2, because type 0 carries a single uid,
-            // not an array.
-            object[] obj = null;
-            if (UserInfo.NotifyType != 0)
-                obj = resp.OutParam;
-            switch (UserInfo.NotifyType)
+            // Types 1 and 2 carry an array (uid, room name), type 0 a single uid; the prompt's own
+            // parameter tells them apart, since UserInfo.NotifyType holds the latest invite's type.
+            object[] obj = resp.OutParam as object[];
+            switch (obj == null ? 0 : 1)
             {
                 case 0:
-                    // Type 0 accepts a team invite. Since UserInfo.NotifyType holds the type of
-                    // the latest invite, a newer invite changes how an older prompt's result is
-                    // read.
+                    // Type 0 accepts a team invite.
                     _queueService.AcceptInviteJoinTeam(AcceptInviteJoinTeamCallback, (long)resp.OutParam);
                     break;
 

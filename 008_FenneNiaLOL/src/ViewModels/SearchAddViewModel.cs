@@ -12,6 +12,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using FenneNia.Domain.Entity.IM;
+using FenneNia.Domain.Models;
 using FenneNia.LOL.Common;
 using FenneNia.LOL.Interfaces;
 using FenneNia.LOL.Models;

@@ -818,7 +818,7 @@ namespace FenneNia.LOL.ViewModels
                 packet.Deserialize(ref bytes);
                 Application.Current.Dispatcher.Invoke(() =>
                 {
-                    if (!packet.Body.RoomName.Equals(UserInfo.ToWarRoom.RoomName))
+                    if (!string.Equals(packet.Body.RoomName, UserInfo.ToWarRoom?.RoomName))
                     {
                         return;
                     }
@@ -902,7 +902,7 @@ namespace FenneNia.LOL.ViewModels
                 packet.Deserialize(ref bytes);
                 Application.Current.Dispatcher.Invoke(() =>
                 {
-                    if (!packet.Body.RoomName.Equals(UserInfo.ToWarRoom.RoomName))
+                    if (!string.Equals(packet.Body.RoomName, UserInfo.ToWarRoom?.RoomName))
                     {
                         return;
                     }
@@ -966,7 +966,7 @@ namespace FenneNia.LOL.ViewModels
                 packet.Deserialize(ref bytes);
                 Application.Current.Dispatcher.Invoke(() =>
                 {
-                    if (!packet.Body.RoomName.Equals(UserInfo.ToWarRoom.RoomName))
+                    if (!string.Equals(packet.Body.RoomName, UserInfo.ToWarRoom?.RoomName))
                     {
                         return;
                     }
@@ -1001,7 +1001,7 @@ namespace FenneNia.LOL.ViewModels
                 packet.Deserialize(ref bytes);
                 Application.Current.Dispatcher.Invoke(() =>
                 {
-                    if (!packet.Body.RoomName.Equals(UserInfo.ToWarRoom.RoomName))
+                    if (!string.Equals(packet.Body.RoomName, UserInfo.ToWarRoom?.RoomName))
                     {
                         return;
                     }
@@ -1111,7 +1111,9 @@ namespace FenneNia.LOL.ViewModels
             ReadyText = "准备";
             MapName = "";
             MatchMode = "";
-            BetGold = 10000;
+            // Loading the room's bet goes through the field, so no client sends SetBet for it.
+            _myBetGold = 10000;
+            OnPropertyChanged(() => BetGold);
             RoomId = "";
             Invitation = true;
             // The chat document is emptied rather than replaced, so the view's reference to it
@@ -1125,11 +1127,13 @@ namespace FenneNia.LOL.ViewModels
                 return;
             }
             RoomModel = UserInfo.ToWarRoom;
+            UserInfo.UserModel.GameType = EnumGameType.LOL;
             ToAreaList(UserInfo.ToWarRoom.Team1, GamePlayer);
             ToAreaList(UserInfo.ToWarRoom.Team2, EnemyGamePlayer);
             MapName = UserInfo.ToWarRoom.MapName;
             MatchMode = UserInfo.ToWarRoom.MatchMode;
-            BetGold = UserInfo.ToWarRoom.BetGold;
+            _myBetGold = UserInfo.ToWarRoom.BetGold;
+            OnPropertyChanged(() => BetGold);
             RoomId = UserInfo.ToWarRoom.RoomName;
             // Invitation becomes true only when the owner id equals the user's own id, which makes
             // the owner's bet edits reach the server.

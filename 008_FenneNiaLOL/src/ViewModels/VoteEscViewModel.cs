@@ -16,21 +16,15 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using FenneNia.Domain.Entity;
 using FenneNia.Domain.Entity.MessageResp;
-using FenneNia.Domain.Entity.Queue;
 using FenneNia.Infrastructure;
-using FenneNia.Infrastructure.Models;
 using FenneNia.Infrastructure.MVVM;
-using FenneNia.Infrastructure.Presentation;
-using FenneNia.Infrastructure.Regions;
 using FenneNia.LOL.Common;
-using FenneNia.LOL.Faces;
 using FenneNia.LOL.Interfaces;
 using FenneNia.LOL.Models;
 using FenneNia.LOL.Services;
 using FenneNia.LOL.Views.MessagesView;
 using FenneNia.NetCore.Packet;
 using FenneNia.NetCore.Utils;
-using FenneNia.Utils;
 
 namespace FenneNia.LOL.ViewModels
 {
@@ -345,6 +339,8 @@ namespace FenneNia.LOL.ViewModels
             // Starts the countdown at 180 seconds. Both flags stay false until it ends or the game
             // starts.
             LabTimeSpan = "180";
+            GamePlayerTopName = EnemyGamePlayerTopName = null;
+            GamePlayerTopNumber = EnemyGamePlayerNumber = 0;
 
             // With no players, the method returns here, so the team figures are not computed and
             // the timer is not restarted.
@@ -370,7 +366,7 @@ namespace FenneNia.LOL.ViewModels
             }
             // Integer division truncates before one is added. Example: points 10, 20 and 31 sum to
             // 61, 61 / 3 = 20, and the label shows "21".
-            GamePlayerAverage = (averageGamePlayer / GamePlayer.Count + 1).ToString();
+            GamePlayerAverage = (averageGamePlayer / Math.Max(GamePlayer.Count, 1) + 1).ToString();
 
             var averageEnemyGamePlayer = 0;
             foreach (var model in EnemyGamePlayer)
@@ -382,7 +378,7 @@ namespace FenneNia.LOL.ViewModels
                 }
                 averageEnemyGamePlayer = averageEnemyGamePlayer + model.GamePoint;
             }
-            EnemyGamePlayerAverage = (averageEnemyGamePlayer / EnemyGamePlayer.Count + 1).ToString();
+            EnemyGamePlayerAverage = (averageEnemyGamePlayer / Math.Max(EnemyGamePlayer.Count, 1) + 1).ToString();
 
             _Timer.Start();
         }

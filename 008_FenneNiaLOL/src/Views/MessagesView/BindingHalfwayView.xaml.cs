@@ -116,9 +116,18 @@ namespace FenneNia.LOL.Views.MessagesView
                         // address up to a null character.
                         var flagKey = Marshal.ReadInt32(jsonText);
 
-                        if (flagKey != 0)
+                        if (flagKey == 0)
                         {
+                            UserInfo.UnmapViewOfFile(jsonText);
+                            UserInfo.CloseHandle(hFile);
+                            return;
+                        }
+                        {
+                            // The packet is taken before any dialog opens, so ticks during the
+                            // dialog see no packet.
+                            _selectThread.Stop();
                             var loginDataPacket = (JObject)JsonConvert.DeserializeObject(Marshal.PtrToStringUni(jsonText));
+                            UserInfo.RtlZeroMemory(jsonText, 4);
 
                             // Every key must be present and each numeric one must parse; PlayerID
                             // is parsed as long, the others as int.
@@ -149,12 +158,6 @@ namespace FenneNia.LOL.Views.MessagesView
                                 var view = new BingdingSuccessView { DataContext = DataContext, Owner = (Window)Application.Current.MainWindow, WindowStartupLocation = WindowStartupLocation.CenterOwner };
                                 view.ShowDialog();
                             }
-                            _selectThread.Stop();
-
-                            // Zeroing the four flag bytes makes later reads of this mapping see no
-                            // packet until new data is written.
-                            UserInfo.RtlZeroMemory(jsonText, 4);
-
                             UserInfo.UnmapViewOfFile(jsonText);
                             UserInfo.CloseHandle(hFile);
                         }

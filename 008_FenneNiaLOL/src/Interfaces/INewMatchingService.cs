@@ -1,0 +1,9 @@
+/*
+ * Matching view service; it declares no calls.
+ */
+namespace FenneNia.LOL.Interfaces
+{
+    public interface INewMatchingService
+    {
+    }
+}
