@@ -443,6 +443,21 @@ namespace FenneNia.Tests
             Assert.Equal(200, detail.Team);
         }
 
+        [WpfTheory]
+        [InlineData(3, 21L, "队伍1", "ann")]   // result-screen chat (EnumChatType.ResultViewMsg) from my side
+        [InlineData(3, 22L, "队伍2", "cat")]   // from the other side
+        [InlineData(3, 99L, "系统", "")]       // from nobody of this match
+        [InlineData(1, 21L, null, null)]      // another chat type is not labelled
+        public void ResultChatIsLabelledBySide(int msgType, long from, string role, string name)
+        {
+            var vm = (NewResultViewModel)FormatterServices.GetUninitializedObject(typeof(NewResultViewModel));
+            vm.GamePlayer = new ObservableCollection<QueueModel> { new QueueModel { UserId = 21, UserName = "ann" } };
+            vm.EnemyGamePlayer = new ObservableCollection<QueueModel> { new QueueModel { UserId = 22, UserName = "cat" } };
+            var model = vm.ToTeamMessage(new RecvMessage { MsgType = msgType, From = from, Text = "gg" });
+            Assert.Equal(role, model.RoleName);
+            Assert.Equal(name, model.From);
+        }
+
         [Fact]
         public void BattleResultPushCarriesWinAndGold()
         {
