@@ -183,11 +183,13 @@ namespace FenneNia.Client
         }
 
         /// <summary>
-        /// Removes every messenger handler of this window so no message reaches it after close.
+        /// Removes every messenger handler of this window and of its message center so no message
+        /// reaches them after close.
         /// </summary>
         private void OnClosed(object sender, EventArgs eventArgs)
         {
             Messenger.Default.Unregister(this);
+            Messenger.Default.Unregister(MsgCenter.DataContext);
         }
 
         /// <summary>
