@@ -19,8 +19,8 @@ namespace FenneNia.Domain
         Init = 10,
         Free = 11,
         Ranking = 12,
-        Direct = 13,
         CreateRoom = 14,
+        Direct = CreateRoom,
 
         CF = 20,
         GameWarFight = 21,

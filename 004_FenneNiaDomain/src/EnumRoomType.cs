@@ -15,11 +15,11 @@ namespace FenneNia.Domain
 
         RefereeJoin = 4,
 
-        CreateRoom = NomalCreate,
-        JoinRoom = NomalJoin,
         COMMON = 5,
         RACE = 6,
         COMMONREFEREE = 7,
-        RACEREFEREE = 8
+        RACEREFEREE = 8,
+        CreateRoom = COMMON,
+        JoinRoom = RACE
     }
 }

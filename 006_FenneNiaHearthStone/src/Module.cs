@@ -8,6 +8,7 @@ using System.Windows;
 using FenneNia.Domain.Models;
 using FenneNia.Hearthstone;
 using FenneNia.Hearthstone.ViewModels;
+using FenneNia.Infrastructure.Messaging;
 using FenneNia.ModuleCore;
 
 namespace FenneNia.HearthStone
@@ -34,6 +35,7 @@ namespace FenneNia.HearthStone
             if (_view == null){
                 return;
             }
+            Messenger.Default.Unregister(_view.DataContext);
             _view.DataContext = null;
             _view = null;
             Hearthstone.Common.WorkSpaceManager.Clear();

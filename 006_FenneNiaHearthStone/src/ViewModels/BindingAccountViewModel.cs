@@ -130,12 +130,8 @@ namespace FenneNia.Hearthstone.ViewModels
                     IsTextEnable = false;
 
                     if (View == null) return;
+                    // 设置 DialogResult 即已关闭窗口
                     View.SetDialogResult(true);
-
-                    if (RequestClose != null)
-                    {
-                        RequestClose(this, EventArgs.Empty);
-                    }
                 }
                 else
                 {

@@ -987,7 +987,7 @@ namespace FenneNia.Hearthstone.ViewModels
             if (resp.Result != SysMessageResult.OK)
                 return;
 
-            _tempInviteModel = resp.OutParam;
+            _tempInviteModel = resp.OutParam as InviteJoinModel;
 
             if (!string.IsNullOrEmpty(_roomName) && string.IsNullOrEmpty(_matchId))
             {
@@ -1207,7 +1207,7 @@ namespace FenneNia.Hearthstone.ViewModels
 
                 if (_player.Uid == packet.Body.Uid)
                 {
-                    OptionsSettingVm.ReadyCmdText = packet.Body.Status ? StrReadyGame : StrCancelReadyGame;
+                    OptionsSettingVm.ReadyCmdText = packet.Body.Status ? StrCancelReadyGame : StrReadyGame;
                 }
             }
             else
@@ -1507,7 +1507,7 @@ namespace FenneNia.Hearthstone.ViewModels
 
         private MessageModel ToRecvMessage(RecvMessage msg)
         {
-            MessageModel model = new MessageModel();
+            MessageModel model = null;
 
             switch ((EnumChatType)msg.MsgType)
             {

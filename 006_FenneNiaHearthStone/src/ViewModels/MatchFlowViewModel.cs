@@ -206,7 +206,7 @@ namespace FenneNia.Hearthstone.ViewModels
 
             if (header.Code == 200)
             {
-                var packet = new RpcRespone<MatchSuccessResp>();
+                var packet = new RpcRespone<Domain.Entity.Hearthstone.MatchSuccessResp>();
                 packet.Deserialize(ref bytes);
                 if (packet.Body == null ||
                     packet.Body.BlueSideUser == null ||

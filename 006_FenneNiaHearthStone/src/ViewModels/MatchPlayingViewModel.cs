@@ -489,6 +489,10 @@ namespace FenneNia.Hearthstone.ViewModels
         /// <param name="bytes">字节数组</param>
         private void GameResultAction(byte[] bytes)
         {
+            if (!IsPlaying)
+            {
+                return;
+            }
             //拆包
             byte[] headBytes = BytesReader.ReadBuffer(ref bytes, 4, 18);
 
@@ -518,7 +522,7 @@ namespace FenneNia.Hearthstone.ViewModels
         /// <param name="bytes">字节数组</param>
         private void RecvChatMsgAction(byte[] bytes)
         {
-            if (View == null)
+            if (!IsPlaying || View == null)
             {
                 return;
             }
@@ -617,6 +621,10 @@ namespace FenneNia.Hearthstone.ViewModels
         /// <param name="bytes">字节数组</param>
         private void GameOverAction(byte[] bytes)
         {
+            if (!IsPlaying)
+            {
+                return;
+            }
             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
                 ClearUp();
@@ -934,7 +942,7 @@ namespace FenneNia.Hearthstone.ViewModels
         /// <param name="msg">接收Im消息</param>
         private MessageModel ToRecvMessage(RecvMessage msg)
         {
-            var recvMessage = new MessageModel();
+            MessageModel recvMessage = null;
             //类型为跨服聊天
             if (msg.MsgType == 3 || msg.MsgType == 0)
             {

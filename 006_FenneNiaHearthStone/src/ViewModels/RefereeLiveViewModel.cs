@@ -110,7 +110,7 @@ namespace FenneNia.Hearthstone.ViewModels
         public ObservableCollection<GiftConfigViewModel> GiftConfigCollection
         {
             get { return _giftConfigCollection; }
-            set { _giftConfigCollection = value; }
+            set { SetProperty(ref _giftConfigCollection, value); }
         }
 
         public string Name

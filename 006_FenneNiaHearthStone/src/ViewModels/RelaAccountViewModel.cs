@@ -216,7 +216,7 @@ namespace FenneNia.Hearthstone.ViewModels
                 var response = new RpcRespone<GetGameBindInfoResp>();
                 response.Deserialize(ref bytes);
 
-                if (response.Body == null || response.Body.GameBindInfos == null || response.Body.GameBindInfos[0] == null)
+                if (response.Body == null || response.Body.GameBindInfos == null || response.Body.GameBindInfos.Count == 0 || response.Body.GameBindInfos[0] == null)
                 {
                     return;
                 }

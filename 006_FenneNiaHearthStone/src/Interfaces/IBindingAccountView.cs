@@ -1,0 +1,7 @@
+namespace FenneNia.Hearthstone.Interfaces
+{
+    interface IBindingAccountView
+    {
+        void SetDialogResult(bool isOK);
+    }
+}

@@ -1,0 +1,7 @@
+namespace FenneNia.Hearthstone.Interfaces
+{
+    interface IGameEnterView
+    {
+        void ShowEnterRoomView();
+    }
+}

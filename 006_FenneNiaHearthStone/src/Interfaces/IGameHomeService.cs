@@ -1,0 +1,8 @@
+using FenneNia.Domain.Interfaces;
+
+namespace FenneNia.Hearthstone.Interfaces
+{
+    interface IGameHomeService : IService
+    {
+    }
+}
