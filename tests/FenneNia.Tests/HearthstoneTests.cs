@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel.Composition;
 using System.Reflection;
 using System.Threading;
 using FenneNia.Domain;
@@ -22,6 +23,7 @@ using FenneNia.Hearthstone.Services;
 using FenneNia.Hearthstone.ViewModels;
 using FenneNia.Hearthstone.ViewModels.Match;
 using FenneNia.Infrastructure.Messaging;
+using FenneNia.ModuleCore;
 using FenneNia.NetCore;
 using FenneNia.NetCore.Events;
 using FenneNia.NetCore.Packet;
@@ -99,6 +101,19 @@ namespace FenneNia.Tests
             return info.Invoke(target, args);
         }
 
+        [Fact]
+        public void ModuleIsExportedAsAGameWithItsUidAndName()
+        {
+            // MEF itself can't scan the type here (its view field is a WPF type); its attributes are what MEF reads.
+            var module = typeof(FenneNia.HearthStone.Module);
+            Assert.Contains(module.GetCustomAttributes(typeof(ExportAttribute), false),
+                a => ((ExportAttribute)a).ContractType == typeof(IGames));
+            var meta = (CustomAttribute)Assert.Single(module.GetCustomAttributes(typeof(CustomAttribute), false));
+            Assert.Equal("48F11F01-78E5-4943-8F34-9FDA64479AB6", meta.Uid);
+            Assert.Equal("炉石传说", meta.DisplayName);
+            Assert.Equal("Hearthstone", meta.NickName);
+        }
+
         // ---- account binding ----
 
         [Fact]
@@ -157,7 +172,6 @@ namespace FenneNia.Tests
         [InlineData(400, 300, 500)]
         public void FreeGoldUpdateIsCappedAtMaxEarnGold(long freeGold, long added, long expected)
         {
-            Me();
             var vm = new GameEnterViewModel(Player(Me()));
             try
             {

@@ -1,6 +1,7 @@
 /*
- * WebBrowser.Source 不是依赖属性，不能绑定；这个附加属性把绑定的地址交给 WebBrowser.Navigate。
+ * WebBrowser.Source 不是依赖属性，不能绑定；这个附加属性把绑定的地址交给 WebBrowser.Source。
  */
+using System;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -25,12 +26,12 @@ namespace FenneNia.Hearthstone.Common
         private static void OnUrlChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var browser = d as WebBrowser;
-            var url = e.NewValue as string;
-            if (browser == null || string.IsNullOrEmpty(url))
+            Uri uri;
+            if (browser == null || !Uri.TryCreate(e.NewValue as string, UriKind.Absolute, out uri))
             {
                 return;
             }
-            browser.Navigate(url);
+            browser.Source = uri;
         }
     }
 }
