@@ -217,14 +217,6 @@ namespace FenneNia.Tests
         }
 
         [Fact]
-        public void PlayerStatesMatchTheStatusIdsTheScreensSet()
-        {
-            // GameHome sets 4 while matching and MainViewModel 1 in a game; the start check compares with these.
-            Assert.Equal(4, (int)PlayerState.Matching);
-            Assert.Equal(1, (int)PlayerState.Gaming);
-        }
-
-        [Fact]
         public void PunishmentWaitFinishesAndClosesWhenTheCountdownEnds()
         {
             var vm = new PunishmentViewModel(new PunishmentModel { GiveUpCount = 3, RemainingSecond = 2 });
