@@ -34,7 +34,7 @@ namespace FenneNia.Domain
         Game_LOL = LOL,
         Game_NBA = 30,
         WeGame = 31,
-        Team = 32,
-        Single = 33
+        Team = LOL,
+        Single = Hearthstone
     }
 }

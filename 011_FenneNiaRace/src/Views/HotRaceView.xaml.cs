@@ -40,6 +40,12 @@ namespace FenneNia.Race.Views
 
     private void ListBox_OnSelectionChanged(object sender, SelectionChangedEventArgs e)
     {
+      // 选中的卡片交给 PlayerSignUpCommand(事件转命令)
+      var vm = this.DataContext as Race.ViewModels.HotRaceViewModel;
+      if (vm != null && e.AddedItems.Count > 0)
+      {
+        vm.PlayerSignUpCommand.Execute(new Infrastructure.MVVM.ExCommandParameter { Parameter = e.AddedItems[0] });
+      }
     }
   }
 }

@@ -19,6 +19,6 @@ namespace FenneNia.NetCore.Packet
     public static class ResponseCode
     {
         public const int Success = 200;
-        public const int RaceGoldNotEnough = 401;
+        public const int RaceGoldNotEnough = 403;
     }
 }
