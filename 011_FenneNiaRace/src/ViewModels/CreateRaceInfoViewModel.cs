@@ -288,9 +288,13 @@ namespace FenneNia.Race.ViewModels
                 return "赛事名称有敏感词，请重新输入！";
             }
 
-            // A null or empty password passes, so the password is optional.
+            // A null or empty password passes, so the password is optional; a given one needs six
+            // digits or more, the rule the sign-up password check applies.
             if (!IsRightFormat(RacePassword))
                 return "赛事密码只能为数字！";
+
+            if (!string.IsNullOrEmpty(RacePassword) && RacePassword.Length < 6)
+                return "赛事密码不足6位，请重新输入！";
 
             // Prize, game and type are not checked.
             if (string.IsNullOrEmpty(CurrentTeamNum))

@@ -161,9 +161,9 @@ namespace FenneNia.Race.ViewModels
             var msg = string.Empty;
             foreach (var item in this.EveryTimeCollection)
             {
-                // A row counts as unset while its RaceDate is exactly the prompt text. The loop
-                // stops at the first such row, and an empty collection passes.
-                if (item.RaceDate == TipsString)
+                // A row counts as unset while its RaceDate is the prompt text or was cleared. The
+                // loop stops at the first such row, and an empty collection passes.
+                if (string.IsNullOrEmpty(item.RaceDate) || item.RaceDate == TipsString)
                 {
                     msg = "任何一轮时间不能为空";
                     break;

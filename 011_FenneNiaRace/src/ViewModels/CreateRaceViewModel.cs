@@ -518,9 +518,6 @@ namespace FenneNia.Race.ViewModels
                         DicRaceType = LstRaceType,
                         DicRaceProject = ConvertGameInfo(gameInfo)
                     };
-                    // Init is called only after the initializer has assigned all the dictionaries.
-                    RaceInfoVm.Init();
-
                     RaceSignupVm = new CreateRaceSignupViewModel
                     {
                         DicWealthSet = LstBonusDistribution,
@@ -530,6 +527,11 @@ namespace FenneNia.Race.ViewModels
                         DicArea = ConvertAreaInfo(areaInfo)
                     };
                     RaceSignupVm.Init();
+
+                    // Init is called only after the initializer has assigned all the dictionaries,
+                    // and after the new RaceSignupVm exists, so the game id it pushes reaches that
+                    // view model and picks its areas.
+                    RaceInfoVm.Init();
 
                     // Rebuilds the steps so each CreateStep points at the new sub view models
                     // instead of the placeholders, and shows the first view again.

@@ -504,7 +504,7 @@ namespace FenneNia.Race.ViewModels
                 // pair below is placed / killed.
                 model.KAD = string.Format("{0} / {1} / {2}", item.champions_killed, item.num_deaths, item.assists);
                 model.GoldEarned = item.gold_earned;
-                model.MinionsKilled = item.AddCupe;
+                model.MinionsKilled = item.minions_killed;
                 model.OutputDamage = item.total_damage_dealt;
                 model.AffordDamage = item.total_damage_taken;
                 model.BroadcastAndAntiEye = string.Format("{0} / {1}", item.ward_placed, item.ward_killed);

@@ -215,7 +215,7 @@ namespace FenneNia.Race.ViewModels
                         RaceDate = intervalType == 1 ? raceTimes.BeginTime : "上轮比赛后" + raceTimes.IntervalTime + "分钟开始"
                     });
                 }
-                RaceDateCollection.ToList().Sort();
+                RaceDateCollection = new ObservableCollection<SetRaceInfoModel>(RaceDateCollection.OrderBy(m => m));
             }));
         }
 
