@@ -19,8 +19,8 @@ namespace FenneNia.Domain
         Init = 10,
         Free = 11,
         Ranking = 12,
-        Direct = 13,
         CreateRoom = 14,
+        Direct = CreateRoom,
 
         CF = 20,
         GameWarFight = 21,
@@ -36,7 +36,7 @@ namespace FenneNia.Domain
         Game_LOL = LOL,
         Game_NBA = 30,
         WeGame = 31,
-        Team = 32,
-        Single = 33
+        Team = LOL,
+        Single = Hearthstone
     }
 }
