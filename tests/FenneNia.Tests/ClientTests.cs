@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using System.Security;
 using System.Threading;
 using FenneNia.Client.Services;
@@ -16,6 +17,8 @@ using FenneNia.Domain.Entity.TvStation;
 using FenneNia.Domain.Models;
 using FenneNia.Infrastructure;
 using FenneNia.Infrastructure.Messaging;
+using FenneNia.NetCore.Events;
+using FenneNia.NetCore.Utils;
 using Xunit;
 
 namespace FenneNia.Tests
@@ -25,10 +28,23 @@ namespace FenneNia.Tests
     /// </summary>
     public class ClientTests
     {
-        static ClientTests()
+        /// <summary>
+        /// Starts the push routing as App.OnStartup does, for one test: other tests deliver their pushes
+        /// themselves, so the routing is detached again at the end (MessagerService has no detach of its own).
+        /// </summary>
+        private static IDisposable RoutePushes()
         {
-            // App.OnStartup starts the push routing once; the tests do the same.
             MessagerService.Start();
+            var handler = (EventHandler<MessageReceivedEventArgs>)Delegate.CreateDelegate(typeof(EventHandler<MessageReceivedEventArgs>),
+                typeof(MessagerService).GetMethod("OnReceivedMsgEventHandler", BindingFlags.NonPublic | BindingFlags.Static));
+            return new Detach(() => SocketClient.Tcp.OnReceivedUnKnowMsgEvent -= handler);
+        }
+
+        private class Detach : IDisposable
+        {
+            private readonly Action _action;
+            public Detach(Action action) { _action = action; }
+            public void Dispose() { _action(); }
         }
 
         private static void WaitFor(Func<bool> condition, int timeoutMs = 2000)
@@ -94,6 +110,7 @@ namespace FenneNia.Tests
         public void PushReachesItsChannelsByCommandId(short commandId, string messengerName, string managerName)
         {
             var me = TestServer.Login("client-push");
+            var routing = RoutePushes();
             var recipient = new object();
             byte[] byMessenger = null, byManager = null;
             Messenger.Default.Register<byte[]>(recipient, messengerName ?? "-", b => byMessenger = b);
@@ -106,6 +123,7 @@ namespace FenneNia.Tests
             }
             finally
             {
+                routing.Dispose();
                 Messenger.Default.Unregister(recipient);
             }
 
@@ -123,6 +141,7 @@ namespace FenneNia.Tests
             var me = TestServer.Login("client-wealth");
             var player = new PlayerModel { Uid = me.Uid };
             var profile = new PlayerProfileViewModel(player);
+            var routing = RoutePushes();
             try
             {
                 TestServer.Server.Push(me.Uid, 15052, new PlayerWealthResp { Uid = me.Uid, NewWealth = 1234 });
@@ -131,6 +150,7 @@ namespace FenneNia.Tests
             }
             finally
             {
+                routing.Dispose();
                 Messenger.Default.Unregister(profile);
             }
 
