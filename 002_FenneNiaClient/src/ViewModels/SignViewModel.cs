@@ -1,9 +1,10 @@
 /*
  * Backs the daily sign-in dialog. On construction it asks the server for the sign page (today's
  * status, the days signed this week and month, and the week's rewards). SignCmd signs today in;
- * a successful reply marks today as signed, takes the month count from the reply and sends "SignSuccessMsg", which
- * the main window's view model turns into Player.IsSignIn. Replies are decoded like every other
- * reply: the header first, then the typed body on code 200, else an RpcError that is shown.
+ * a successful reply marks today as signed, takes the month count from the reply and sends
+ * "SignSuccessMsg", which the main window's view model turns into Player.IsSignIn. Replies are
+ * decoded like every other reply: the header first, then the typed body on code 200, else an
+ * RpcError that is shown.
  */
 using System;
 using System.Collections.Generic;
