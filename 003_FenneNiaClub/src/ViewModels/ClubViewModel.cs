@@ -20,10 +20,8 @@ using FenneNia.Club.Models;
 using FenneNia.Domain;
 using FenneNia.Domain.Entity;
 using FenneNia.Domain.Entity.Club;
-using FenneNia.Domain.Entity.Fight;
 using FenneNia.Domain.Models;
 using FenneNia.Infrastructure;
-using FenneNia.Infrastructure.Interface;
 using FenneNia.Infrastructure.MVVM;
 using FenneNia.Infrastructure.Messaging;
 using FenneNia.NetCore.Packet;
@@ -32,7 +30,6 @@ using FenneNia.Club.Interfaces;
 using FenneNia.Club.Services;
 using FenneNia.Club.Views;
 using FenneNia.UI.Controls;
-using FenneNia.NetCore.Helper;
 using FenneNia.NetCore;
 using FenneNia.Resources;
 
@@ -359,7 +356,7 @@ namespace FenneNia.Club.ViewModels
             set
             {
                 _isDisplayOutLineMember = value;
-                this.OnPropertyChanged(() => DisplayNotice);
+                this.OnPropertyChanged(() => IsDisplayOutLineMember);
             }
         }
         /// <summary>
@@ -1151,7 +1148,7 @@ namespace FenneNia.Club.ViewModels
                 // system message named "战队申请处理" is deleted.
                 if (_player.Uid!=modifyInfo.uid)
                 {
-                    MessageManager.SendMessage("SysDeleteMessageByName", "战队申请处理");
+                    Messenger.Default.Send("战队申请处理", "SysDeleteMessageByName");
                 }
                 if (myCorps != null)
                 {

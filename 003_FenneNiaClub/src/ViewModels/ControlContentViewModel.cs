@@ -95,11 +95,12 @@ namespace FenneNia.Club.ViewModels
 
         /// <summary>
         /// Sends the member-list reload key before it checks for a club. For example, ClubID 42
-        /// gives "ClubMsgChat42". With no club, the key uses whatever ClubID the model holds.
+        /// gives "Club42", the key ClubViewModel uses. With no club, the key uses whatever ClubID
+        /// the model holds.
         /// </summary>
         public void GetViewContenet()
         {
-            Messenger.Default.Send<string>(EnumChatGroupType.ClubMsgChat.ToString() + _playerClubmodel.ClubID, "ReloadMemberListMsg");
+            Messenger.Default.Send<string>(EnumChatGroupType.Club.ToString() + _playerClubmodel.ClubID, "ReloadMemberListMsg");
             // Each call builds a fresh JoinClubViewModel.
             if (string.IsNullOrEmpty(_playerClubmodel.ClubName))
                 this.ContentView = new JoinClubViewModel(_player, this);
@@ -202,13 +203,14 @@ namespace FenneNia.Club.ViewModels
                 var response = new RpcRespone<InviteClubMemberResp>();
                 response.Deserialize(ref bytes);
                 var inviteInfo = response.Body;
-                // Stays 0 when the invite carries no ApplyId. Otherwise int.Parse runs inside the
-                // dispatcher call and throws on non-numeric text.
-                int applyId = 0;
+                // Stays 0 when the invite carries no ApplyId. Otherwise long.Parse runs inside the
+                // dispatcher call and throws on non-numeric text. It travels as a long, the type
+                // InviteResultAciton unboxes.
+                long applyId = 0;
                 Application.Current.Dispatcher.Invoke(() => {
                     if (!string.IsNullOrEmpty(inviteInfo.ApplyId))
                     {
-                        applyId = int.Parse(inviteInfo.ApplyId);
+                        applyId = long.Parse(inviteInfo.ApplyId);
                     }
                     // The applyId and InviteResultAciton travel with the request, so the player's
                     // answer in the message centre comes back to this class.

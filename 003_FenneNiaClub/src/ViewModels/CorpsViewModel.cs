@@ -658,9 +658,8 @@ namespace FenneNia.Club.ViewModels
                             
                         };
                         var corps = corpModel;
-                        // The flag is overwritten on each pass, so after the loop it reflects only
-                        // the last team added. It stays unchanged when the response has no teams.
-                        HaveQuitOperation = int.Parse(corps.CorpsLeaderInfo.Value) != _player.Uid ;  
+                        // The flag is kept per team: only a member who is not its captain can quit.
+                        corps.HaveQuitOperation = int.Parse(corps.CorpsLeaderInfo.Value) != _player.Uid ;  
                         corps.CorpsPeople = item.TeamNumber;
                         MyCorpsList.Add(corps);
                     }
@@ -714,9 +713,8 @@ namespace FenneNia.Club.ViewModels
                             CorpsPeople = item.TeamNumber
                         };
                         var corps = corpModel;
-                        // As in the personal list, each pass overwrites the flag, leaving the
-                        // value computed for the last team.
-                        HaveApplayOperation = int.Parse(corps.CorpsLeaderInfo.Value) != _player.Uid;
+                        // As in the personal list, the flag is kept per team.
+                        corps.HaveApplayOperation = int.Parse(corps.CorpsLeaderInfo.Value) != _player.Uid;
                         CorpsList.Add(corps);
                     }
                 });

@@ -32,7 +32,6 @@ using FenneNia.Infrastructure;
 using FenneNia.Infrastructure.MVVM;
 using FenneNia.Infrastructure.Messaging;
 using System.Windows.Threading;
-using FenneNia.Infrastructure.ResExtManager;
 using LogerHepler = FenneNia.Infrastructure.LogerHepler;
 
 
@@ -851,6 +850,13 @@ namespace FenneNia.Club.ViewModels
 
                         // Preselects the current captain by string match on the stored CaptainId.
                         // If the captain is not among the candidates, SelectLeader becomes null.
+                        // TempLeader holds the same entry, so only a new pick passes the guard
+                        // of ChangeCorpsLeaderInvoke.
+                        tempModel.TempLeader =
+                            tempModel.LeaderList.FirstOrDefault(
+                                r =>
+                                r.Value ==
+                                tempModel.CorpsLeaderInfo.Value);
                         tempModel.SelectLeader =
                             tempModel.LeaderList.FirstOrDefault(
                                 r =>
