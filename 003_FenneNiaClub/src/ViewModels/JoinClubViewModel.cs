@@ -20,7 +20,6 @@ using FenneNia.Infrastructure.MVVM;
 using FenneNia.NetCore.Packet;
 using FenneNia.NetCore.Utils;
 using FenneNia.UI.Controls;
-using FenneNia.UI.ViewModel;
 
 namespace FenneNia.Club.ViewModels
 {
