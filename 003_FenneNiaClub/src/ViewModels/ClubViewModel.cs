@@ -7,6 +7,7 @@
  * screen-wide and per member row, so any role change must rerun both. Assigning SelectModule is
  * what reloads each tab's data.
  */
+using MahApps.Metro.Controls.Dialogs;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
