@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel.Composition;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
@@ -11,6 +12,7 @@ using FenneNia.Domain.Entity.Club;
 using FenneNia.Domain.Entity.Club.Team;
 using FenneNia.Domain.Entity.IM;
 using FenneNia.Domain.Entity.Main;
+using FenneNia.ModuleCore;
 using FenneNia.NetCore.Events;
 using FenneNia.NetCore.Packet;
 using FenneNia.NetCore.Utils;
@@ -38,6 +40,20 @@ namespace FenneNia.Tests
             Assert.Equal(200, reply.Header.Code);
             Assert.Equal((short)code, reply.Header.CommandId);
             return reply.Body;
+        }
+
+        [Fact]
+        public void ModuleIsExportedAsTheClubTabTheHostPreloads()
+        {
+            var module = typeof(ControlContentViewModel).Assembly.GetType("FenneNia.Club.Module");
+            var metadata = module.GetCustomAttribute<CustomAttribute>(false);
+
+            Assert.Contains(module.GetCustomAttributes<ExportAttribute>(false), e => e.ContractType == typeof(ISystem));
+            // MainWindow looks the preloaded view up by this exact string, and the tab by this name.
+            Assert.Equal("256D263A-A16C-43A8-8CF6-F2684783D09B", metadata.Uid);
+            Assert.Equal("俱乐部", metadata.DisplayName);
+            Assert.Equal(0, metadata.Type);
+            Assert.False(string.IsNullOrEmpty(metadata.BackgroundImage));
         }
 
         [Fact]
