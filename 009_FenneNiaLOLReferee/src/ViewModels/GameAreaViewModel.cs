@@ -11,7 +11,6 @@ using FenneNia.Domain.Entity.MessageResp;
 using FenneNia.Domain.Service;
 using FenneNia.Infrastructure.LogerHepler;
 using FenneNia.Infrastructure.MVVM;
-using FenneNia.Infrastructure.TCP;
 using FenneNia.LOLReferee.Models;
 using FenneNia.NetCore.Packet;
 using FenneNia.NetCore.Utils;
@@ -24,6 +23,9 @@ namespace FenneNia.LOLReferee.ViewModels
         {
             SetDefaultCmd = new RelayCommand<object>(SetDefaultInvoke);
             AddAreaCmd = new RelayCommand(AddAreaInvoke);
+            // 加载大区列表与我绑定的大区
+            GetAreasListRequest();
+            GetMyAreasListRequest();
         }
 
         public ICommand SetDefaultCmd { get; set; }
@@ -247,7 +249,7 @@ namespace FenneNia.LOLReferee.ViewModels
                             //UI线程中添加
                             Application.Current.Dispatcher.Invoke(delegate
                             {
-                                AreasList.Add(new AreaModel
+                                MyAreasList.Add(new AreaModel
                                 {
                                     Id = packet.Body.BindId,
                                     AreaNameAndGameNickName = SelectedAreaItem.AreaName + "(" + MyName + ")",
@@ -255,7 +257,7 @@ namespace FenneNia.LOLReferee.ViewModels
                                     GameNickName = MyName
                                 });
                                 //滚动条指向最后一个
-                                ScrollIndex = _areasList.Count - 1;
+                                ScrollIndex = _myAreasList.Count - 1;
                                 //清楚填写的内容
                                 MyName = string.Empty;
                             });
@@ -309,7 +311,7 @@ namespace FenneNia.LOLReferee.ViewModels
                     {
                         Application.Current.Dispatcher.Invoke(delegate
                         {
-                            MyDefaultArea = _areasList.FirstOrDefault(x => x.Id.ToString() == TemporaryId.ToString());
+                            MyDefaultArea = _myAreasList.FirstOrDefault(x => x.Id.ToString() == TemporaryId.ToString());
                             if (MyDefaultArea != null)
                                 MyDefaultArea.IsDefault = false;
                         });

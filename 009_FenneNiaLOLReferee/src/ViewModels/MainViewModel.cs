@@ -14,12 +14,18 @@ namespace FenneNia.LOLReferee.ViewModels
 
         public MainViewModel()
         {
+            Shown = this;
             MessageManager.HandleMessage<string>("ChangeWorkSpace", ChangeWorkSpace);
         }
         #endregion
 
         #region 成员
         #region 属性
+
+        /// <summary>
+        /// 正在显示的主页面（TvGreetings 也响应 "ChangeWorkSpace"，只有显示中的模块切换）
+        /// </summary>
+        internal static MainViewModel Shown { get; set; }
 
         private IWorkSpace _currWorkSpace;
         /// <summary>
@@ -49,6 +55,10 @@ namespace FenneNia.LOLReferee.ViewModels
         /// <param name="name"></param>
         private void ChangeWorkSpace(string name)
         {
+            if (Shown != this)
+            {
+                return;
+            }
             var currWorkSpace = WorkSpaceManager.GetByKey(name);
             if (currWorkSpace == null)
             {

@@ -1,6 +1,6 @@
 /*
- * Backs one card in the list of matches waiting for a referee. Setting RemainingTime starts a
- * one-second System.Threading.Timer. Each tick lowers the value and recolours the countdown on the
+ * Backs one card in the list of matches waiting for a referee. Setting a positive RemainingTime
+ * starts a one-second System.Threading.Timer. Each tick lowers the value and recolours the countdown on the
  * UI thread, and reading it at 0 disposes the timer. Taking over sends a request only while time
  * remains. On success, the order is copied into RefereeData, the card is zeroed, the referee
  * workspace is stopped, the takeover workspace is initialised and the view switches to the
@@ -37,8 +37,8 @@ namespace FenneNia.LOLReferee.ViewModels
         private int _remainingTime;
         private Brush _remainingColor;
         /// <summary>
-        /// Null while no countdown runs. The RemainingTime setter creates it, and the getter
-        /// disposes it.
+        /// Null while no countdown runs. The RemainingTime setter creates it for a positive value,
+        /// and the getter disposes it at 0.
         /// </summary>
         private Timer _matchingTime;
         private List<UserBasicInfo> _redSideUsers;
@@ -106,9 +106,9 @@ namespace FenneNia.LOLReferee.ViewModels
             set
             {
                 SetProperty(ref _remainingTime, value);
-                // Every assignment starts a periodic one-second timer if none exists. For example,
-                // setting 30 starts it, and each tick then lowers the value by 1.
-                if (_matchingTime == null)
+                // A positive value starts a periodic one-second timer if none exists. For example,
+                // setting 30 starts it, and each tick then lowers the value by 1 until 0 stops it.
+                if (_matchingTime == null && value > 0)
                 {
                     _matchingTime = new Timer(CountdownTimer, null, 1000, 1000);
                 }
@@ -179,27 +179,10 @@ namespace FenneNia.LOLReferee.ViewModels
                 RemainingTime = 0;
 
             // The brushes are bound to the view, so they are created through the dispatcher on the
-            // UI thread.
+            // UI thread. Colour bands (CountdownColor): above 8 is white, 1 to 8 is yellow and 0 is red.
             Application.Current.Dispatcher.Invoke(() =>
             {
-                // Colour bands: above 8 is white, 1 to 8 is yellow and 0 is red. For example, 9
-                // shows white, 8 turns yellow and 0 turns red.
-                if (RemainingTime > 8)
-                {
-                    RemainingColor = new SolidColorBrush(Colors.White);
-                }
-                else if (RemainingTime <= 8 && RemainingTime > 0)
-                {
-                    RemainingColor = new SolidColorBrush(Color.FromRgb(241, 233, 70));
-                }
-                else if (RemainingTime == 0)
-                {
-                    RemainingColor = new SolidColorBrush(Colors.Red);
-                    if (_matchingTime == null)
-                    {
-                        _matchingTime = new Timer(CountdownTimer, null, 1000, 1000);
-                    }
-                }
+                RemainingColor = new SolidColorBrush((Color)ColorConverter.ConvertFromString(CountdownColor.FromRemainingTime(RemainingTime)));
             });
         }
 
@@ -220,7 +203,7 @@ namespace FenneNia.LOLReferee.ViewModels
                 packet.Deserialize(ref bytes);
 
                 // A body without MatchResult means the takeover was refused, and the else branch
-                // shows the server's Msg.
+                // shows the server's Msg (none for an empty body).
                 if (packet.Body != null && packet.Body.MatchResult != null)
                 {
                     var orderInfo = packet.Body.MatchResult;
@@ -255,7 +238,7 @@ namespace FenneNia.LOLReferee.ViewModels
                     Application.Current.Dispatcher.Invoke(() =>
                     {
                         RemainingTime = 0;
-                        MetroMessageBox.Show("提示", packet.Body.Msg);
+                        MetroMessageBox.Show("提示", packet.Body?.Msg);
                     });
                 }
             }
@@ -276,6 +259,7 @@ namespace FenneNia.LOLReferee.ViewModels
             RefereeData.Player.RefereeInfo.HistoryCount = info.RefereeResultInfo.HistoryCount;
             RefereeData.LolGameId = info.RefereeResultInfo.LolGameId;
             RefereeData.CurrOrderId = info.RefereeReceiveHistoryId;
+            RefereeData.MatchModelId = info.MatchType;
             RefereeData.MatchResultId = info.MatchResultId;
             RefereeData.RedSideUsers = info.RedSideUsers;
             RefereeData.BlueSideUsers = info.BlueSideUsers;

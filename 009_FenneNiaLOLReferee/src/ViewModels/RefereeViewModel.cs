@@ -15,7 +15,6 @@ using FenneNia.Domain.Entity.MessageResp;
 using FenneNia.Domain.Entity.TvGreetings;
 using FenneNia.Domain.Service;
 using FenneNia.Domain.Entity;
-using FenneNia.Domain.Service.Entity;
 using FenneNia.Infrastructure;
 using FenneNia.Infrastructure.Interfaces;
 using FenneNia.Infrastructure.LogerHepler;
@@ -180,6 +179,8 @@ namespace FenneNia.LOLReferee.ViewModels
                 if (_matchingOrdersList == null)
                 {
                     _matchingOrdersList = new ObservableCollection<MatchingOrderViewModel>();
+                    // 列表增删后即更新是否有订单
+                    _matchingOrdersList.CollectionChanged += (s, e) => HasOrder = _matchingOrdersList.Count > 0;
                 }
                 // 判断是否有订单
                 HasOrder = _matchingOrdersList.Count > 0;
@@ -613,7 +614,8 @@ namespace FenneNia.LOLReferee.ViewModels
                 var rp = new RpcRespone<GetMatchingOrdersResp>();
                 rp.Deserialize(ref bytes);
                 var results = rp.Body.MatchResults;
-                if (results == null)
+                // 已停止接单时，迟到的应答不再加单，也不重启定时器
+                if (results == null || _timer == null)
                 {
                     return;
                 }
@@ -625,13 +627,13 @@ namespace FenneNia.LOLReferee.ViewModels
                         {
                             return;
                         }
-                        MatchingOrdersList.Add(ToMatchingOrder(result));
+                        var order = ToMatchingOrder(result);
+                        if (order != null)
+                        {
+                            MatchingOrdersList.Add(order);
+                        }
                     }
                 });
-                if (_timer == null)
-                {
-                    _timer = new Timer(GetOrdersListTimer, null, 0, PeriodTime);
-                }
             }
             else
             {
@@ -673,13 +675,13 @@ namespace FenneNia.LOLReferee.ViewModels
         /// <returns></returns>
         private MatchingOrderViewModel ToMatchingOrder(MatchingOrderInfo orderInfo)
         {
-            var model = new MatchingOrderViewModel();
-            var matchModel = RefereeData.MatchModels.FirstOrDefault(o => o.Sort == orderInfo.MatchType);
+            // 比赛模型未取到或不匹配时不生成订单
+            var matchModel = RefereeData.MatchModels?.FirstOrDefault(o => o.Sort == orderInfo.MatchType);
             if (matchModel == null)
             {
-                return model;
+                return null;
             }
-            RefereeData.MatchModelId = matchModel.Sort;
+            var model = new MatchingOrderViewModel();
             model.MatchResultId = orderInfo.MatchResultId;
             model.MatchModelId = orderInfo.MatchType;
             model.AreaName = orderInfo.AreaName;

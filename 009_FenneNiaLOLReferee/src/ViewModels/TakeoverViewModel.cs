@@ -22,7 +22,6 @@ using FenneNia.Domain.Entity.LOLReferee;
 using FenneNia.Domain.Entity.MessageModels;
 using FenneNia.Domain.Models;
 using FenneNia.Infrastructure;
-using FenneNia.Infrastructure.CommonModels;
 using FenneNia.Infrastructure.Interfaces;
 using FenneNia.Infrastructure.LogerHepler;
 using FenneNia.Infrastructure.MVVM;
@@ -572,7 +571,7 @@ namespace FenneNia.LOLReferee.ViewModels
                 var refereeViewModel = workSpace as RefereeViewModel;
                 if (refereeViewModel != null)
                 {
-                    RefereeData.Player.RefereeInfo.HistoryCount += 1;
+                    refereeViewModel.HistoryCount += 1;
                     refereeViewModel.StartOrderCmd.Execute(null);
                 }
                 MessageManager.SendMessage("ChangeWorkSpace", "裁判");
