@@ -1,10 +1,12 @@
 /*
- * Wraps two server calls used around order takeover: fetching a referee order by id and creating a
- * channel. Each builds a command model and a request object and hands both, with the caller's
+ * Wraps the server calls used around order takeover: fetching a referee order by id, creating a
+ * channel and listing the referee's history orders. Each builds a command model and a request object and hands both, with the caller's
  * callbacks, to ServiceBase.SendRequest; success delivers raw response bytes that the caller must
  * parse itself.
  */
 using System;
+using FenneNia.Domain;
+using FenneNia.Domain.Entity.LOLReferee;
 using FenneNia.Domain.Entity.TvGreetings;
 using FenneNia.Domain.Service;
 using FenneNia.TvGreetings.Interfaces;
@@ -16,6 +18,8 @@ namespace FenneNia.TvGreetings.Services
         private const string StrGetOrder = "Get Order";
 
         private const string StrCreateChannel = "Create Channel";
+
+        private const string StrGetRefereeOrders = "Get Referee History Orders";
 
         /// <summary>
         /// 获取指定订单
@@ -54,6 +58,24 @@ namespace FenneNia.TvGreetings.Services
             };
 
             var req = new CreateChannelReq { ChannelId = channelId };
+
+            ServiceBase.SendRequest(model, req, onException, onResult);
+        }
+
+        /// <summary>
+        /// 获取裁判历史订单
+        /// </summary>
+        /// <param name="onException">失败回调</param>
+        /// <param name="onResult">成功回调</param>
+        public void GetRefereeOrderList(Action<Exception> onException, Action<byte[]> onResult)
+        {
+            var model = new Domain.Models.CommandModel
+            {
+                Id = CommandType.GetRefereeOrdersCmdId,
+                Name = StrGetRefereeOrders
+            };
+
+            var req = new GetHistoryOrderListReq { GameId = (int)EnumGameType.LOL };
 
             ServiceBase.SendRequest(model, req, onException, onResult);
         }

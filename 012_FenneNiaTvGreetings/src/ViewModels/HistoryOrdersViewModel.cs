@@ -14,7 +14,6 @@ using System.Windows.Input;
 using FenneNia.Domain.Entity;
 using FenneNia.Domain.Entity.LOLReferee;
 using FenneNia.Domain.Entity.MessageModels;
-using FenneNia.Domain.Entity.UserInfo;
 using FenneNia.Infrastructure;
 using FenneNia.Infrastructure.Interfaces;
 using FenneNia.Infrastructure.LogerHepler;
@@ -23,6 +22,7 @@ using FenneNia.NetCore.Packet;
 using FenneNia.NetCore.Utils;
 using FenneNia.TvGreetings.Common;
 using FenneNia.TvGreetings.Models;
+using FenneNia.TvGreetings.Services;
 using HistoryOrderInfo = FenneNia.Domain.Entity.LOLReferee.HistoryOrderInfo;
 
 namespace FenneNia.TvGreetings.ViewModels
@@ -181,6 +181,7 @@ namespace FenneNia.TvGreetings.ViewModels
 
         private void GetRefereeOrdersListInvoke()
         {
+            new OrderService().GetRefereeOrderList(ex => OnExceptionAction(ex.Message), GetRefereeOrdersListAction);
         }
 
         /// <summary>
@@ -213,6 +214,7 @@ namespace FenneNia.TvGreetings.ViewModels
                 Application.Current.Dispatcher.Invoke((() =>
                 {
                     OrdersList.Clear();
+                    _tempOrdersList.Clear();
                     foreach (var order in orders)
                     {
                         var orderModel = ToOrderModel(order);

@@ -14,8 +14,14 @@ namespace FenneNia.TvGreetings.ViewModels
         private IWorkSpace _currWorkSpace;
         public MainViewModel()
         {
+            Shown = this;
             MessageManager.HandleMessage<string>("ChangeWorkSpace", ChangeWorkSpace);
         }
+
+        /// <summary>
+        /// 正在显示的主页面（LOLReferee 也响应 "ChangeWorkSpace"，只有显示中的模块切换）
+        /// </summary>
+        internal static MainViewModel Shown { get; set; }
 
         /// <summary>
         /// 当前界面
@@ -42,6 +48,10 @@ namespace FenneNia.TvGreetings.ViewModels
         /// <param name="name"></param>
         private void ChangeWorkSpace(string name)
         {
+            if (Shown != this)
+            {
+                return;
+            }
             var o = WorkSpaceManager.GetByKey(name);
             // A name with no cached instance builds a new view model. The records name yields
             // HistoryOrdersViewModel, and every other name, including the takeover constant, falls

@@ -44,8 +44,8 @@ namespace FenneNia.TvGreetings.ViewModels
         private Brush _remainingColor;
 
         /// <summary>
-        /// Periodic System.Threading.Timer created by the RemainingTime setter and disposed by its
-        /// getter; its callbacks run on thread-pool threads, not the UI thread.
+        /// Periodic System.Threading.Timer created by the RemainingTime setter for a positive value
+        /// and disposed by its getter at zero; its callbacks run on thread-pool threads, not the UI thread.
         /// </summary>
         private Timer _matchingTime;
 
@@ -116,9 +116,9 @@ namespace FenneNia.TvGreetings.ViewModels
             set
             {
                 SetProperty(ref _remainingTime, value);
-                // Any assignment, including zero, starts a one-second periodic timer if none
-                // exists; the first tick comes one second later.
-                if (_matchingTime == null)
+                // A positive value starts a one-second periodic timer if none exists; the first
+                // tick comes one second later, and the countdown stops at zero.
+                if (_matchingTime == null && value > 0)
                 {
                     _matchingTime = new Timer(CountdownTimer, null, 1000, 1000);
                 }
@@ -201,8 +201,7 @@ namespace FenneNia.TvGreetings.ViewModels
 
         private void CountdownTimer(object obj)
         {
-            // The decrement reads and then writes the property, so it passes through both the
-            // getter's disposal check and the setter's timer start.
+            // The decrement reads and then writes the property; the read at zero disposes the timer.
             RemainingTime -= 1;
 
             // Clamping keeps the shown value from going below zero; e.g. a tick at 0 gives -1,
@@ -215,26 +214,8 @@ namespace FenneNia.TvGreetings.ViewModels
             Application.Current.Dispatcher.Invoke(() =>
             {
                 // Above 8 seconds the countdown is white, from 1 to 8 it uses the custom RGB
-                // brush, and at 0 it is red; e.g. 9 is white and 8 switches to the custom brush.
-                if (RemainingTime > 8)
-                {
-                    RemainingColor =
-                        new SolidColorBrush(Colors.White);
-                }
-                else if (RemainingTime <= 8 && RemainingTime > 0)
-                {
-                    RemainingColor =
-                        new SolidColorBrush(Color.FromRgb(0xF1, 0xE9, 0x46));
-                }
-                else if (RemainingTime == 0)
-                {
-                    RemainingColor =
-                        new SolidColorBrush(Colors.Red);
-                    if (_matchingTime == null)
-                    {
-                        _matchingTime = new Timer(CountdownTimer, null, 1000, 1000);
-                    }
-                }
+                // brush, and at 0 it is red (CountdownColor); e.g. 9 is white and 8 switches.
+                RemainingColor = new SolidColorBrush((Color)ColorConverter.ConvertFromString(CountdownColor.FromRemainingTime(RemainingTime)));
             });
         }
 
