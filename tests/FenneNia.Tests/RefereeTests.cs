@@ -9,6 +9,7 @@ using FenneNia.Domain.Entity.IM;
 using FenneNia.Domain.Entity.LOL;
 using FenneNia.Domain.Entity.LOLReferee;
 using FenneNia.Domain.Entity.Main;
+using FenneNia.Domain.Entity.MessageModels;
 using FenneNia.Domain.Entity.MessageReq;
 using FenneNia.Domain.Entity.MessageResp;
 using FenneNia.Domain.Entity.TvGreetings;
@@ -19,6 +20,7 @@ using FenneNia.LOLReferee.Services;
 using FenneNia.NetCore.Events;
 using FenneNia.NetCore.Packet;
 using FenneNia.NetCore.Utils;
+using FenneNia.Resources;
 using Xunit;
 using Lol = FenneNia.LOLReferee;
 using Tv = FenneNia.TvGreetings;
@@ -90,6 +92,20 @@ namespace FenneNia.Tests
             var reply = Decode<TakeoverMatchingOrderResp>(bytes).Body;
             Assert.Null(reply.MatchResult);
             Assert.Null(reply.Msg);
+        }
+
+        [Fact]
+        public void TeamDetailsShowBlueAsTeam1AndRedAsTeam2WithAvatars()
+        {
+            var blue = new List<UserBasicInfo> { new UserBasicInfo { UserId = 1, AvatarId = 3 } };
+            var red = new List<UserBasicInfo> { new UserBasicInfo { UserId = 2, AvatarId = 4 }, new UserBasicInfo { UserId = 5, AvatarId = 1 } };
+
+            // MatchingOrderView opens the details with the card's blue side first.
+            var vm = new Lol.ViewModels.TeamDetailsViewModel(blue, red);
+
+            Assert.Equal(blue, vm.Team1Members);
+            Assert.Equal(red, vm.Team2Members);
+            Assert.Equal(PlayerAvatarConverter.GetAvatarByAvatarId(4), red[0].Avatars);
         }
 
         [Fact]
