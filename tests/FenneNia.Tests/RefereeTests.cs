@@ -259,6 +259,24 @@ namespace FenneNia.Tests
             Assert.Equal((int)EnumGameType.LOL, Decode<GetGameBindInfoReq>(mine).Body.GameId);
         }
 
+        [Theory]
+        [InlineData(false, "", "请选择大区")]
+        [InlineData(false, "Faker", "请选择大区")]
+        [InlineData(true, "", "请输入角色名称")]
+        public void BindingNeedsARegionAndARoleName(bool regionChosen, string name, string message)
+        {
+            TestServer.Login("referee");
+            var vm = new Lol.ViewModels.GameAreaViewModel { MyName = name };
+            if (regionChosen)
+            {
+                vm.SelectedAreaItem = new Lol.Models.AreaModel { RegionId = 5, AreaName = "华东" };
+            }
+
+            vm.AddAreaCmd.Execute(null);
+
+            Assert.Equal(message, vm.ResDescription);
+        }
+
         [Fact]
         public void ChangeWorkSpaceSwitchesOnlyThePartOnScreen()
         {
