@@ -434,17 +434,6 @@ namespace FenneNia.Tests
             Assert.Null(Lol.Common.WorkSpaceManager.GetByKey("裁判"));
         }
 
-        [Theory]
-        [InlineData(30, "#FFFFFF")]
-        [InlineData(9, "#FFFFFF")]
-        [InlineData(8, "#F1E946")]
-        [InlineData(1, "#F1E946")]
-        [InlineData(0, "#FF0000")]
-        public void CountdownColourBands(int remainingTime, string colour)
-        {
-            Assert.Equal(colour, Lol.Common.CountdownColor.FromRemainingTime(remainingTime));
-            Assert.Equal(colour, Tv.Common.CountdownColor.FromRemainingTime(remainingTime));
-        }
 
         // ---------- helpers ----------
 

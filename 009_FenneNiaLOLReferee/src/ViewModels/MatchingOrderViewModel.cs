@@ -179,10 +179,23 @@ namespace FenneNia.LOLReferee.ViewModels
                 RemainingTime = 0;
 
             // The brushes are bound to the view, so they are created through the dispatcher on the
-            // UI thread. Colour bands (CountdownColor): above 8 is white, 1 to 8 is yellow and 0 is red.
+            // UI thread.
             Application.Current.Dispatcher.Invoke(() =>
             {
-                RemainingColor = new SolidColorBrush((Color)ColorConverter.ConvertFromString(CountdownColor.FromRemainingTime(RemainingTime)));
+                // Colour bands: above 8 is white, 1 to 8 is yellow and 0 is red. For example, 9
+                // shows white, 8 turns yellow and 0 turns red.
+                if (RemainingTime > 8)
+                {
+                    RemainingColor = new SolidColorBrush(Colors.White);
+                }
+                else if (RemainingTime <= 8 && RemainingTime > 0)
+                {
+                    RemainingColor = new SolidColorBrush(Color.FromRgb(241, 233, 70));
+                }
+                else if (RemainingTime == 0)
+                {
+                    RemainingColor = new SolidColorBrush(Colors.Red);
+                }
             });
         }
 

@@ -214,8 +214,22 @@ namespace FenneNia.TvGreetings.ViewModels
             Application.Current.Dispatcher.Invoke(() =>
             {
                 // Above 8 seconds the countdown is white, from 1 to 8 it uses the custom RGB
-                // brush, and at 0 it is red (CountdownColor); e.g. 9 is white and 8 switches.
-                RemainingColor = new SolidColorBrush((Color)ColorConverter.ConvertFromString(CountdownColor.FromRemainingTime(RemainingTime)));
+                // brush, and at 0 it is red; e.g. 9 is white and 8 switches to the custom brush.
+                if (RemainingTime > 8)
+                {
+                    RemainingColor =
+                        new SolidColorBrush(Colors.White);
+                }
+                else if (RemainingTime <= 8 && RemainingTime > 0)
+                {
+                    RemainingColor =
+                        new SolidColorBrush(Color.FromRgb(0xF1, 0xE9, 0x46));
+                }
+                else if (RemainingTime == 0)
+                {
+                    RemainingColor =
+                        new SolidColorBrush(Colors.Red);
+                }
             });
         }
 
