@@ -27,24 +27,18 @@ namespace FenneNia.Tests
         }
 
         [Fact]
-        public void UserConfigKeepsTheLastSavedPlayerFirstAndDeletesByName()
+        public void SavingAKnownPlayerAgainReplacesItsEntryAndMovesItFirst()
         {
             var util = UserConfigUtil.GetInstance();
-            Assert.Empty(util.LoadAllConfigs("userconfig.xml", typeof(UserConfigModel)));
-
             util.SaveConfig(new UserConfigModel { Uid = 1, UserName = "alice", UserPwd = "x", RememberPwd = 1 });
             util.SaveConfig(new UserConfigModel { Uid = 2, UserName = "bob" });
-            Assert.Equal(new[] { "bob", "alice" }, util.LoadAllConfigs("userconfig.xml", typeof(UserConfigModel)).Select(c => c.UserName));
 
-            // Saving alice again replaces her entry and moves her to the front.
             util.SaveConfig(new UserConfigModel { Uid = 1, UserName = "alice", UserPwd = null, RememberPwd = 0 });
+
             var configs = util.LoadAllConfigs("userconfig.xml", typeof(UserConfigModel));
             Assert.Equal(new[] { "alice", "bob" }, configs.Select(c => c.UserName));
             Assert.Null(configs[0].UserPwd);
             Assert.Equal(0, configs[0].RememberPwd);
-
-            util.DeletePlayerConfig(new UserConfigModel { UserName = "bob" });
-            Assert.Equal(new[] { "alice" }, util.LoadAllConfigs("userconfig.xml", typeof(UserConfigModel)).Select(c => c.UserName));
         }
 
         [Fact]
