@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using System.Security;
 using System.Threading;
@@ -74,6 +75,26 @@ namespace FenneNia.Tests
             Assert.Equal(message, vm.ResultDescription);
             Assert.True(vm.IsShowResult);
             Assert.False(vm.IsLogging);
+        }
+
+        [Fact]
+        public void UpdateCheckAsksUpdateWebWithTheVersionAndReads302()
+        {
+            var server = TestServer.Server; // updateWeb (the test config) is the stand-in's HTTP address
+            var checking = new List<bool>();
+            var recipient = new object();
+            Messenger.Default.Register<bool>(recipient, "CheckVersionMessage", checking.Add);
+            try
+            {
+                var reply = new LoginViewModel().GetUpdaterInfo("1.0.0.0").Result;
+
+                Assert.Equal(302, reply.Code);
+                Assert.Equal(new[] { true }, checking);
+            }
+            finally
+            {
+                Messenger.Default.Unregister(recipient);
+            }
         }
 
         [Fact]

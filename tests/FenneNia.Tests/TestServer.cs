@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Threading.Tasks;
 using FenneNia.Domain.Entity.Main;
 using FenneNia.Domain.Service;
@@ -19,7 +20,7 @@ namespace FenneNia.Tests
 
         private static GameServer.GameServer StartServer()
         {
-            var server = new GameServer.GameServer(0, 0);
+            var server = new GameServer.GameServer(0, new Uri(ConfigurationManager.AppSettings["updateWeb"]).Port);
             server.Start();
             return server;
         }
