@@ -53,12 +53,31 @@ namespace FenneNia.Tests
             return reply.Task.Result;
         }
 
+        /// <summary>
+        /// Runs one service call to a command the stand-in echoes: the reply must be 200 for that command id;
+        /// returns its body decoded as T (the request's own type reads back the values sent).
+        /// </summary>
+        public static T Echo<T>(short commandId, Action<Action<Exception>, Action<byte[]>> send) where T : IMessage
+        {
+            var reply = Call<T>(send);
+            Assert.Equal(200, reply.Header.Code);
+            Assert.Equal(commandId, reply.Header.CommandId);
+            return reply.Body;
+        }
+
+        /// <summary>
+        /// Decodes a whole packet (a reply or a push) as the view models do.
+        /// </summary>
+        public static RpcRespone<T> Decode<T>(byte[] packet) where T : IMessage
+        {
+            var respone = new RpcRespone<T>();
+            respone.Deserialize(ref packet);
+            return respone;
+        }
+
         public static RpcRespone<T> Call<T>(Action<Action<Exception>, Action<byte[]>> send) where T : IMessage
         {
-            var bytes = Call(send);
-            var respone = new RpcRespone<T>();
-            respone.Deserialize(ref bytes);
-            return respone;
+            return Decode<T>(Call(send));
         }
     }
 }
