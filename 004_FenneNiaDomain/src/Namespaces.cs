@@ -1,13 +1,14 @@
-// Namespaces that the parts import but take nothing from.
-namespace FenneNia.Domain.ViewModels.Base { }
-namespace FenneNia.Domain.Properties { }
-namespace FenneNia.Domain.Common.Service { }
-namespace FenneNia.Domain.Service.Entity { }
-namespace FenneNia.Domain.Models.UserCenter { }
-namespace FenneNia.Domain.Entity.Gift { }
-namespace FenneNia.Domain.Entity.Fight { }
-namespace FenneNia.Domain.Entity.EnumActions { }
-namespace FenneNia.Domain.Entity.User { }
-namespace FenneNia.Domain.Entity.UserInfo { }
-namespace FenneNia.Domain.Entity.MessageRsp { }
-namespace FenneNia.Domain.Entity.Queue { }
+// Namespaces that the parts import but take nothing from. A namespace exists in a referenced assembly only
+// through a type, so each holds one internal marker type.
+namespace FenneNia.Domain.ViewModels.Base { internal static class NamespaceMarker { } }
+namespace FenneNia.Domain.Properties { internal static class NamespaceMarker { } }
+namespace FenneNia.Domain.Common.Service { internal static class NamespaceMarker { } }
+namespace FenneNia.Domain.Service.Entity { internal static class NamespaceMarker { } }
+namespace FenneNia.Domain.Models.UserCenter { internal static class NamespaceMarker { } }
+namespace FenneNia.Domain.Entity.Gift { internal static class NamespaceMarker { } }
+namespace FenneNia.Domain.Entity.Fight { internal static class NamespaceMarker { } }
+namespace FenneNia.Domain.Entity.EnumActions { internal static class NamespaceMarker { } }
+namespace FenneNia.Domain.Entity.User { internal static class NamespaceMarker { } }
+namespace FenneNia.Domain.Entity.UserInfo { internal static class NamespaceMarker { } }
+namespace FenneNia.Domain.Entity.MessageRsp { internal static class NamespaceMarker { } }
+namespace FenneNia.Domain.Entity.Queue { internal static class NamespaceMarker { } }

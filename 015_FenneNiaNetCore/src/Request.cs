@@ -11,7 +11,6 @@ namespace FenneNia.NetCore
             byte[] data, Action<Exception> onException, Action<byte[]> onResult)
         {
             RequestId = requestId;
-            ConnectionId = connectionId;
             Name = name;
             Time = time;
             NeedResponse = needResponse;
@@ -22,7 +21,6 @@ namespace FenneNia.NetCore
         }
 
         public int RequestId { get; }
-        public long ConnectionId { get; }
         public string Name { get; }
         public DateTime Time { get; }
         public bool NeedResponse { get; }

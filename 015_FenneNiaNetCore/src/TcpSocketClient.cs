@@ -99,7 +99,11 @@ namespace FenneNia.NetCore
 
         private HandleResult OnCloseHandler(TcpClient sender, int errorCode)
         {
-            FailAll(id => new IOException("Connection closed: " + id));
+            foreach (var id in _pending.Keys.ToList())
+            {
+                if (_pending.TryRemove(id, out var request))
+                    request.OnException?.Invoke(new IOException("Connection closed: " + request.Name));
+            }
             OnSocketCloseEvent?.Invoke(this, new SocketCloseEventArgs { IsInitiative = IsInitiative, ErrorCode = errorCode });
             return HandleResult.Ok;
         }
@@ -111,15 +115,6 @@ namespace FenneNia.NetCore
             {
                 if (_pending.TryRemove(request.RequestId, out _))
                     request.OnException?.Invoke(new TimeoutException(request.Name));
-            }
-        }
-
-        private void FailAll(Func<string, Exception> error)
-        {
-            foreach (var id in _pending.Keys.ToList())
-            {
-                if (_pending.TryRemove(id, out var request))
-                    request.OnException?.Invoke(error(request.Name));
             }
         }
     }
