@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using System.Security;
 using System.Threading;
 using FenneNia.Client.Services;
 using FenneNia.Config.Models;
@@ -55,20 +54,12 @@ namespace FenneNia.Tests
             Assert.True(condition());
         }
 
-        private static SecureString Secure(string text)
-        {
-            var secure = new SecureString();
-            foreach (var c in text)
-                secure.AppendChar(c);
-            return secure;
-        }
-
         [Theory]
         [InlineData("", "secret", "用户名不能为空！")]
         [InlineData("client-bob", "", "密码不能为空！")]
         public void LoginWithAnEmptyNameOrPasswordShowsItsMessage(string name, string password, string message)
         {
-            var vm = new LoginViewModel { UserAccount = name, UserPassword = Secure(password) };
+            var vm = new LoginViewModel { UserAccount = name, UserPassword = password.ToSecureString() };
 
             vm.LoginCmd.Execute(null);
 
@@ -149,9 +140,7 @@ namespace FenneNia.Tests
             }
 
             var packet = messengerName != null ? byMessenger : byManager;
-            var header = new FenneNia.NetCore.Packet.RpcRespone<PlayerWealthResp>();
-            header.Deserialize(ref packet);
-            Assert.Equal(commandId, header.Header.CommandId);
+            Assert.Equal(commandId, TestServer.Decode<PlayerWealthResp>(packet).Header.CommandId);
             if (messengerName == null)
                 Assert.Null(byMessenger);
         }
@@ -185,14 +174,11 @@ namespace FenneNia.Tests
             TestServer.Login("client-gold");
             var service = new ChangeGoldService();
 
-            var ratio = TestServer.Call<GetConvertRatioReq>((onEx, onRes) => service.GetConvertRatioArgs(onEx, onRes));
-            var convert = TestServer.Call<CovertRatioReq>((onEx, onRes) => service.ConvertRatioArgs(100, 1100, onEx, onRes));
+            TestServer.Echo<GetConvertRatioReq>(111, (onEx, onRes) => service.GetConvertRatioArgs(onEx, onRes));
+            var convert = TestServer.Echo<CovertRatioReq>(112, (onEx, onRes) => service.ConvertRatioArgs(100, 1100, onEx, onRes));
 
-            Assert.Equal(111, ratio.Header.CommandId);
-            Assert.Equal(200, ratio.Header.Code);
-            Assert.Equal(112, convert.Header.CommandId);
-            Assert.Equal(100, convert.Body.Diamond);
-            Assert.Equal(1100, convert.Body.Gold);
+            Assert.Equal(100, convert.Diamond);
+            Assert.Equal(1100, convert.Gold);
         }
 
         [Fact]
@@ -200,18 +186,15 @@ namespace FenneNia.Tests
         {
             var me = TestServer.Login("client-setting");
 
-            var invite = TestServer.Call<ChangePlayerInviteReq>((onEx, onRes) => new PlayerSettingService().IsAcceptPlayerInvite(me.Uid, 1, onEx, onRes));
-            var reception = TestServer.Call<ReceptionStatusReq>((onEx, onRes) => new PlayerSettingService().IsAcceptReception(1, onEx, onRes));
-            var referee = TestServer.Call<SetRefereeConfigReq>((onEx, onRes) => new RefereeService().SetRefereeConfigReq("http://127.0.0.1/live", EnumRefereeType.TvReferee, onEx, onRes));
+            var invite = TestServer.Echo<ChangePlayerInviteReq>(87, (onEx, onRes) => new PlayerSettingService().IsAcceptPlayerInvite(me.Uid, 1, onEx, onRes));
+            var reception = TestServer.Echo<ReceptionStatusReq>(97, (onEx, onRes) => new PlayerSettingService().IsAcceptReception(1, onEx, onRes));
+            var referee = TestServer.Echo<SetRefereeConfigReq>(43, (onEx, onRes) => new RefereeService().SetRefereeConfigReq("http://127.0.0.1/live", EnumRefereeType.TvReferee, onEx, onRes));
 
-            Assert.Equal(87, invite.Header.CommandId);
-            Assert.Equal(me.Uid, invite.Body.UserId);
-            Assert.Equal(1, invite.Body.InviteGame);
-            Assert.Equal(97, reception.Header.CommandId);
-            Assert.Equal(1, reception.Body.AcceptReception);
-            Assert.Equal(43, referee.Header.CommandId);
-            Assert.Equal("http://127.0.0.1/live", referee.Body.Content);
-            Assert.Equal((int)EnumRefereeType.TvReferee, referee.Body.Type);
+            Assert.Equal(me.Uid, invite.UserId);
+            Assert.Equal(1, invite.InviteGame);
+            Assert.Equal(1, reception.AcceptReception);
+            Assert.Equal("http://127.0.0.1/live", referee.Content);
+            Assert.Equal((int)EnumRefereeType.TvReferee, referee.Type);
         }
 
         [Fact]
@@ -220,13 +203,11 @@ namespace FenneNia.Tests
             var me = TestServer.Login("client-reception");
             var service = new TvGreetingService();
 
-            var ask = TestServer.Call<UserWaitReceptionReq>((onEx, onRes) => service.ReleaseReception(me.Uid, onEx, onRes));
-            var cancel = TestServer.Call<UserCancelReceptionReq>((onEx, onRes) => service.UserCancelRefereeRequest(me.Uid, onEx, onRes));
+            var ask = TestServer.Echo<UserWaitReceptionReq>(200, (onEx, onRes) => service.ReleaseReception(me.Uid, onEx, onRes));
+            var cancel = TestServer.Echo<UserCancelReceptionReq>(203, (onEx, onRes) => service.UserCancelRefereeRequest(me.Uid, onEx, onRes));
 
-            Assert.Equal(200, ask.Header.CommandId);
-            Assert.Equal(me.Uid, ask.Body.UserId);
-            Assert.Equal(203, cancel.Header.CommandId);
-            Assert.Equal(me.Uid, cancel.Body.UserId);
+            Assert.Equal(me.Uid, ask.UserId);
+            Assert.Equal(me.Uid, cancel.UserId);
         }
 
         [Fact]
@@ -234,10 +215,7 @@ namespace FenneNia.Tests
         {
             TestServer.Login("client-tv");
 
-            var reply = TestServer.Call<ChangeTvAddressReq>((onEx, onRes) => new TvService().ChangeTvAddressRatioArgs(onEx, onRes));
-
-            Assert.Equal(116, reply.Header.CommandId);
-            Assert.Equal(200, reply.Header.Code);
+            TestServer.Echo<ChangeTvAddressReq>(116, (onEx, onRes) => new TvService().ChangeTvAddressRatioArgs(onEx, onRes));
         }
 
         [Theory]
@@ -265,10 +243,8 @@ namespace FenneNia.Tests
             var main = new MainWindowViewModel(player);
             try
             {
-                var page = TestServer.Call<GetSignPageReq>((onEx, onRes) => new SignService().GetSignPage(0, onEx, onRes));
-                var sign = TestServer.Call<UserSignWeekReq>((onEx, onRes) => new SignService().UserSignWeek(0, onEx, onRes));
-                Assert.Equal(132, page.Header.CommandId);
-                Assert.Equal(133, sign.Header.CommandId);
+                TestServer.Echo<GetSignPageReq>(132, (onEx, onRes) => new SignService().GetSignPage(0, onEx, onRes));
+                TestServer.Echo<UserSignWeekReq>(133, (onEx, onRes) => new SignService().UserSignWeek(0, onEx, onRes));
 
                 var vm = new SignViewModel();
                 vm.SignCmd.Execute(null);

@@ -16,6 +16,7 @@ using System.Windows.Threading;
 using ICSharpCode.SharpZipLib.Zip;
 using Microsoft.Win32;
 using FenneNia.Updater.Util;
+using FenneNia.Infrastructure.MVVM;
 using LogerHepler = FenneNia.Infrastructure.LogerHepler;
 
 namespace FenneNia.Updater.ViewModels

@@ -36,8 +36,6 @@ namespace FenneNia.UI.Controls
     /// </summary>
     public enum MetroMessageBoxResult
     {
-        None = 0,
-
         OK = 1,
         Yes = OK,
         OkYes = OK,
