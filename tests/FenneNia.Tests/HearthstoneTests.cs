@@ -24,9 +24,7 @@ using FenneNia.Hearthstone.ViewModels;
 using FenneNia.Hearthstone.ViewModels.Match;
 using FenneNia.Infrastructure.Messaging;
 using FenneNia.ModuleCore;
-using FenneNia.NetCore;
 using FenneNia.NetCore.Events;
-using FenneNia.NetCore.Packet;
 using FenneNia.NetCore.Utils;
 using MatchSuccessResp = FenneNia.Domain.Entity.Hearthstone.MatchSuccessResp;
 using Xunit;
@@ -52,15 +50,6 @@ namespace FenneNia.Tests
             return new PlayerModel { Uid = (int)me.Uid, UserName = me.UserName, GameType = EnumGameType.Direct };
         }
 
-        /// <summary>The echoed request, checked for the command id, decoded as the request type.</summary>
-        private static T Echo<T>(short commandId, Action<Action<Exception>, Action<byte[]>> send) where T : IMessage
-        {
-            var reply = TestServer.Call<T>(send);
-            Assert.Equal(200, reply.Header.Code);
-            Assert.Equal(commandId, reply.Header.CommandId);
-            return reply.Body;
-        }
-
         /// <summary>A push from the stand-in, as the packet the client receives.</summary>
         private static byte[] Push(long uid, short commandId, object body)
         {
@@ -68,10 +57,7 @@ namespace FenneNia.Tests
             var got = new ManualResetEventSlim();
             EventHandler<MessageReceivedEventArgs> onPush = (s, e) =>
             {
-                var bytes = e.Bytes;
-                var header = new RpcRespone<RpcError>();
-                header.Deserialize(ref bytes);
-                if (header.Header.CommandId != commandId) return;
+                if (TestServer.Decode<RpcError>(e.Bytes).Header.CommandId != commandId) return;
                 packet = e.Bytes;
                 got.Set();
             };
@@ -86,13 +72,6 @@ namespace FenneNia.Tests
                 SocketClient.Tcp.OnReceivedUnKnowMsgEvent -= onPush;
             }
             return packet;
-        }
-
-        private static T Decode<T>(byte[] packet) where T : IMessage
-        {
-            var respone = new RpcRespone<T>();
-            respone.Deserialize(ref packet);
-            return respone.Body;
         }
 
         private static object Invoke(object target, string method, params object[] args)
@@ -122,15 +101,15 @@ namespace FenneNia.Tests
             Me();
             var service = new RelaAccountService();
 
-            var load = Echo<GetGameBindInfoReq>(10, (onEx, onRes) => service.GetBindAccountReq(onEx, onRes));
+            var load = TestServer.Echo<GetGameBindInfoReq>(10, (onEx, onRes) => service.GetBindAccountReq(onEx, onRes));
             Assert.Equal(2, load.GameId);
 
-            var bind = Echo<BindGameAccountInfoArgsReq>(9, (onEx, onRes) => service.BindingAccountReq("Mage#9854", onEx, onRes));
+            var bind = TestServer.Echo<BindGameAccountInfoArgsReq>(9, (onEx, onRes) => service.BindingAccountReq("Mage#9854", onEx, onRes));
             Assert.Equal(2, bind.GameId);
             Assert.Equal(0, bind.RegionId);
             Assert.Equal("Mage#9854", bind.NickName);
 
-            var unbind = Echo<UnBindGameAccountReq>(93, (onEx, onRes) => service.UnbounAccountReq(77, onEx, onRes));
+            var unbind = TestServer.Echo<UnBindGameAccountReq>(93, (onEx, onRes) => service.UnbounAccountReq(77, onEx, onRes));
             Assert.Equal(2, unbind.GameId);
             Assert.Equal(77, unbind.AccountId);
         }
@@ -162,7 +141,7 @@ namespace FenneNia.Tests
         public void MatchListAsksCommand22ForHearthstone()
         {
             Me();
-            var req = Echo<GetMatchModelListArgsReq>(22, (onEx, onRes) => new GameEnterService().GetMatchModelList(0, onEx, onRes));
+            var req = TestServer.Echo<GetMatchModelListArgsReq>(22, (onEx, onRes) => new GameEnterService().GetMatchModelList(0, onEx, onRes));
             Assert.Equal((int)EnumGameType.Hearthstone, req.GameId);
             Assert.Equal(0, req.Version);
         }
@@ -201,18 +180,18 @@ namespace FenneNia.Tests
             Me();
             var service = new MatchFlowService();
 
-            var start = Echo<StartMatchArgsReq>(14, (onEx, onRes) => service.StartMatchReq(3, onEx, onRes));
+            var start = TestServer.Echo<StartMatchArgsReq>(14, (onEx, onRes) => service.StartMatchReq(3, onEx, onRes));
             Assert.Equal(2, start.GameId);
             Assert.Equal(3, start.BetGold);
 
-            var cancel = Echo<StartMatchArgsReq>(15, (onEx, onRes) => service.CancelMatchReq(onEx, onRes));
+            var cancel = TestServer.Echo<StartMatchArgsReq>(15, (onEx, onRes) => service.CancelMatchReq(onEx, onRes));
             Assert.Equal(2, cancel.GameId);
 
-            var ready = Echo<ConfirmReadyArgsReq>(16, (onEx, onRes) => service.ConfirmReadyReq(MatchId, onEx, onRes));
+            var ready = TestServer.Echo<ConfirmReadyArgsReq>(16, (onEx, onRes) => service.ConfirmReadyReq(MatchId, onEx, onRes));
             Assert.Equal(MatchId, ready.MatchId);
             Assert.Equal((int)UserAppStatus.InMatChing, ready.Status);
 
-            var found = Echo<StartMatchArgsReq>(15033, (onEx, onRes) => service.MatchSuccessedReq(onEx, onRes));
+            var found = TestServer.Echo<StartMatchArgsReq>(15033, (onEx, onRes) => service.MatchSuccessedReq(onEx, onRes));
             Assert.Equal(2, found.GameId);
         }
 
@@ -243,7 +222,7 @@ namespace FenneNia.Tests
                 RedSideUser = new UserBasicInfo { UserId = 99, UserName = "other", GameNickName = "Rogue#5678" }
             });
 
-            var body = Decode<MatchSuccessResp>(packet);
+            var body = TestServer.Decode<MatchSuccessResp>(packet).Body;
             var blue = new PlayerProfileViewModel(body.BlueSideUser).PlayerProfile;
             var red = new PlayerProfileViewModel(body.RedSideUser).PlayerProfile;
 
@@ -253,7 +232,7 @@ namespace FenneNia.Tests
             Assert.Equal("other", red.PlayerName);
             Assert.Equal("Rogue#5678", red.BindingName);
             // All-readied push (15021): the view model acts on a 200 header.
-            Assert.Equal(200, new RpcResponeHeader(Push(me.Uid, 15021, new RpcError())).Code);
+            Assert.Equal(200, TestServer.Decode<RpcError>(Push(me.Uid, 15021, new RpcError())).Header.Code);
         }
 
         // ---- matched game ----
@@ -265,7 +244,7 @@ namespace FenneNia.Tests
         public void ReportResultSendsCommand69(int result)
         {
             Me();
-            var req = Echo<GameResultReq>(69, (onEx, onRes) => new GamePlayingService().PostGameResultReq(MatchId, result, onEx, onRes));
+            var req = TestServer.Echo<GameResultReq>(69, (onEx, onRes) => new GamePlayingService().PostGameResultReq(MatchId, result, onEx, onRes));
             Assert.Equal(2, req.GameId);
             Assert.Equal(MatchId, req.MatchId);
             Assert.Equal(result, req.GameResult);
@@ -283,11 +262,11 @@ namespace FenneNia.Tests
             var vm = new DirectPlayingViewModel(Player(me));
             try
             {
-                var body = Decode<GameResultResp>(Push(me.Uid, 15034, new GameResultResp
+                var body = TestServer.Decode<GameResultResp>(Push(me.Uid, 15034, new GameResultResp
                 {
                     IsValid = true, GameScore = score, IsGameOver = over, IsTied = tied,
                     Winner = winnerIsMe == 1 ? me.Uid : 99, Loser = winnerIsMe == 1 ? 99 : me.Uid
-                }));
+                })).Body;
 
                 var parts = (string[])Invoke(vm, "GetGameScore", body);
                 Assert.Equal(blue, parts[0]);
@@ -306,31 +285,31 @@ namespace FenneNia.Tests
             var me = Me();
             var service = new GamePlayingService();
 
-            var giveUp = Echo<ReportGameOverArgsReq>(17, (onEx, onRes) => service.StopGameReq(MatchId, onEx, onRes));
+            var giveUp = TestServer.Echo<ReportGameOverArgsReq>(17, (onEx, onRes) => service.StopGameReq(MatchId, onEx, onRes));
             Assert.Equal(MatchId, giveUp.MatchId);
 
-            var cancel = Echo<CancelGameReq>(115, (onEx, onRes) => service.CancelGameReq(MatchId, 1, onEx, onRes));
+            var cancel = TestServer.Echo<CancelGameReq>(115, (onEx, onRes) => service.CancelGameReq(MatchId, 1, onEx, onRes));
             Assert.Equal(MatchId, cancel.MatchId);
             Assert.Equal(1, cancel.Status);
 
             // The opponent's answer (15036) and the game-over notice (15035).
-            var answer = Decode<CancelGameResp>(Push(me.Uid, 15036, new CancelGameResp { From = 99, Sender = me.Uid, Status = 1 }));
+            var answer = TestServer.Decode<CancelGameResp>(Push(me.Uid, 15036, new CancelGameResp { From = 99, Sender = me.Uid, Status = 1 })).Body;
             Assert.Equal(me.Uid, answer.Sender);
             Assert.Equal(1, answer.Status);
-            Assert.Equal(200, new RpcResponeHeader(Push(me.Uid, 15035, new RpcError())).Code);
+            Assert.Equal(200, TestServer.Decode<RpcError>(Push(me.Uid, 15035, new RpcError())).Header.Code);
         }
 
         [Fact]
         public void ChatSendsCommand49AndArrivesAsPush15001()
         {
             var me = Me();
-            var req = Echo<RefereeMessageReq>(49, (onEx, onRes) => new GamePlayingService().SendMessageReq(MatchId, 3, "gg", onEx, onRes));
+            var req = TestServer.Echo<RefereeMessageReq>(49, (onEx, onRes) => new GamePlayingService().SendMessageReq(MatchId, 3, "gg", onEx, onRes));
             Assert.Equal((int)EnumGameType.Hearthstone, req.GameId);
             Assert.Equal(MatchId, req.MatchId);
             Assert.Equal(3, req.Side);
             Assert.Equal("gg", req.Text);
 
-            var recv = Decode<RecvMessage>(Push(me.Uid, 15001, new RecvMessage { From = 99, Text = "wp", MsgType = 3 }));
+            var recv = TestServer.Decode<RecvMessage>(Push(me.Uid, 15001, new RecvMessage { From = 99, Text = "wp", MsgType = 3 })).Body;
             Assert.Equal(99, recv.From);
             Assert.Equal("wp", recv.Text);
             Assert.Equal(3, recv.MsgType);
@@ -344,12 +323,12 @@ namespace FenneNia.Tests
             Me();
             var service = new EnterRoomService();
 
-            var create = Echo<CreateRoomReq>(100, (onEx, onRes) => service.CreateRoomReq(false, EnumPlayerType.AI, onEx, onRes));
+            var create = TestServer.Echo<CreateRoomReq>(100, (onEx, onRes) => service.CreateRoomReq(false, EnumPlayerType.AI, onEx, onRes));
             Assert.Equal(2, create.GameId);
             Assert.False(create.IsTeam);
             Assert.Equal((int)EnumPlayerType.AI, create.Type);
 
-            var join = Echo<JoinRoomReq>(101, (onEx, onRes) => service.JoinRoomReq("1001", string.Empty, false, EnumPlayerType.AI, onEx, onRes));
+            var join = TestServer.Echo<JoinRoomReq>(101, (onEx, onRes) => service.JoinRoomReq("1001", string.Empty, false, EnumPlayerType.AI, onEx, onRes));
             Assert.Equal("1001", join.RoomName);
             Assert.Equal(string.Empty, join.Pwd);
         }
@@ -361,21 +340,21 @@ namespace FenneNia.Tests
         {
             Me();
             var service = new GamePlayingService();
-            var ready = Echo<ReadyRoomReq>(106, (onEx, onRes) => service.ReadGameReq(status, onEx, onRes));
+            var ready = TestServer.Echo<ReadyRoomReq>(106, (onEx, onRes) => service.ReadGameReq(status, onEx, onRes));
             Assert.Equal(status, ready.Status);
-            Assert.Equal(2, Echo<StartRoomMatchReq>(107, (onEx, onRes) => service.BeginGameReq(onEx, onRes)).GameId);
+            Assert.Equal(2, TestServer.Echo<StartRoomMatchReq>(107, (onEx, onRes) => service.BeginGameReq(onEx, onRes)).GameId);
         }
 
         [Fact]
         public void OptionsSendCommand110AndPush15028Decodes()
         {
             var me = Me();
-            var options = Echo<SetRoomOptionsReq>(110, (onEx, onRes) => new OptionsSettingService().SetOptionsReq(0, 5000, 3, onEx, onRes));
+            var options = TestServer.Echo<SetRoomOptionsReq>(110, (onEx, onRes) => new OptionsSettingService().SetOptionsReq(0, 5000, 3, onEx, onRes));
             Assert.Equal(0, options.BetMode);
             Assert.Equal(5000, options.BetGold);
             Assert.Equal(3, options.BoCount);
 
-            var changed = Decode<RoomOptionsChangeResp>(Push(me.Uid, 15028, new RoomOptionsChangeResp { RoomName = "r1", NewBetGold = 10000, BotCount = 3 }));
+            var changed = TestServer.Decode<RoomOptionsChangeResp>(Push(me.Uid, 15028, new RoomOptionsChangeResp { RoomName = "r1", NewBetGold = 10000, BotCount = 3 })).Body;
             Assert.Equal(10000, changed.NewBetGold);
             Assert.Equal(3, changed.BotCount);
         }
@@ -494,7 +473,7 @@ namespace FenneNia.Tests
             Me();
             Assert.Equal(6, TestServer.Call<GetBuddyListReq>((onEx, onRes) => ImService.GetBuddiesListRequest(onEx, onRes)).Header.CommandId);
 
-            var invite = Echo<InviteJoinTeamReq>(102, (onEx, onRes) => new InviteJoinService().InviteJoinRoomReq(42, string.Empty, onEx, onRes));
+            var invite = TestServer.Echo<InviteJoinTeamReq>(102, (onEx, onRes) => new InviteJoinService().InviteJoinRoomReq(42, string.Empty, onEx, onRes));
             Assert.Equal(2, invite.GameId);
             Assert.Equal(42, invite.TargetUid);
             Assert.Equal(string.Empty, invite.UserName);
@@ -504,17 +483,17 @@ namespace FenneNia.Tests
         public void InvitePush15016IsAcceptedWithCommand103()
         {
             var me = Me();
-            var push = Decode<InviteJoinTeamResp>(Push(me.Uid, 15016, new InviteJoinTeamResp
+            var push = TestServer.Decode<InviteJoinTeamResp>(Push(me.Uid, 15016, new InviteJoinTeamResp
             {
                 FromUid = 99, FromUserName = "other", TargetUid = me.Uid, GameId = 2, RoomName = "r9",
                 NotifyType = (int)EnumNotifyJoinType.COMMON
-            }));
+            })).Body;
             var invite = new InviteJoinModel();
             invite.ToInviteJoinModel(push);
             Assert.Equal(EnumNotifyJoinType.COMMON, invite.NotifyType);
             Assert.Equal("other", invite.FromPlayerName);
 
-            var accept = Echo<AcceptInviteJoinRoomReq>(103, (onEx, onRes) =>
+            var accept = TestServer.Echo<AcceptInviteJoinRoomReq>(103, (onEx, onRes) =>
                 new InviteJoinService().AcceptInviteJoinRoomReq(invite.FromUid, invite.RoomName, onEx, onRes));
             Assert.Equal(99, accept.FromUid);
             Assert.Equal("r9", accept.RoomName);
@@ -533,10 +512,10 @@ namespace FenneNia.Tests
 
                 // 15012 someone joins: the seat comes from the team type.
                 var join = new NotifyJoinModel();
-                join.ToJoinGameModel(Decode<NotifyJoinTeamResp>(Push(me.Uid, 15012, new NotifyJoinTeamResp
+                join.ToJoinGameModel(TestServer.Decode<NotifyJoinTeamResp>(Push(me.Uid, 15012, new NotifyJoinTeamResp
                 {
                     RoomName = "r1", TeamType = 2, UserBasicInfo = new UserBasicInfo { UserId = 12, UserName = "red" }
-                })));
+                })).Body);
                 Assert.Equal(EnumTeamType.RIGHT, join.EnumTeamType);
                 Assert.Equal(12, join.JoinPlayerProfile.Uid);
 
@@ -546,14 +525,14 @@ namespace FenneNia.Tests
                 Assert.Equal(0, vm.RedMoney);
 
                 // 15032 ready, 15014 exit, 15031 destroy, 15007 match start.
-                var ready = Decode<UserReadyResp>(Push(me.Uid, 15032, new UserReadyResp { RoomName = "r1", Uid = me.Uid, Status = true }));
+                var ready = TestServer.Decode<UserReadyResp>(Push(me.Uid, 15032, new UserReadyResp { RoomName = "r1", Uid = me.Uid, Status = true })).Body;
                 Assert.Equal(me.Uid, ready.Uid);
                 Assert.True(ready.Status);
-                var exit = Decode<NotifyExitTeamResp>(Push(me.Uid, 15014, new NotifyExitTeamResp { RoomName = "r1", ExitUid = 99 }));
+                var exit = TestServer.Decode<NotifyExitTeamResp>(Push(me.Uid, 15014, new NotifyExitTeamResp { RoomName = "r1", ExitUid = 99 })).Body;
                 Assert.Equal(99, exit.ExitUid);
-                var destroy = Decode<DestroyRoomResp>(Push(me.Uid, 15031, new DestroyRoomResp { RoomName = "r1", Reason = "超时" }));
+                var destroy = TestServer.Decode<DestroyRoomResp>(Push(me.Uid, 15031, new DestroyRoomResp { RoomName = "r1", Reason = "超时" })).Body;
                 Assert.Equal("超时", destroy.Reason);
-                var created = Decode<NotifyRoomCreatedResp>(Push(me.Uid, 15007, new NotifyRoomCreatedResp { NotifyType = 1, MatchId = MatchId }));
+                var created = TestServer.Decode<NotifyRoomCreatedResp>(Push(me.Uid, 15007, new NotifyRoomCreatedResp { NotifyType = 1, MatchId = MatchId })).Body;
                 Assert.Equal(MatchId, created.MatchId);
                 // A player in a direct room (GameType Direct) passes the match-start check, which accepts CreateRoom.
                 Assert.Equal(EnumGameType.CreateRoom, EnumGameType.Direct);
@@ -568,7 +547,7 @@ namespace FenneNia.Tests
         public void ExitRoomSendsCommand104()
         {
             Me();
-            Assert.Equal(2, Echo<ExitRoomReq>(104, (onEx, onRes) => new GamePlayingService().ExitRoomReq(onEx, onRes)).GameId);
+            Assert.Equal(2, TestServer.Echo<ExitRoomReq>(104, (onEx, onRes) => new GamePlayingService().ExitRoomReq(onEx, onRes)).GameId);
         }
 
         [Fact]
@@ -586,7 +565,7 @@ namespace FenneNia.Tests
             };
             var packet = TestServer.Call((onEx, onRes) => ServiceBase.SendRequest(
                 new CommandModel { Id = (short)EnumCommandId.AskAllRewardGift, Name = "Reward Gift Config" }, config, onEx, onRes));
-            Assert.Equal(113, new RpcResponeHeader(packet).CommandId);
+            Assert.Equal(113, TestServer.Decode<RpcError>(packet).Header.CommandId);
 
             Invoke(vm, "GetRewardGiftConfigResp", packet);
 
@@ -595,20 +574,10 @@ namespace FenneNia.Tests
             Assert.Equal("http://127.0.0.1/gifts/rose.png", gift.Photo);
             Assert.Equal(new List<int> { 1, 10 }, vm.NumberCollection);
 
-            var reward = Echo<RewardGiftReq>(114, (onEx, onRes) => RewardService.SendRewardGiftReq(MatchId, gift.Id, 10, 2, onEx, onRes));
+            var reward = TestServer.Echo<RewardGiftReq>(114, (onEx, onRes) => RewardService.SendRewardGiftReq(MatchId, gift.Id, 10, 2, onEx, onRes));
             Assert.Equal(MatchId, reward.MatchId);
             Assert.Equal(7, reward.GiftId);
             Assert.Equal(10, reward.GiftNumber);
-        }
-
-        /// <summary>The header of a packet, read as the view models read it.</summary>
-        private class RpcResponeHeader : RespHeader
-        {
-            public RpcResponeHeader(byte[] packet)
-            {
-                var header = BytesReader.ReadBuffer(ref packet, 4, 18);
-                Deserialize(ref header);
-            }
         }
     }
 }

@@ -47,14 +47,9 @@ namespace FenneNia.Tests
         /// (4, 18), Code 200, then RpcRespone&lt;T&gt; over the whole packet.</summary>
         private static RpcRespone<T> Send<T>(short commandId, Action<Action<byte[]>> send) where T : IMessage
         {
-            var bytes = TestServer.Call((onEx, onRes) => send(onRes));
-            var headerBytes = BytesReader.ReadBuffer(ref bytes, 4, 18);
-            var header = new RespHeader();
-            header.Deserialize(ref headerBytes);
-            Assert.Equal(200, header.Code);
-            Assert.Equal(commandId, header.CommandId);
-            var packet = new RpcRespone<T>();
-            packet.Deserialize(ref bytes);
+            var packet = TestServer.Call<T>((onEx, onRes) => send(onRes));
+            Assert.Equal(200, packet.Header.Code);
+            Assert.Equal(commandId, packet.Header.CommandId);
             return packet;
         }
 
@@ -70,11 +65,7 @@ namespace FenneNia.Tests
             var got = new ManualResetEventSlim();
             EventHandler<MessageReceivedEventArgs> onPush = (s, e) =>
             {
-                var b = e.Bytes;
-                var h = BytesReader.ReadBuffer(ref b, 4, 18);
-                var header = new RespHeader();
-                header.Deserialize(ref h);
-                if (header.CommandId != commandId) return;
+                if (TestServer.Decode<RpcError>(e.Bytes).Header.CommandId != commandId) return;
                 received = e.Bytes;
                 got.Set();
             };
@@ -88,14 +79,9 @@ namespace FenneNia.Tests
             {
                 SocketClient.Tcp.OnReceivedUnKnowMsgEvent -= onPush;
             }
-            var bytes = received;
-            var headerBytes = BytesReader.ReadBuffer(ref bytes, 4, 18);
-            var respHeader = new RespHeader();
-            respHeader.Deserialize(ref headerBytes);
-            Assert.Equal(200, respHeader.Code);
-            Assert.Equal(0, respHeader.RequestId);
-            var packet = new RpcRespone<T>();
-            packet.Deserialize(ref bytes);
+            var packet = TestServer.Decode<T>(received);
+            Assert.Equal(200, packet.Header.Code);
+            Assert.Equal(0, packet.Header.RequestId);
             return packet;
         }
 
@@ -313,9 +299,7 @@ namespace FenneNia.Tests
         public void CancelMatchSendsTheCancelBodyAsCommand15()
         {
             Login("lol-cancel");
-            var bytes = TestServer.Call((onEx, onRes) => new ReadyGoService().CancelMatch(onRes));
-            var packet = new RpcRespone<JObjectMessage>();
-            packet.Deserialize(ref bytes);
+            var packet = TestServer.Call<JObjectMessage>((onEx, onRes) => new ReadyGoService().CancelMatch(onRes));
             Assert.Equal(15, packet.Header.CommandId);
             Assert.Equal(1, (int)packet.Body.Extra["GameId"]);
             Assert.False(packet.Body.Extra.ContainsKey("BetGold")); // the start-match body carried BetGold

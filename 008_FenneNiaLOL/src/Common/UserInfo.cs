@@ -140,11 +140,8 @@ namespace FenneNia.LOL.Common
         [Flags]
         public enum FileMapAccess : uint
         {
-            FileMapCopy = 0x0001,
-            FileMapWrite = 0x0002,
             FileMapRead = 0x0004,
-            FileMapAllAccess = 0x000F001F,
-            FileMapExecute = 0x0020
+            FileMapAllAccess = 0x000F001F
         }
 
         [DllImport("kernel32.dll", SetLastError = true, CharSet = CharSet.Unicode)]
