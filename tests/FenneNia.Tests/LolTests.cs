@@ -43,8 +43,8 @@ namespace FenneNia.Tests
             return me.Uid;
         }
 
-        /// <summary>Runs one LOL service call and decodes its reply like the view-model callbacks: header slice
-        /// (4, 18), Code 200, then RpcRespone&lt;T&gt; over the whole packet.</summary>
+        /// <summary>Runs one LOL service call (onResult only) and checks the reply's Code 200 and command id, as
+        /// TestServer.Echo does, keeping the header for the Uid check.</summary>
         private static RpcRespone<T> Send<T>(short commandId, Action<Action<byte[]>> send) where T : IMessage
         {
             var packet = TestServer.Call<T>((onEx, onRes) => send(onRes));
