@@ -53,10 +53,8 @@ namespace FenneNia.Tests
         public void HotRacesAreAskedWithCommand70()
         {
             Login("race-hot");
-            var reply = TestServer.Call<GetHotRaceReq>((onEx, onRes) => new HotRaceService().GetHotRaceList(onEx, onRes));
-            Assert.Equal(200, reply.Header.Code);
-            Assert.Equal(70, reply.Header.CommandId);
-            Assert.NotNull(reply.Body);
+            var req = TestServer.Echo<GetHotRaceReq>(70, (onEx, onRes) => new HotRaceService().GetHotRaceList(onEx, onRes));
+            Assert.NotNull(req);
         }
 
         [Fact]
@@ -267,15 +265,11 @@ namespace FenneNia.Tests
             }
 
             // Decoded as MainViewModel's two handlers decode them.
-            var invalidBytes = pushes.Single(p => Header(p).CommandId == 15050);
-            var invalid = new RpcRespone<NotifyRaceInvalidResp>();
-            invalid.Deserialize(ref invalidBytes);
+            var invalid = TestServer.Decode<NotifyRaceInvalidResp>(pushes.Single(p => Header(p).CommandId == 15050));
             Assert.Equal(200, invalid.Header.Code);
             Assert.Equal("赛事已失效", invalid.Body.Msg);
 
-            var contestBytes = pushes.Single(p => Header(p).CommandId == 15051);
-            var contest = new RpcRespone<NotifyRaceContestResp>();
-            contest.Deserialize(ref contestBytes);
+            var contest = TestServer.Decode<NotifyRaceContestResp>(pushes.Single(p => Header(p).CommandId == 15051));
             Assert.Equal("报名成功", contest.Body.Msg);
         }
 

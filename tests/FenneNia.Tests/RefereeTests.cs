@@ -45,9 +45,9 @@ namespace FenneNia.Tests
             var header = HeaderOf(bytes);
             Assert.Equal(200, header.Code);
             Assert.Equal(CommandType.GetMatchOrdersCmdId, header.CommandId);
-            var reply = Decode<GetMatchingOrdersResp>(bytes);
+            var reply = TestServer.Decode<GetMatchingOrdersResp>(bytes);
             Assert.Null(reply.Body.MatchResults); // the view model adds no card for an empty reply
-            var req = Decode<GetMatchingOrdersReq>(bytes).Body;
+            var req = TestServer.Decode<GetMatchingOrdersReq>(bytes).Body;
             Assert.Equal((int)EnumGameType.LOL, req.GameId);
             Assert.Equal(2, req.Count);
             Assert.Equal(1, req.MatchRandomType);
@@ -62,10 +62,10 @@ namespace FenneNia.Tests
             var bytes = TestServer.Call((onEx, onRes) => GameService.GetMatchModelList(EnumGameType.DaTing, 0, onEx, onRes));
 
             Assert.Equal(CommandType.GetMatchModelList, HeaderOf(bytes).CommandId);
-            var req = Decode<GetMatchModelListArgsReq>(bytes).Body;
+            var req = TestServer.Decode<GetMatchModelListArgsReq>(bytes).Body;
             Assert.Equal((int)EnumGameType.DaTing, req.GameId);
             Assert.Equal(0, req.Version);
-            Assert.NotNull(Decode<GetMatchModelListArgsResp>(bytes).Body);
+            Assert.NotNull(TestServer.Decode<GetMatchModelListArgsResp>(bytes).Body);
         }
 
         [Fact]
@@ -75,8 +75,8 @@ namespace FenneNia.Tests
             var bytes = TestServer.Call((onEx, onRes) => CommonRefereeService.GetCompereInfomation(me.Uid, onEx, onRes));
 
             Assert.Equal(CommandType.GetCompereInfoCmdId, HeaderOf(bytes).CommandId);
-            Assert.Equal(me.Uid, Decode<GetCompereInfoReq>(bytes).Body.UserId);
-            Assert.Null(Decode<CompereInfomations>(bytes).Body.CompereInfomation); // nothing to show
+            Assert.Equal(me.Uid, TestServer.Decode<GetCompereInfoReq>(bytes).Body.UserId);
+            Assert.Null(TestServer.Decode<CompereInfomations>(bytes).Body.CompereInfomation); // nothing to show
         }
 
         [Fact]
@@ -86,10 +86,10 @@ namespace FenneNia.Tests
             var bytes = TestServer.Call((onEx, onRes) => new MatchingOrderService().TakeoverMatchingOrder("match-7", onEx, onRes));
 
             Assert.Equal(CommandType.TakeoverOrderCmdId, HeaderOf(bytes).CommandId);
-            var req = Decode<TakeoverMatchingOrderReq>(bytes).Body;
+            var req = TestServer.Decode<TakeoverMatchingOrderReq>(bytes).Body;
             Assert.Equal("match-7", req.MatchId);
             Assert.Equal((int)EnumGameType.LOL, req.GameId);
-            var reply = Decode<TakeoverMatchingOrderResp>(bytes).Body;
+            var reply = TestServer.Decode<TakeoverMatchingOrderResp>(bytes).Body;
             Assert.Null(reply.MatchResult);
             Assert.Null(reply.Msg);
         }
@@ -115,7 +115,7 @@ namespace FenneNia.Tests
             var push = Pushed(() => TestServer.Server.Push(me.Uid, 15001, new RecvMessage { From = 42, To = me.Uid, Text = "gg", MsgType = 8 }));
 
             // TakeoverViewModel.RecvChatMsgAction reads the whole packet with no header check.
-            var message = Decode<RecvMessage>(push);
+            var message = TestServer.Decode<RecvMessage>(push);
             Assert.Equal(15001, message.Header.CommandId);
             Assert.Equal(42, message.Body.From);
             Assert.Equal("gg", message.Body.Text);
@@ -133,7 +133,7 @@ namespace FenneNia.Tests
 
             Assert.Equal(ErrorCode.SUCCESS, TakeoverHeaderOf(bytes).Code);
             Assert.Equal(CommandType.RefereeSendMessageCmdId, HeaderOf(bytes).CommandId);
-            var req = Decode<RefereeMessageReq>(bytes).Body;
+            var req = TestServer.Decode<RefereeMessageReq>(bytes).Body;
             Assert.Equal((int)EnumGameType.LOL, req.GameId);
             Assert.Equal("match-7", req.MatchId);
             Assert.Equal(side, req.Side);
@@ -151,7 +151,7 @@ namespace FenneNia.Tests
             }));
 
             Assert.Equal(ErrorCode.SUCCESS, TakeoverHeaderOf(push).Code);
-            var gift = Decode<RewardMsgReq>(push).Body;
+            var gift = TestServer.Decode<RewardMsgReq>(push).Body;
             Assert.Equal(0, gift.Type);
             Assert.Equal(me.Uid, gift.Uid);
             Assert.Equal(500, gift.OneselfCountGold);
@@ -166,7 +166,7 @@ namespace FenneNia.Tests
 
             Assert.Equal(ErrorCode.SUCCESS, TakeoverHeaderOf(bytes).Code);
             Assert.Equal(CommandType.TakeoverCompletedCmdId, HeaderOf(bytes).CommandId);
-            var req = Decode<OrderCompletedReq>(bytes).Body;
+            var req = TestServer.Decode<OrderCompletedReq>(bytes).Body;
             Assert.Equal(88, req.HistoryId);
             Assert.Equal("match-7", req.MatchId);
             Assert.Equal((int)EnumGameType.LOL, req.GameId);
@@ -180,7 +180,7 @@ namespace FenneNia.Tests
 
             Assert.Equal(CommandType.GetRefereeConfigCmdId, HeaderOf(bytes).CommandId);
             Assert.Equal("{}", System.Text.Encoding.UTF8.GetString(bytes, 22, bytes.Length - 22));
-            Assert.Null(Decode<GetRefereeSettingResp>(bytes).Body.Url);
+            Assert.Null(TestServer.Decode<GetRefereeSettingResp>(bytes).Body.Url);
         }
 
         [Theory]
@@ -189,11 +189,8 @@ namespace FenneNia.Tests
         public void LiveUrlIsSavedWithTheChosenType(int type)
         {
             TestServer.Login("referee");
-            var bytes = TestServer.Call((onEx, onRes) => new SettingService().SetRefereeConfigReq("http://127.0.0.1/live", type, onEx, onRes));
-
-            Assert.Equal(200, HeaderOf(bytes).Code);
-            Assert.Equal(CommandType.SetRefereeConfigCmdId, HeaderOf(bytes).CommandId);
-            var req = Decode<SetRefereeConfigReq>(bytes).Body;
+            var req = TestServer.Echo<SetRefereeConfigReq>(CommandType.SetRefereeConfigCmdId,
+                (onEx, onRes) => new SettingService().SetRefereeConfigReq("http://127.0.0.1/live", type, onEx, onRes));
             Assert.Equal("http://127.0.0.1/live", req.Content);
             Assert.Equal(type, req.Type);
         }
@@ -205,8 +202,8 @@ namespace FenneNia.Tests
             var bytes = TestServer.Call((onEx, onRes) => new HistoryOrdersService().GetRefreeOrderList(onEx, onRes));
 
             Assert.Equal(CommandType.GetRefereeOrdersCmdId, HeaderOf(bytes).CommandId);
-            Assert.Equal((int)EnumGameType.LOL, Decode<GetHistoryOrderListReq>(bytes).Body.GameId);
-            Assert.Empty(Decode<GetHistoryOrderListResp>(bytes).Body.Histories);
+            Assert.Equal((int)EnumGameType.LOL, TestServer.Decode<GetHistoryOrderListReq>(bytes).Body.GameId);
+            Assert.Empty(TestServer.Decode<GetHistoryOrderListResp>(bytes).Body.Histories);
         }
 
         [Fact]
@@ -216,7 +213,7 @@ namespace FenneNia.Tests
             var bytes = TestServer.Call((onEx, onRes) => new MatchingOrderService().CreateRoom(onRes, false, 1, onEx));
 
             Assert.Equal(CommandType.CreateRoom, HeaderOf(bytes).CommandId);
-            var req = Decode<CreateRoomReq>(bytes).Body;
+            var req = TestServer.Decode<CreateRoomReq>(bytes).Body;
             Assert.False(req.IsTeam);
             Assert.Equal(1, req.Type);
             Assert.Equal((int)EnumGameType.LOL, req.GameId);
@@ -229,7 +226,7 @@ namespace FenneNia.Tests
             var bytes = TestServer.Call((onEx, onRes) => new MatchingOrderService().JoinRoom(onRes, "10086", "", false, 1, onEx));
 
             Assert.Equal(CommandType.JoinRoom, HeaderOf(bytes).CommandId);
-            var req = Decode<JoinRoomReq>(bytes).Body;
+            var req = TestServer.Decode<JoinRoomReq>(bytes).Body;
             Assert.Equal("10086", req.RoomName);
             Assert.Equal("", req.Pwd);
             Assert.False(req.IsTeam);
@@ -243,20 +240,20 @@ namespace FenneNia.Tests
             TestServer.Login("referee");
             var bind = TestServer.Call((onEx, onRes) => GameService.BindingMyGameAccount(EnumGameType.LOL, 5, "Faker", onEx, onRes));
             Assert.Equal(CommandType.BindGameAccount, HeaderOf(bind).CommandId);
-            var bindReq = Decode<BindGameAccountInfoArgsReq>(bind).Body;
+            var bindReq = TestServer.Decode<BindGameAccountInfoArgsReq>(bind).Body;
             Assert.Equal((int)EnumGameType.LOL, bindReq.GameId);
             Assert.Equal(5, bindReq.RegionId);
             Assert.Equal("Faker", bindReq.NickName);
 
             var def = TestServer.Call((onEx, onRes) => GameService.SetDefaultGameAccount(EnumGameType.LOL, 77, onEx, onRes));
             Assert.Equal(CommandType.SetDefaultGameAccount, HeaderOf(def).CommandId);
-            Assert.Equal(77, Decode<SetDefaultBindAccountArgsReq>(def).Body.BindId);
+            Assert.Equal(77, TestServer.Decode<SetDefaultBindAccountArgsReq>(def).Body.BindId);
 
             // GameAreaViewModel loads both lists first: the regions (11) and my bound accounts (10).
             Assert.Equal(CommandType.GetRegionList, HeaderOf(TestServer.Call(GameService.GetAreasList)).CommandId);
             var mine = TestServer.Call((onEx, onRes) => GameService.GetMyAreasList(EnumGameType.LOL, onEx, onRes));
             Assert.Equal(CommandType.GetGameBindInfo, HeaderOf(mine).CommandId);
-            Assert.Equal((int)EnumGameType.LOL, Decode<GetGameBindInfoReq>(mine).Body.GameId);
+            Assert.Equal((int)EnumGameType.LOL, TestServer.Decode<GetGameBindInfoReq>(mine).Body.GameId);
         }
 
         [Theory]
@@ -315,12 +312,12 @@ namespace FenneNia.Tests
             var bytes = TestServer.Call((onEx, onRes) => new Tv.Services.ReceptionService().GetReceptionOrders((int)EnumGameType.LOL, 3, 1, 0, onEx, onRes));
 
             Assert.Equal(CommandType.GetMatchOrdersCmdId, HeaderOf(bytes).CommandId);
-            var req = Decode<GetReceptionOrderReq>(bytes).Body;
+            var req = TestServer.Decode<GetReceptionOrderReq>(bytes).Body;
             Assert.Equal((long)EnumGameType.LOL, req.GameId);
             Assert.Equal(3, req.Count);
             Assert.Equal(1, req.MatchRandomType);
             Assert.Equal(0, req.UrlType);
-            Assert.Null(Decode<GetReceptionOrderResp>(bytes).Body.RefereeReceiveInfoList); // no card added
+            Assert.Null(TestServer.Decode<GetReceptionOrderResp>(bytes).Body.RefereeReceiveInfoList); // no card added
         }
 
         [Fact]
@@ -330,8 +327,8 @@ namespace FenneNia.Tests
             var bytes = TestServer.Call((onEx, onRes) => new Tv.Services.OrderService().GetOrder(1234, onEx, onRes));
 
             Assert.Equal(CommandType.RefereeManagerOrderCmdId, HeaderOf(bytes).CommandId);
-            Assert.Equal(1234, Decode<RefereeManagerOrderReq>(bytes).Body.OrderId);
-            Assert.Null(Decode<RefereeManagerOrderResp>(bytes).Body.RefereeReceiveInfo); // "接管失败！"
+            Assert.Equal(1234, TestServer.Decode<RefereeManagerOrderReq>(bytes).Body.OrderId);
+            Assert.Null(TestServer.Decode<RefereeManagerOrderResp>(bytes).Body.RefereeReceiveInfo); // "接管失败！"
         }
 
         [Fact]
@@ -341,7 +338,7 @@ namespace FenneNia.Tests
             var bytes = TestServer.Call((onEx, onRes) => new Tv.Services.OrderService().GetRefereeOrderList(onEx, onRes));
 
             Assert.Equal(CommandType.GetRefereeOrdersCmdId, HeaderOf(bytes).CommandId);
-            Assert.Equal((int)EnumGameType.LOL, Decode<GetHistoryOrderListReq>(bytes).Body.GameId);
+            Assert.Equal((int)EnumGameType.LOL, TestServer.Decode<GetHistoryOrderListReq>(bytes).Body.GameId);
         }
 
         [Fact]
@@ -351,7 +348,7 @@ namespace FenneNia.Tests
             var bytes = TestServer.Call((onEx, onRes) => new Tv.Services.OrderService().CreateChannel(9001, onEx, onRes));
 
             Assert.Equal(CommandType.CreateChannelCmdId, HeaderOf(bytes).CommandId);
-            Assert.Equal(9001, Decode<CreateChannelReq>(bytes).Body.ChannelId);
+            Assert.Equal(9001, TestServer.Decode<CreateChannelReq>(bytes).Body.ChannelId);
         }
 
         // ---------- rules ----------
@@ -463,13 +460,6 @@ namespace FenneNia.Tests
             var header = new RespHeader();
             header.Deserialize(ref validHeadBuffer);
             return header;
-        }
-
-        private static RpcRespone<T> Decode<T>(byte[] bytes) where T : IMessage
-        {
-            var respone = new RpcRespone<T>();
-            respone.Deserialize(ref bytes);
-            return respone;
         }
 
         private static object ToOrderModel(object vm, HistoryOrderInfo info)

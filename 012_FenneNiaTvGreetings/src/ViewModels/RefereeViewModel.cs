@@ -58,15 +58,13 @@ namespace FenneNia.TvGreetings.ViewModels
             ShowOrdersViewCmd = new RelayCommand(ShowOrdersViewInvoke);
             StartOrStopOrderCmd = new RelayCommand(StartOrStopOrderInvoke);
             StopOrderCmd = new RelayCommand(StopOrderInvoke);
-            StartOrderCmd = new RelayCommand(StartOrderInvoke);
             // 裁判类型改变时停止接单
-            Messenger.Default.Register<EnumRefereeType>(this, "RfShowOrHideModule", type => StopOrderCmd.Execute(null));
+            Messenger.Default.Register<EnumRefereeType>(this, "RfShowOrHideModule", type => StopOrderInvoke());
         }
 
         public ICommand ShowOrdersViewCmd { get; set; }
         public ICommand StartOrStopOrderCmd { get; set; }
         public ICommand StopOrderCmd { get; set; }
-        public ICommand StartOrderCmd { get; set; }
 
         public string Name => WorkSpaceManager.WorkSpaceReferee;
 
@@ -112,11 +110,11 @@ namespace FenneNia.TvGreetings.ViewModels
         {
             if (string.Equals(BtnContent, StrBeginOrder))
             {
-                StartOrderCmd.Execute(null);
+                StartOrderInvoke();
             }
             else
             {
-                StopOrderCmd.Execute(null);
+                StopOrderInvoke();
             }
         }
 
