@@ -11,6 +11,7 @@ using FenneNia.Domain.Entity.MessageResp;
 using FenneNia.Domain.Service;
 using FenneNia.Infrastructure.LogerHepler;
 using FenneNia.Infrastructure.MVVM;
+using FenneNia.Infrastructure.TCP;
 using FenneNia.LOLReferee.Models;
 using FenneNia.NetCore.Packet;
 using FenneNia.NetCore.Utils;

@@ -9,6 +9,7 @@ using FenneNia.Domain.Entity.LOLReferee;
 using FenneNia.Infrastructure.Interfaces;
 using FenneNia.Infrastructure.LogerHepler;
 using FenneNia.Infrastructure.MVVM;
+using FenneNia.Infrastructure.TCP;
 using FenneNia.LOLReferee.Interfaces;
 using FenneNia.LOLReferee.Models;
 using FenneNia.LOLReferee.Services;

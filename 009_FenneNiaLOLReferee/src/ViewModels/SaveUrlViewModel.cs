@@ -9,6 +9,7 @@ using FenneNia.Infrastructure.Interfaces;
 using FenneNia.Infrastructure.LogerHepler;
 using FenneNia.Infrastructure.Messaging;
 using FenneNia.Infrastructure.MVVM;
+using FenneNia.Infrastructure.WPFHelper;
 using FenneNia.LOLReferee.Common;
 using FenneNia.LOLReferee.Interfaces;
 using FenneNia.LOLReferee.Services;

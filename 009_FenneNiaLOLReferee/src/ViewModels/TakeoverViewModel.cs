@@ -22,6 +22,7 @@ using FenneNia.Domain.Entity.LOLReferee;
 using FenneNia.Domain.Entity.MessageModels;
 using FenneNia.Domain.Models;
 using FenneNia.Infrastructure;
+using FenneNia.Infrastructure.CommonModels;
 using FenneNia.Infrastructure.Interfaces;
 using FenneNia.Infrastructure.LogerHepler;
 using FenneNia.Infrastructure.MVVM;

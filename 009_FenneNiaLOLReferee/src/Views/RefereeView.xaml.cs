@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using FenneNia.LOLReferee.Interfaces;
 using FenneNia.LOLReferee.ViewModels;
 
 namespace FenneNia.LOLReferee.Views
@@ -8,25 +7,17 @@ namespace FenneNia.LOLReferee.Views
     /// <summary>
     /// 裁判接单页
     /// </summary>
-    public partial class RefereeView : UserControl, IShowSetting
+    public partial class RefereeView : UserControl
     {
         public RefereeView()
         {
             InitializeComponent();
-            DataContextChanged += (s, e) =>
-            {
-                var vm = DataContext as RefereeViewModel;
-                if (vm != null)
-                {
-                    vm.View = this;
-                }
-            };
         }
 
         /// <summary>
         /// 打开直播地址设置
         /// </summary>
-        public void ShowSettingView()
+        private void BtnSetting_Click(object sender, RoutedEventArgs e)
         {
             var view = new SaveUrlView
             {
@@ -35,11 +26,6 @@ namespace FenneNia.LOLReferee.Views
                 WindowStartupLocation = WindowStartupLocation.CenterOwner
             };
             view.ShowDialog();
-        }
-
-        private void BtnSetting_Click(object sender, RoutedEventArgs e)
-        {
-            ShowSettingView();
         }
     }
 }
