@@ -62,9 +62,7 @@ namespace FenneNia.Tests
         {
             Login("race-filter");
             var bytes = TestServer.Call((onEx, onRes) => new WholeRaceService().GetRaceFilterBox(onEx, onRes));
-            var headerBytes = BytesReader.ReadBuffer(ref bytes, 4, 18);
-            var header = new RespHeader();
-            header.Deserialize(ref headerBytes);
+            var header = Header(bytes);
             Assert.Equal(200, header.Code);
             Assert.Equal(300, header.CommandId);
             Assert.Equal(4 + 18, bytes.Length);
