@@ -1,3 +1,5 @@
+using FenneNia.Domain;
+
 namespace FenneNia.IM
 {
     /// <summary>
@@ -5,9 +7,9 @@ namespace FenneNia.IM
     /// </summary>
     public enum MessageType
     {
-        BuddyMessage = 0x01,    //好友消息 P2PMsg
-        ChannelMessage = 0x30,  //频道消息 ChannelMsg
-        ClubMessage = 0x06,     //俱乐部消息 ClubChannelMsg
-        CorpsMessage = 0x07     //战队消息 ClubTeamChannelMsg
+        BuddyMessage = (int)EnumChatType.P2PMsg,             //好友消息
+        ChannelMessage = (int)EnumChatType.ChannelMsg,       //频道消息
+        ClubMessage = (int)EnumChatType.ClubChannelMsg,      //俱乐部消息
+        CorpsMessage = (int)EnumChatType.ClubTeamChannelMsg  //战队消息
     }
 }

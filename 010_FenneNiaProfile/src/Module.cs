@@ -14,7 +14,7 @@ namespace FenneNia.Profile
 {
     [Export(typeof(ISystem))]
     [Custom(1, 1, "51032E4A-4170-4240-BD76-490740F10440", "个人资料", "Profile", "", "", true)]
-    class Module : ISystem, IModule
+    class Module : ISystem
     {
         private ProfileView _view;
 

@@ -30,18 +30,6 @@ namespace FenneNia.Tests
 
         private static LoginResp Login() => TestServer.Login("club-player");
 
-        /// <summary>
-        /// Sends one request and returns its echo decoded as the request type, after checking the
-        /// reply is 200 and carries the command id.
-        /// </summary>
-        private static T Echo<T>(C2SCode code, Action<Action<Exception>, Action<byte[]>> send) where T : IMessage
-        {
-            var reply = TestServer.Call<T>(send);
-            Assert.Equal(200, reply.Header.Code);
-            Assert.Equal((short)code, reply.Header.CommandId);
-            return reply.Body;
-        }
-
         [Fact]
         public void ModuleIsExportedAsTheClubTabTheHostPreloads()
         {
@@ -62,13 +50,13 @@ namespace FenneNia.Tests
             var me = Login();
             var service = new GetClubInfoService();
 
-            var club = Echo<GetClubReq>(C2SCode.GetClubReq, (ex, res) => service.GetClubModelListArgs(me.Uid, ex, res));
+            var club = TestServer.Echo<GetClubReq>((short)C2SCode.GetClubReq, (ex, res) => service.GetClubModelListArgs(me.Uid, ex, res));
             Assert.Equal(me.Uid, club.Uid);
             // ControlContentViewModel reads a 200 reply as GetClubResp.
             var asClub = TestServer.Call<GetClubResp>((ex, res) => service.GetClubModelListArgs(me.Uid, ex, res));
             Assert.Null(asClub.Body.ClubName);
 
-            Echo<GetClubLevelRuleReq>(C2SCode.GetClubLevelRuleReq, service.GetClubLevelPrivilegeImageArgs);
+            TestServer.Echo<GetClubLevelRuleReq>((short)C2SCode.GetClubLevelRuleReq, service.GetClubLevelPrivilegeImageArgs);
         }
 
         [Fact]
@@ -77,14 +65,14 @@ namespace FenneNia.Tests
             var me = Login();
             var service = new JoinClubService();
 
-            Echo<GetClubLimitReq>(C2SCode.GetClubLimitReq, service.GetClubLimitListArgs);
+            TestServer.Echo<GetClubLimitReq>((short)C2SCode.GetClubLimitReq, service.GetClubLimitListArgs);
 
             // JoinClubViewModel's default sort, until a column header is clicked.
-            var search = Echo<GetClubByNameReq>(C2SCode.GetClubByNameReq, (ex, res) => service.GetClubByNameArgs("红队", " integral asc", me.Uid, ex, res));
+            var search = TestServer.Echo<GetClubByNameReq>((short)C2SCode.GetClubByNameReq, (ex, res) => service.GetClubByNameArgs("红队", " integral asc", me.Uid, ex, res));
             Assert.Equal("红队", search.ClubName);
             Assert.Equal(" integral asc", search.Sort);
 
-            var apply = Echo<ApplyClubReq>(C2SCode.ApplyClubReq, (ex, res) => service.ApplyClubArgs(me.Uid, ClubId, ex, res));
+            var apply = TestServer.Echo<ApplyClubReq>((short)C2SCode.ApplyClubReq, (ex, res) => service.ApplyClubArgs(me.Uid, ClubId, ex, res));
             Assert.Equal(me.Uid, apply.FromId);
             Assert.Equal(ClubId, apply.ClubId);
         }
@@ -95,14 +83,14 @@ namespace FenneNia.Tests
             var me = Login();
             var service = new CreateNewClubService();
 
-            Echo<GetBadgeReq>(C2SCode.GetBadge, service.GetBadgeArgs);
+            TestServer.Echo<GetBadgeReq>((short)C2SCode.GetBadge, service.GetBadgeArgs);
 
             // ClubAddViewModel reads 200 as "name taken" and only 201 goes on to create.
-            var check = Echo<CheckClubNameReq>(C2SCode.CheckClubName, (ex, res) => service.CheckClubNameArgs("红队", ex, res));
+            var check = TestServer.Echo<CheckClubNameReq>((short)C2SCode.CheckClubName, (ex, res) => service.CheckClubNameArgs("红队", ex, res));
             Assert.Equal("红队", check.ClubName);
 
             // The badge path "P/1-1.jpg" is sent as its last segment.
-            var create = Echo<CreateClubReq>(C2SCode.CreateClub, (ex, res) => service.CreateClubArgs(me.Uid, "红队", "简介", me.UserName, "1-1.jpg", ex, res));
+            var create = TestServer.Echo<CreateClubReq>((short)C2SCode.CreateClub, (ex, res) => service.CreateClubArgs(me.Uid, "红队", "简介", me.UserName, "1-1.jpg", ex, res));
             Assert.Equal(me.Uid, create.Uid);
             Assert.Equal("红队", create.ClubName);
             Assert.Equal("简介", create.ClubIntro);
@@ -116,10 +104,10 @@ namespace FenneNia.Tests
             var me = Login();
             var service = new PlayerClubService();
 
-            var perks = Echo<GetClubLevelPrivilegeReq>(C2SCode.GetClubLevelPrivilegeReq, (ex, res) => service.GetClubLevelPrivilegeArgs(3, ex, res));
+            var perks = TestServer.Echo<GetClubLevelPrivilegeReq>((short)C2SCode.GetClubLevelPrivilegeReq, (ex, res) => service.GetClubLevelPrivilegeArgs(3, ex, res));
             Assert.Equal(3, perks.Level);
 
-            var notice = Echo<EditClubAnnouncementReq>(C2SCode.EditClubAnnouncementReq,
+            var notice = TestServer.Echo<EditClubAnnouncementReq>((short)C2SCode.EditClubAnnouncementReq,
                 (ex, res) => service.EditClubAnnouncement(ClubId, "新公告", "旧公告", me.UserName, ex, res));
             Assert.Equal(ClubId, notice.ClubId);
             Assert.Equal("新公告", notice.Notice);
@@ -133,8 +121,8 @@ namespace FenneNia.Tests
             var service = new PlayerClubService();
             Login();
 
-            Assert.Equal(ClubId, Echo<GetClubMemberReq>(C2SCode.GetClubMemberReq, (ex, res) => service.GetClubMemberArgs(ClubId, ex, res)).ClubId);
-            Assert.Equal(7, Echo<QuitClubReq>(C2SCode.QuitClubReq, (ex, res) => service.QuitClub(7, ex, res)).MemberId);
+            Assert.Equal(ClubId, TestServer.Echo<GetClubMemberReq>((short)C2SCode.GetClubMemberReq, (ex, res) => service.GetClubMemberArgs(ClubId, ex, res)).ClubId);
+            Assert.Equal(7, TestServer.Echo<QuitClubReq>((short)C2SCode.QuitClubReq, (ex, res) => service.QuitClub(7, ex, res)).MemberId);
         }
 
         [Fact]
@@ -143,9 +131,9 @@ namespace FenneNia.Tests
             var service = new ManageClubMemberService();
             Login();
 
-            Echo<GetClubJobReq>(C2SCode.GetClubJobReq, service.GetClubJobArgs);
+            TestServer.Echo<GetClubJobReq>((short)C2SCode.GetClubJobReq, service.GetClubJobArgs);
             // SetClubRoleView sends the row's PlayId and WebRoleId and the chosen job's JobName.
-            var set = Echo<SetClubMemberJobReq>(C2SCode.SetClubMemberJobReq, (ex, res) => service.SetClubMemberJobArgs(1001, 4, "JOB_02", ex, res));
+            var set = TestServer.Echo<SetClubMemberJobReq>((short)C2SCode.SetClubMemberJobReq, (ex, res) => service.SetClubMemberJobArgs(1001, 4, "JOB_02", ex, res));
             Assert.Equal(1001, set.TargetId);
             Assert.Equal(4, set.TargetJobId);
             Assert.Equal("JOB_02", set.JobName);
@@ -157,11 +145,11 @@ namespace FenneNia.Tests
             var service = new ManageClubMemberService();
             Login();
 
-            var kick = Echo<KickClubMemberReq>(C2SCode.KickClubMemberReq, (ex, res) => service.KickClubMember(1001, 2, ex, res));
+            var kick = TestServer.Echo<KickClubMemberReq>((short)C2SCode.KickClubMemberReq, (ex, res) => service.KickClubMember(1001, 2, ex, res));
             Assert.Equal(1001, kick.TargetId);
             Assert.Equal(2, kick.SetJobId);
 
-            var transfer = Echo<TransferClubReq>(C2SCode.TransferClubReq, (ex, res) => service.TransferClub(1001, 1, 4, ex, res));
+            var transfer = TestServer.Echo<TransferClubReq>((short)C2SCode.TransferClubReq, (ex, res) => service.TransferClub(1001, 1, 4, ex, res));
             Assert.Equal(1001, transfer.TargetId);
             Assert.Equal(1, transfer.SetJobId);
             Assert.Equal(4, transfer.TargetJobId);
@@ -173,13 +161,13 @@ namespace FenneNia.Tests
             var service = new ManageApplayPlayerService();
             Login();
 
-            Echo<GetApplyListReq>(C2SCode.GetApplyListReq, service.GetApplyListArgs);
+            TestServer.Echo<GetApplyListReq>((short)C2SCode.GetApplyListReq, service.GetApplyListArgs);
             // Agree sends one id with status 1; disagree-all sends every shown id with status 2.
-            var agree = Echo<ManageApplyClubReq>(C2SCode.ManageApplyClubReq, (ex, res) => service.ManageApplArgs(new List<long> { 5 }, 1, ClubId, ex, res));
+            var agree = TestServer.Echo<ManageApplyClubReq>((short)C2SCode.ManageApplyClubReq, (ex, res) => service.ManageApplArgs(new List<long> { 5 }, 1, ClubId, ex, res));
             Assert.Equal(new List<long> { 5 }, agree.ApplyIds);
             Assert.Equal(1, agree.Status);
             Assert.Equal(ClubId, agree.ClubId);
-            var all = Echo<ManageApplyClubReq>(C2SCode.ManageApplyClubReq, (ex, res) => service.ManageApplArgs(new List<long> { 5, 6 }, 2, ClubId, ex, res));
+            var all = TestServer.Echo<ManageApplyClubReq>((short)C2SCode.ManageApplyClubReq, (ex, res) => service.ManageApplArgs(new List<long> { 5, 6 }, 2, ClubId, ex, res));
             Assert.Equal(new List<long> { 5, 6 }, all.ApplyIds);
             Assert.Equal(2, all.Status);
         }
@@ -190,8 +178,8 @@ namespace FenneNia.Tests
             var me = Login();
             var service = new InviteClubMemberService();
 
-            Echo<GetBuddyListReq>(C2SCode.GetBuddyList, service.GetBuddiesListRequest);
-            var invite = Echo<InviteClubMemberReq>(C2SCode.InviteClubMemberReq, (ex, res) => service.InviteClubMemberArgs(me.Uid, "bob", ClubId, ex, res));
+            TestServer.Echo<GetBuddyListReq>((short)C2SCode.GetBuddyList, service.GetBuddiesListRequest);
+            var invite = TestServer.Echo<InviteClubMemberReq>((short)C2SCode.InviteClubMemberReq, (ex, res) => service.InviteClubMemberArgs(me.Uid, "bob", ClubId, ex, res));
             Assert.Equal(me.Uid, invite.FromId);
             Assert.Equal("bob", invite.TargetName);
             Assert.Equal(ClubId, invite.ClubId);
@@ -202,7 +190,7 @@ namespace FenneNia.Tests
         {
             Login();
             // ControlContentViewModel answers Yes with 1, anything else with 2, for the invitation's ApplyId.
-            var answer = Echo<ManageInviteMemberReq>(C2SCode.ManageInviteMemberReq, (ex, res) => new GetClubInfoService().ManageInviteClubArgs(123, 1, ex, res));
+            var answer = TestServer.Echo<ManageInviteMemberReq>((short)C2SCode.ManageInviteMemberReq, (ex, res) => new GetClubInfoService().ManageInviteClubArgs(123, 1, ex, res));
             Assert.Equal(123, answer.ApplyId);
             Assert.Equal(1, answer.Status);
         }
@@ -215,15 +203,15 @@ namespace FenneNia.Tests
             var teams = new ClubTeamService();
             var manage = new ManageCorpsService();
 
-            Echo<GetGameReq>(C2SCode.GetGame, common.GetGameArgs);
-            var club = Echo<GetClubTeamReq>(C2SCode.GetClubTeam, (ex, res) => teams.GetClubTeamInfoArgs(ClubId, 1, ex, res));
+            TestServer.Echo<GetGameReq>((short)C2SCode.GetGame, common.GetGameArgs);
+            var club = TestServer.Echo<GetClubTeamReq>((short)C2SCode.GetClubTeam, (ex, res) => teams.GetClubTeamInfoArgs(ClubId, 1, ex, res));
             Assert.Equal(ClubId, club.ClubId);
             Assert.Equal(1, club.GameId);
-            var mine = Echo<GetTeamByUserReq>(C2SCode.GetTeamByUser, (ex, res) => teams.GetTeamByUserIdArgs(ClubId, 1, ex, res));
+            var mine = TestServer.Echo<GetTeamByUserReq>((short)C2SCode.GetTeamByUser, (ex, res) => teams.GetTeamByUserIdArgs(ClubId, 1, ex, res));
             Assert.Equal(ClubId, mine.ClubId);
             Assert.Equal(1, mine.GameId);
-            Assert.Equal(ClubId, Echo<GetCountClubTeamReq>(C2SCode.GetCountClubTeamReq, (ex, res) => manage.GetCountTeamNumberArgs(ClubId, ex, res)).ClubId);
-            var create = Echo<CreateTeamReq>(C2SCode.CreateTeamReq, (ex, res) => manage.CreateTeam(1, "一队", ex, res));
+            Assert.Equal(ClubId, TestServer.Echo<GetCountClubTeamReq>((short)C2SCode.GetCountClubTeamReq, (ex, res) => manage.GetCountTeamNumberArgs(ClubId, ex, res)).ClubId);
+            var create = TestServer.Echo<CreateTeamReq>((short)C2SCode.CreateTeamReq, (ex, res) => manage.CreateTeam(1, "一队", ex, res));
             Assert.Equal("一队", create.TeamName);
             Assert.Equal(1, create.GameId);
         }
@@ -234,14 +222,14 @@ namespace FenneNia.Tests
             Login();
             var teams = new ClubTeamService();
 
-            var apply = Echo<ApplyTeamReq>(C2SCode.ApplyTeam, (ex, res) => teams.ApplyTeam(1, 9, ex, res));
+            var apply = TestServer.Echo<ApplyTeamReq>((short)C2SCode.ApplyTeam, (ex, res) => teams.ApplyTeam(1, 9, ex, res));
             Assert.Equal(1, apply.GameId);
             Assert.Equal(9, apply.TeamId);
             // CorpsViewModel answers an application (57) or an invitation (67): 1 accepts, 2 refuses.
-            var accept = Echo<ManageJoinTeamReq>(C2SCode.ManageJoinTeam, (ex, res) => teams.ManageApplaynTeam(77, 1, ex, res));
+            var accept = TestServer.Echo<ManageJoinTeamReq>((short)C2SCode.ManageJoinTeam, (ex, res) => teams.ManageApplaynTeam(77, 1, ex, res));
             Assert.Equal(77, accept.ApplyId);
             Assert.Equal(1, accept.Status);
-            var refuse = Echo<ManageJoinTeamReq>(C2SCode.ManageInviteTeam, (ex, res) => teams.ManageInviteTeam(78, 2, ex, res));
+            var refuse = TestServer.Echo<ManageJoinTeamReq>((short)C2SCode.ManageInviteTeam, (ex, res) => teams.ManageInviteTeam(78, 2, ex, res));
             Assert.Equal(78, refuse.ApplyId);
             Assert.Equal(2, refuse.Status);
         }
@@ -256,31 +244,31 @@ namespace FenneNia.Tests
             var members = new ManageTeamMemberService();
             var invite = new InviteCropsService();
 
-            Assert.Equal(9, Echo<GetTeamMemberReq>(C2SCode.GetTeamMember, (ex, res) => common.GetTeamMember(9, ex, res)).TeamId);
-            var friends = Echo<GetClubFriendReq>(C2SCode.GetClubFriendReq, (ex, res) => invite.GetClubFriend(ClubId, 1, ex, res));
+            Assert.Equal(9, TestServer.Echo<GetTeamMemberReq>((short)C2SCode.GetTeamMember, (ex, res) => common.GetTeamMember(9, ex, res)).TeamId);
+            var friends = TestServer.Echo<GetClubFriendReq>((short)C2SCode.GetClubFriendReq, (ex, res) => invite.GetClubFriend(ClubId, 1, ex, res));
             Assert.Equal(ClubId, friends.ClubId);
             Assert.Equal(1, friends.GameId);
-            var invited = Echo<InviteTeamMemberReq>(C2SCode.InviteTeamMemberReq, (ex, res) => invite.InviteTeamMember(1, "bob", ex, res));
+            var invited = TestServer.Echo<InviteTeamMemberReq>((short)C2SCode.InviteTeamMemberReq, (ex, res) => invite.InviteTeamMember(1, "bob", ex, res));
             Assert.Equal("bob", invited.TargetName);
             Assert.Equal(1, invited.GameId);
-            Assert.Equal(9, Echo<ManageTeamMemberReq>(C2SCode.ManageTeamMemberReq, (ex, res) => members.ManageTeamMember(9, ex, res)).TeamId);
-            var kick = Echo<KickTeamMemberReq>(C2SCode.KickTeamMemberReq, (ex, res) => members.KickTeamMember(9, "bob", ex, res));
+            Assert.Equal(9, TestServer.Echo<ManageTeamMemberReq>((short)C2SCode.ManageTeamMemberReq, (ex, res) => members.ManageTeamMember(9, ex, res)).TeamId);
+            var kick = TestServer.Echo<KickTeamMemberReq>((short)C2SCode.KickTeamMemberReq, (ex, res) => members.KickTeamMember(9, "bob", ex, res));
             Assert.Equal(9, kick.TeamId);
             Assert.Equal("bob", kick.TargetName);
-            var managed = Echo<GetManageTeamReq>(C2SCode.GetManageTeamReq, (ex, res) => manage.GetManageTeam(ClubId, 1, ex, res));
+            var managed = TestServer.Echo<GetManageTeamReq>((short)C2SCode.GetManageTeamReq, (ex, res) => manage.GetManageTeam(ClubId, 1, ex, res));
             Assert.Equal(ClubId, managed.ClubId);
             Assert.Equal(1, managed.GameId);
-            var captain = Echo<SetCaptainReq>(C2SCode.SetCaptainReq, (ex, res) => manage.SetCaption(1002, 9, ex, res));
+            var captain = TestServer.Echo<SetCaptainReq>((short)C2SCode.SetCaptainReq, (ex, res) => manage.SetCaption(1002, 9, ex, res));
             Assert.Equal(1002, captain.TargetUid);
             Assert.Equal(9, captain.TeamId);
-            Assert.Equal(9, Echo<GetExpenseGoldReq>(C2SCode.GetExpenseGoldReq, (ex, res) => manage.GetExpenseGold(9, ex, res)).TeamId);
-            var raise = Echo<ElevateNumberReq>(C2SCode.ElevateNumberReq, (ex, res) => manage.ElevateNumber(1, 9, ex, res));
+            Assert.Equal(9, TestServer.Echo<GetExpenseGoldReq>((short)C2SCode.GetExpenseGoldReq, (ex, res) => manage.GetExpenseGold(9, ex, res)).TeamId);
+            var raise = TestServer.Echo<ElevateNumberReq>((short)C2SCode.ElevateNumberReq, (ex, res) => manage.ElevateNumber(1, 9, ex, res));
             Assert.Equal(1, raise.GameId);
             Assert.Equal(9, raise.TeamId);
-            var dissolve = Echo<DissolveTeamReq>(C2SCode.DissolveTeamReq, (ex, res) => manage.DissolveTeam(1, 9, ex, res));
+            var dissolve = TestServer.Echo<DissolveTeamReq>((short)C2SCode.DissolveTeamReq, (ex, res) => manage.DissolveTeam(1, 9, ex, res));
             Assert.Equal(1, dissolve.GameId);
             Assert.Equal(9, dissolve.TeamId);
-            Assert.Equal(9, Echo<QuitTeamReq>(C2SCode.QuitTeam, (ex, res) => teams.QuitTeam(9, ex, res)).TeamId);
+            Assert.Equal(9, TestServer.Echo<QuitTeamReq>((short)C2SCode.QuitTeam, (ex, res) => teams.QuitTeam(9, ex, res)).TeamId);
         }
 
         [Fact]
@@ -327,16 +315,12 @@ namespace FenneNia.Tests
         }
 
         /// <summary>
-        /// Decodes a push the way the club handlers do: header first, then the whole packet.
+        /// Decodes a push as the club handlers do, after checking it is 200.
         /// </summary>
         private static T Decode<T>(byte[] bytes) where T : IMessage
         {
-            var headerBytes = BytesReader.ReadBuffer(ref bytes, 4, 18);
-            var header = new RespHeader();
-            header.Deserialize(ref headerBytes);
-            Assert.Equal(200, header.Code);
-            var response = new RpcRespone<T>();
-            response.Deserialize(ref bytes);
+            var response = TestServer.Decode<T>(bytes);
+            Assert.Equal(200, response.Header.Code);
             return response.Body;
         }
 

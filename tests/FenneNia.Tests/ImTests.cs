@@ -21,10 +21,7 @@ namespace FenneNia.Tests
         public void BuddyListIsAskedWithCommand6()
         {
             TestServer.Login("im-list");
-            var reply = TestServer.Call<GetBuddyListReq>((onEx, onRes) => ImService.GetBuddiesListRequest(onEx, onRes));
-
-            Assert.Equal(200, reply.Header.Code);
-            Assert.Equal(6, reply.Header.CommandId);
+            TestServer.Echo<GetBuddyListReq>(6, (onEx, onRes) => ImService.GetBuddiesListRequest(onEx, onRes));
         }
 
         [Theory]
@@ -216,7 +213,6 @@ namespace FenneNia.Tests
 
             public void AddMsgToView(MessageModel msg) { lock (Messages) Messages.Add(msg); }
             public void Release() { }
-            public void RefreshMemberList() { }
         }
     }
 }

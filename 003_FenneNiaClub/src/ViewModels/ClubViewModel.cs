@@ -22,6 +22,7 @@ using FenneNia.Domain.Entity;
 using FenneNia.Domain.Entity.Club;
 using FenneNia.Domain.Models;
 using FenneNia.Infrastructure;
+using FenneNia.Infrastructure.Interface;
 using FenneNia.Infrastructure.MVVM;
 using FenneNia.Infrastructure.Messaging;
 using FenneNia.NetCore.Packet;

@@ -23,6 +23,7 @@ using FenneNia.NetCore.Packet;
 using FenneNia.NetCore.Utils;
 using FenneNia.Resources;
 using FenneNia.UI.Controls;
+using FenneNia.UI.ViewModel;
 
 namespace FenneNia.Club.ViewModels
 {

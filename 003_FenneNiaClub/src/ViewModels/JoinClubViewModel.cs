@@ -20,6 +20,7 @@ using FenneNia.Infrastructure.MVVM;
 using FenneNia.NetCore.Packet;
 using FenneNia.NetCore.Utils;
 using FenneNia.UI.Controls;
+using FenneNia.UI.ViewModel;
 
 namespace FenneNia.Club.ViewModels
 {

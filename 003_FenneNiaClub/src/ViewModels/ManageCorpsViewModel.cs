@@ -32,6 +32,7 @@ using FenneNia.Infrastructure;
 using FenneNia.Infrastructure.MVVM;
 using FenneNia.Infrastructure.Messaging;
 using System.Windows.Threading;
+using FenneNia.Infrastructure.ResExtManager;
 using LogerHepler = FenneNia.Infrastructure.LogerHepler;
 
 

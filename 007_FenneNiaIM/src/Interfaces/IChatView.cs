@@ -10,7 +10,5 @@ namespace FenneNia.IM.Interfaces
         void AddMsgToView(MessageModel msg);
 
         void Release();
-
-        void RefreshMemberList();
     }
 }
