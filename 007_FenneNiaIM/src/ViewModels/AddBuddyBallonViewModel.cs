@@ -1,7 +1,6 @@
 /*
  * 好友请求气泡：同意或拒绝一条好友申请（ImService.HandleAddBuddyRequest，1 同意，0 拒绝）。
  */
-using System;
 using System.Windows.Input;
 using FenneNia.Domain.Entity;
 using FenneNia.Domain.Entity.IM;
