@@ -14,6 +14,7 @@ using System.Windows;
 using System.Windows.Input;
 using FenneNia.Club.Common;
 using FenneNia.Club.Interfaces;
+using FenneNia.Club.Jsons;
 using FenneNia.Club.Models;
 using FenneNia.Club.Services;
 using FenneNia.Domain.Entity;

@@ -20,6 +20,7 @@ using FenneNia.Club.Models;
 using FenneNia.Domain;
 using FenneNia.Domain.Entity;
 using FenneNia.Domain.Entity.Club;
+using FenneNia.Domain.Entity.Fight;
 using FenneNia.Domain.Models;
 using FenneNia.Infrastructure;
 using FenneNia.Infrastructure.Interface;
@@ -31,6 +32,7 @@ using FenneNia.Club.Interfaces;
 using FenneNia.Club.Services;
 using FenneNia.Club.Views;
 using FenneNia.UI.Controls;
+using FenneNia.NetCore.Helper;
 using FenneNia.NetCore;
 using FenneNia.Resources;
 

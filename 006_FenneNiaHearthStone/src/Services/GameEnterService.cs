@@ -8,6 +8,8 @@ using FenneNia.Domain.Interfaces;
 using FenneNia.Domain.Models;
 using FenneNia.Domain.Service;
 using FenneNia.Hearthstone.Interfaces;
+using FenneNia.Domain.Entity.EnumActions;
+using FenneNia.Domain.Entity.User;
 using FenneNia.NetCore.Packet;
 
 namespace FenneNia.Hearthstone.Services{

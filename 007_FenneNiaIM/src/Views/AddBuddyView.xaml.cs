@@ -9,6 +9,8 @@ using System.Windows.Input;
 using MahApps.Metro.Controls;
 using System;
 using System.ComponentModel;
+using FenneNia.Domain.Properties;
+using FenneNia.Domain.ViewModels;
 using FenneNia.IM.Interfaces;
 using FenneNia.IM.ViewModels;
 using FenneNia.UI.Controls;

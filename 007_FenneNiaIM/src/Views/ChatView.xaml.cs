@@ -10,11 +10,14 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
+using FenneNia.Domain.ViewModels;
+using FenneNia.Domain.ViewModels.Base;
 using FenneNia.Infrastructure;
 using FenneNia.IM.Controls;
 using FenneNia.IM.Interfaces;
 using FenneNia.IM.Models;
 using FenneNia.IM.ViewModels;
+using FenneNia.IM.ViewModels.Buddy;
 using LogerHepler = FenneNia.Infrastructure.LogerHepler;
 
 namespace FenneNia.IM.Views

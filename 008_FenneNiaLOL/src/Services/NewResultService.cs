@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using FenneNia.Domain;
 using FenneNia.Domain.Entity.MessageReq;
+using FenneNia.Domain.Entity.MessageRsp;
 using FenneNia.Domain.Models;
 using FenneNia.Domain.Service;
 using FenneNia.LOL.Interfaces;

@@ -8,6 +8,7 @@ using System;
 using FenneNia.Domain;
 using FenneNia.Domain.Entity.LOLReferee;
 using FenneNia.Domain.Entity.MessageReq;
+using FenneNia.Domain.Entity.MessageRsp;
 using FenneNia.Domain.Models;
 using FenneNia.Domain.Service;
 using FenneNia.LOL.Interfaces;

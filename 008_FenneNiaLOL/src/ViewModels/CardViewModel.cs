@@ -19,6 +19,7 @@ using FenneNia.Infrastructure.MVVM;
 using FenneNia.LOL.Common;
 using FenneNia.LOL.Interfaces;
 using FenneNia.LOL.Models;
+using FenneNia.LOL.Models.Const;
 using FenneNia.LOL.Services;
 using FenneNia.LOL.Views;
 using FenneNia.NetCore.Packet;

@@ -16,15 +16,21 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using FenneNia.Domain.Entity;
 using FenneNia.Domain.Entity.MessageResp;
+using FenneNia.Domain.Entity.Queue;
 using FenneNia.Infrastructure;
+using FenneNia.Infrastructure.Models;
 using FenneNia.Infrastructure.MVVM;
+using FenneNia.Infrastructure.Presentation;
+using FenneNia.Infrastructure.Regions;
 using FenneNia.LOL.Common;
+using FenneNia.LOL.Faces;
 using FenneNia.LOL.Interfaces;
 using FenneNia.LOL.Models;
 using FenneNia.LOL.Services;
 using FenneNia.LOL.Views.MessagesView;
 using FenneNia.NetCore.Packet;
 using FenneNia.NetCore.Utils;
+using FenneNia.Utils;
 
 namespace FenneNia.LOL.ViewModels
 {

@@ -5,6 +5,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using FenneNia.LOL.Models;
+using FenneNia.LOL.Service;
 using FenneNia.LOL.Views.Pages;
 
 namespace FenneNia.LOL.Views

@@ -10,6 +10,7 @@ using FenneNia.Infrastructure.Interfaces;
 using FenneNia.Infrastructure.LogerHepler;
 using FenneNia.Infrastructure.MVVM;
 using FenneNia.Infrastructure.TCP;
+using FenneNia.LOLReferee.Enums;
 using FenneNia.LOLReferee.Interfaces;
 using FenneNia.LOLReferee.Models;
 using FenneNia.LOLReferee.Services;

@@ -15,6 +15,7 @@ using FenneNia.Domain.Entity.MessageResp;
 using FenneNia.Domain.Entity.TvGreetings;
 using FenneNia.Domain.Service;
 using FenneNia.Domain.Entity;
+using FenneNia.Domain.Service.Entity;
 using FenneNia.Infrastructure;
 using FenneNia.Infrastructure.Interfaces;
 using FenneNia.Infrastructure.LogerHepler;

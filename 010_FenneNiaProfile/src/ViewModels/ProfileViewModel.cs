@@ -17,6 +17,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Input;
+using FenneNia.Domain.Common;
 using FenneNia.Domain.Entity;
 using FenneNia.Domain.Entity.Profile;
 using FenneNia.Domain.Entity.Race;

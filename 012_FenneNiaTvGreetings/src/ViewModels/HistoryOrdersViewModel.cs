@@ -14,6 +14,7 @@ using System.Windows.Input;
 using FenneNia.Domain.Entity;
 using FenneNia.Domain.Entity.LOLReferee;
 using FenneNia.Domain.Entity.MessageModels;
+using FenneNia.Domain.Entity.UserInfo;
 using FenneNia.Infrastructure;
 using FenneNia.Infrastructure.Interfaces;
 using FenneNia.Infrastructure.LogerHepler;

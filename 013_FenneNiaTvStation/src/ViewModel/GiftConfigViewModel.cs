@@ -5,10 +5,12 @@
  * empty and filled through its setters, and the reward command is assigned from outside.
  */
 using System.Security.Policy;
+using FenneNia.Domain.Models.UserCenter;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using FenneNia.Domain;
+using FenneNia.Domain.Entity.Gift;
 using FenneNia.Domain.Models;
 using FenneNia.Domain.Service;
 using FenneNia.Infrastructure.MVVM;

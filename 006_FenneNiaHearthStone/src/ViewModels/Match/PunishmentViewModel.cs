@@ -2,9 +2,11 @@ using System;
 using System.Windows;
 using System.Windows.Threading;
 using FenneNia.Domain.Models;
+using FenneNia.Hearthstone.Enum;
 using FenneNia.Infrastructure;
 using FenneNia.Infrastructure.Interfaces;
 using FenneNia.Infrastructure.MVVM;
+using FenneNia.Infrastructure.Services;
 using FenneNia.NetCore.Packet;
 
 namespace FenneNia.Hearthstone.ViewModels.Match

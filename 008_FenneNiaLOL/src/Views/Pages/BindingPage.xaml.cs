@@ -5,6 +5,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using FenneNia.LOL.Common;
+using FenneNia.LOL.Service;
 
 namespace FenneNia.LOL.Views.Pages
 {
