@@ -216,7 +216,12 @@ namespace FenneNia.TvStation.View
                 // Registering as View is what lets the view model call back into this control.
                 if (_tvPageDataContext != null) _tvPageDataContext.View = this;
                 // WebBrowser.Source 不能绑定：WebUrl 变化时导航
-                _tvPageDataContext.PropertyChanged += (s, a) => { if (a.PropertyName == "WebUrl") Wb.Navigate(new Uri(_tvPageDataContext.WebUrl)); };
+                if (_tvPageDataContext != null)
+                    _tvPageDataContext.PropertyChanged += (s, a) =>
+                    {
+                        if (a.PropertyName == "WebUrl" && !string.IsNullOrEmpty(_tvPageDataContext.WebUrl))
+                            Wb.Navigate(new Uri(_tvPageDataContext.WebUrl));
+                    };
                 Wb.Navigated += WbOnNavigated;
                 Wb.LoadCompleted += WbOnLoadCompleted;
             }
