@@ -47,13 +47,6 @@ namespace FenneNia.Tests
             public void Dispose() { _action(); }
         }
 
-        private static void WaitFor(Func<bool> condition, int timeoutMs = 2000)
-        {
-            for (int i = 0; i < timeoutMs / 20 && !condition(); i++)
-                Thread.Sleep(20);
-            Assert.True(condition());
-        }
-
         [Theory]
         [InlineData("", "secret", "用户名不能为空！")]
         [InlineData("client-bob", "", "密码不能为空！")]
@@ -131,7 +124,7 @@ namespace FenneNia.Tests
             try
             {
                 Assert.True(TestServer.Server.Push(me.Uid, commandId, new PlayerWealthResp { Uid = me.Uid }));
-                WaitFor(() => (messengerName == null || byMessenger != null) && (managerName == null || byManager != null));
+                Assert.True(TestServer.WaitFor(() => (messengerName == null || byMessenger != null) && (managerName == null || byManager != null)));
             }
             finally
             {
@@ -156,7 +149,7 @@ namespace FenneNia.Tests
             {
                 TestServer.Server.Push(me.Uid, 15052, new PlayerWealthResp { Uid = me.Uid, NewWealth = 1234 });
                 TestServer.Server.Push(me.Uid, 15055, new LevelInfo { Level = 3, Experience = 40, NextLevelExperience = 100 });
-                WaitFor(() => player.Wealth == 1234 && player.Level == 3);
+                Assert.True(TestServer.WaitFor(() => player.Wealth == 1234 && player.Level == 3));
             }
             finally
             {
@@ -248,7 +241,7 @@ namespace FenneNia.Tests
 
                 var vm = new SignViewModel();
                 vm.SignCmd.Execute(null);
-                WaitFor(() => player.IsSignIn);
+                Assert.True(TestServer.WaitFor(() => player.IsSignIn));
                 Assert.Equal("签到成功！", vm.ResultDescription);
             }
             finally

@@ -50,36 +50,6 @@ namespace FenneNia.Tests
             return new PlayerModel { Uid = (int)me.Uid, UserName = me.UserName, GameType = EnumGameType.Direct };
         }
 
-        /// <summary>A push from the stand-in, as the packet the client receives.</summary>
-        private static byte[] Push(long uid, short commandId, object body)
-        {
-            byte[] packet = null;
-            var got = new ManualResetEventSlim();
-            EventHandler<MessageReceivedEventArgs> onPush = (s, e) =>
-            {
-                if (TestServer.Decode<RpcError>(e.Bytes).Header.CommandId != commandId) return;
-                packet = e.Bytes;
-                got.Set();
-            };
-            SocketClient.Tcp.OnReceivedUnKnowMsgEvent += onPush;
-            try
-            {
-                Assert.True(TestServer.Server.Push(uid, commandId, body));
-                Assert.True(got.Wait(3000), "no push " + commandId);
-            }
-            finally
-            {
-                SocketClient.Tcp.OnReceivedUnKnowMsgEvent -= onPush;
-            }
-            return packet;
-        }
-
-        private static object Invoke(object target, string method, params object[] args)
-        {
-            var info = target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic);
-            return info.Invoke(target, args);
-        }
-
         [Fact]
         public void ModuleIsExportedAsAGameWithItsUidAndName()
         {
@@ -128,7 +98,7 @@ namespace FenneNia.Tests
             var packet = TestServer.Call((onEx, onRes) => ServiceBase.SendRequest(
                 new CommandModel { Id = (short)EnumCommandId.AskGetBindInfo, Name = "Get My Areas List" }, resp, onEx, onRes));
 
-            Invoke(vm, "GetBindAccountResp", packet);
+            TestServer.Invoke(vm, "GetBindAccountResp", packet);
 
             Assert.Equal(expectedAccount, vm.BattleAccount);
             Assert.Equal(expectedButton, vm.BindingBtnText);
@@ -202,9 +172,9 @@ namespace FenneNia.Tests
             int closed = 0;
             vm.RequestClose += (s, e) => closed++;
 
-            Invoke(vm, "FrozenTimerOnTick", null, EventArgs.Empty);
+            TestServer.Invoke(vm, "FrozenTimerOnTick", null, EventArgs.Empty);
             Assert.False(vm.IsFinished);
-            Invoke(vm, "FrozenTimerOnTick", null, EventArgs.Empty);
+            TestServer.Invoke(vm, "FrozenTimerOnTick", null, EventArgs.Empty);
 
             Assert.True(vm.IsFinished);
             Assert.Equal(1, closed);
@@ -215,7 +185,7 @@ namespace FenneNia.Tests
         public void MatchFoundPush15033CarriesBothPlayers()
         {
             var me = Me();
-            var packet = Push(me.Uid, 15033, new MatchSuccessResp
+            var packet = TestServer.Push(me.Uid, 15033, new MatchSuccessResp
             {
                 MatchId = MatchId,
                 BlueSideUser = new UserBasicInfo { UserId = me.Uid, UserName = "hs-player", GameNickName = "Mage#1234" },
@@ -232,7 +202,7 @@ namespace FenneNia.Tests
             Assert.Equal("other", red.PlayerName);
             Assert.Equal("Rogue#5678", red.BindingName);
             // All-readied push (15021): the view model acts on a 200 header.
-            Assert.Equal(200, TestServer.Decode<RpcError>(Push(me.Uid, 15021, new RpcError())).Header.Code);
+            Assert.Equal(200, TestServer.Decode<RpcError>(TestServer.Push(me.Uid, 15021, new RpcError())).Header.Code);
         }
 
         // ---- matched game ----
@@ -262,16 +232,16 @@ namespace FenneNia.Tests
             var vm = new DirectPlayingViewModel(Player(me));
             try
             {
-                var body = TestServer.Decode<GameResultResp>(Push(me.Uid, 15034, new GameResultResp
+                var body = TestServer.Decode<GameResultResp>(TestServer.Push(me.Uid, 15034, new GameResultResp
                 {
                     IsValid = true, GameScore = score, IsGameOver = over, IsTied = tied,
                     Winner = winnerIsMe == 1 ? me.Uid : 99, Loser = winnerIsMe == 1 ? 99 : me.Uid
                 })).Body;
 
-                var parts = (string[])Invoke(vm, "GetGameScore", body);
+                var parts = (string[])TestServer.Invoke(vm, "GetGameScore", body);
                 Assert.Equal(blue, parts[0]);
                 Assert.Equal(red, parts[1]);
-                Assert.Equal(status, Invoke(vm, "GetStatusDescrption", body));
+                Assert.Equal(status, TestServer.Invoke(vm, "GetStatusDescrption", body));
             }
             finally
             {
@@ -293,10 +263,10 @@ namespace FenneNia.Tests
             Assert.Equal(1, cancel.Status);
 
             // The opponent's answer (15036) and the game-over notice (15035).
-            var answer = TestServer.Decode<CancelGameResp>(Push(me.Uid, 15036, new CancelGameResp { From = 99, Sender = me.Uid, Status = 1 })).Body;
+            var answer = TestServer.Decode<CancelGameResp>(TestServer.Push(me.Uid, 15036, new CancelGameResp { From = 99, Sender = me.Uid, Status = 1 })).Body;
             Assert.Equal(me.Uid, answer.Sender);
             Assert.Equal(1, answer.Status);
-            Assert.Equal(200, TestServer.Decode<RpcError>(Push(me.Uid, 15035, new RpcError())).Header.Code);
+            Assert.Equal(200, TestServer.Decode<RpcError>(TestServer.Push(me.Uid, 15035, new RpcError())).Header.Code);
         }
 
         [Fact]
@@ -309,7 +279,7 @@ namespace FenneNia.Tests
             Assert.Equal(3, req.Side);
             Assert.Equal("gg", req.Text);
 
-            var recv = TestServer.Decode<RecvMessage>(Push(me.Uid, 15001, new RecvMessage { From = 99, Text = "wp", MsgType = 3 })).Body;
+            var recv = TestServer.Decode<RecvMessage>(TestServer.Push(me.Uid, 15001, new RecvMessage { From = 99, Text = "wp", MsgType = 3 })).Body;
             Assert.Equal(99, recv.From);
             Assert.Equal("wp", recv.Text);
             Assert.Equal(3, recv.MsgType);
@@ -354,7 +324,7 @@ namespace FenneNia.Tests
             Assert.Equal(5000, options.BetGold);
             Assert.Equal(3, options.BoCount);
 
-            var changed = TestServer.Decode<RoomOptionsChangeResp>(Push(me.Uid, 15028, new RoomOptionsChangeResp { RoomName = "r1", NewBetGold = 10000, BotCount = 3 })).Body;
+            var changed = TestServer.Decode<RoomOptionsChangeResp>(TestServer.Push(me.Uid, 15028, new RoomOptionsChangeResp { RoomName = "r1", NewBetGold = 10000, BotCount = 3 })).Body;
             Assert.Equal(10000, changed.NewBetGold);
             Assert.Equal(3, changed.BotCount);
         }
@@ -373,7 +343,7 @@ namespace FenneNia.Tests
             var vm = new OptionsSettingViewModel();
             try
             {
-                Assert.Equal(boCount, Invoke(vm, "BlackOpsSplit", text));
+                Assert.Equal(boCount, TestServer.Invoke(vm, "BlackOpsSplit", text));
             }
             finally
             {
@@ -439,7 +409,7 @@ namespace FenneNia.Tests
             {
                 // Flags left on from an earlier status must be cleared.
                 new StatusManager(vm).SetStatus((CtrlStatusType)0x1FFFF);
-                Invoke(vm, "InitStatus", new RoomModel { RoomType = roomType });
+                TestServer.Invoke(vm, "InitStatus", new RoomModel { RoomType = roomType });
 
                 var actual = (vm.IsLeftVictoryCmdVisible ? CtrlStatusType.IsLeftVictoryCmdVisible : 0)
                              | (vm.IsLeftVictoryCmdEanble ? CtrlStatusType.IsLeftVictoryCmdEanble : 0)
@@ -483,7 +453,7 @@ namespace FenneNia.Tests
         public void InvitePush15016IsAcceptedWithCommand103()
         {
             var me = Me();
-            var push = TestServer.Decode<InviteJoinTeamResp>(Push(me.Uid, 15016, new InviteJoinTeamResp
+            var push = TestServer.Decode<InviteJoinTeamResp>(TestServer.Push(me.Uid, 15016, new InviteJoinTeamResp
             {
                 FromUid = 99, FromUserName = "other", TargetUid = me.Uid, GameId = 2, RoomName = "r9",
                 NotifyType = (int)EnumNotifyJoinType.COMMON
@@ -512,7 +482,7 @@ namespace FenneNia.Tests
 
                 // 15012 someone joins: the seat comes from the team type.
                 var join = new NotifyJoinModel();
-                join.ToJoinGameModel(TestServer.Decode<NotifyJoinTeamResp>(Push(me.Uid, 15012, new NotifyJoinTeamResp
+                join.ToJoinGameModel(TestServer.Decode<NotifyJoinTeamResp>(TestServer.Push(me.Uid, 15012, new NotifyJoinTeamResp
                 {
                     RoomName = "r1", TeamType = 2, UserBasicInfo = new UserBasicInfo { UserId = 12, UserName = "red" }
                 })).Body);
@@ -520,19 +490,19 @@ namespace FenneNia.Tests
                 Assert.Equal(12, join.JoinPlayerProfile.Uid);
 
                 // 15054 a reward to a player, through the room's handler.
-                Messenger.Default.Send(Push(me.Uid, 15054, new RewardMsgReq { Type = 2, OperationUid = 99, OneselfCountGold = 300 }), "RewardGiftMsg");
+                Messenger.Default.Send(TestServer.Push(me.Uid, 15054, new RewardMsgReq { Type = 2, OperationUid = 99, OneselfCountGold = 300 }), "RewardGiftMsg");
                 Assert.Equal(300, vm.BlueMoney);
                 Assert.Equal(0, vm.RedMoney);
 
                 // 15032 ready, 15014 exit, 15031 destroy, 15007 match start.
-                var ready = TestServer.Decode<UserReadyResp>(Push(me.Uid, 15032, new UserReadyResp { RoomName = "r1", Uid = me.Uid, Status = true })).Body;
+                var ready = TestServer.Decode<UserReadyResp>(TestServer.Push(me.Uid, 15032, new UserReadyResp { RoomName = "r1", Uid = me.Uid, Status = true })).Body;
                 Assert.Equal(me.Uid, ready.Uid);
                 Assert.True(ready.Status);
-                var exit = TestServer.Decode<NotifyExitTeamResp>(Push(me.Uid, 15014, new NotifyExitTeamResp { RoomName = "r1", ExitUid = 99 })).Body;
+                var exit = TestServer.Decode<NotifyExitTeamResp>(TestServer.Push(me.Uid, 15014, new NotifyExitTeamResp { RoomName = "r1", ExitUid = 99 })).Body;
                 Assert.Equal(99, exit.ExitUid);
-                var destroy = TestServer.Decode<DestroyRoomResp>(Push(me.Uid, 15031, new DestroyRoomResp { RoomName = "r1", Reason = "超时" })).Body;
+                var destroy = TestServer.Decode<DestroyRoomResp>(TestServer.Push(me.Uid, 15031, new DestroyRoomResp { RoomName = "r1", Reason = "超时" })).Body;
                 Assert.Equal("超时", destroy.Reason);
-                var created = TestServer.Decode<NotifyRoomCreatedResp>(Push(me.Uid, 15007, new NotifyRoomCreatedResp { NotifyType = 1, MatchId = MatchId })).Body;
+                var created = TestServer.Decode<NotifyRoomCreatedResp>(TestServer.Push(me.Uid, 15007, new NotifyRoomCreatedResp { NotifyType = 1, MatchId = MatchId })).Body;
                 Assert.Equal(MatchId, created.MatchId);
                 // A player in a direct room (GameType Direct) passes the match-start check, which accepts CreateRoom.
                 Assert.Equal(EnumGameType.CreateRoom, EnumGameType.Direct);
@@ -567,7 +537,7 @@ namespace FenneNia.Tests
                 new CommandModel { Id = (short)EnumCommandId.AskAllRewardGift, Name = "Reward Gift Config" }, config, onEx, onRes));
             Assert.Equal(113, TestServer.Decode<RpcError>(packet).Header.CommandId);
 
-            Invoke(vm, "GetRewardGiftConfigResp", packet);
+            TestServer.Invoke(vm, "GetRewardGiftConfigResp", packet);
 
             Assert.Contains("GiftConfigCollection", changed);
             var gift = Assert.Single(vm.GiftConfigCollection);

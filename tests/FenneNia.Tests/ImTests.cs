@@ -38,7 +38,7 @@ namespace FenneNia.Tests
             {
                 vm.SelectedStatusChangedCmd.Execute(new ExCommandParameter { Parameter = vm.StatusList.Single(s => s.Id == to) });
 
-                Assert.True(Helpers.WaitFor(() => player.Status.Id == to));
+                Assert.True(TestServer.WaitFor(() => player.Status.Id == to));
                 Assert.Equal(to, vm.SelectedStatus.Id);
                 Assert.False(vm.IsOpen);
             }
@@ -99,7 +99,7 @@ namespace FenneNia.Tests
             var vm = new MainViewModel(Helpers.Player(me.Uid, 0)) { View = view };
             try
             {
-                var push = Helpers.Push(me.Uid, 15005, new NotifyHandleBuddyResp { ApplyId = 42, From = fromMe ? me.Uid : 7, UserName = "bob" });
+                var push = TestServer.Push(me.Uid, 15005, new NotifyHandleBuddyResp { ApplyId = 42, From = fromMe ? me.Uid : 7, UserName = "bob" });
                 Messenger.Default.Send(push, "NotifyAddBuddyMsg");
 
                 Assert.Equal(shown ? new long[] { 42 } : new long[0], view.Balloons.Select(b => b.ApplyId).ToArray());
@@ -136,7 +136,7 @@ namespace FenneNia.Tests
             vm.SendMessage = "g$g";
             vm.SendMessageCmd.Execute(null);
 
-            Assert.True(Helpers.WaitFor(() => view.Messages.Count == 1));
+            Assert.True(TestServer.WaitFor(() => view.Messages.Count == 1));
             Assert.Equal("gg", view.Messages[0].Content);
             Assert.Equal(me.Uid, view.Messages[0].Uid);
             Assert.Equal(string.Empty, vm.SendMessage);

@@ -61,34 +61,7 @@ namespace FenneNia.Tests
         /// <summary>Has the stand-in push a body to this user and decodes it as the push handlers do.</summary>
         private static RpcRespone<T> Push<T>(long uid, int commandId, T body) where T : IMessage
         {
-            byte[] received = null;
-            var got = new ManualResetEventSlim();
-            EventHandler<MessageReceivedEventArgs> onPush = (s, e) =>
-            {
-                if (TestServer.Decode<RpcError>(e.Bytes).Header.CommandId != commandId) return;
-                received = e.Bytes;
-                got.Set();
-            };
-            SocketClient.Tcp.OnReceivedUnKnowMsgEvent += onPush;
-            try
-            {
-                Assert.True(TestServer.Server.Push(uid, (short)commandId, body));
-                Assert.True(got.Wait(5000), "no push");
-            }
-            finally
-            {
-                SocketClient.Tcp.OnReceivedUnKnowMsgEvent -= onPush;
-            }
-            var packet = TestServer.Decode<T>(received);
-            Assert.Equal(200, packet.Header.Code);
-            Assert.Equal(0, packet.Header.RequestId);
-            return packet;
-        }
-
-        private static object CallPrivate(object target, string method, params object[] args)
-        {
-            var m = target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
-            return m.Invoke(target, args);
+            return TestServer.Decode<T>(TestServer.Push(uid, (short)commandId, body));
         }
 
         // ---- match modes, free gold -----------------------------------------------------------------------
@@ -269,7 +242,7 @@ namespace FenneNia.Tests
             UserInfo.UserModel = new PlayerModel { Uid = 5, NickName = "me", AvatarId = 3 };
             var vm = (QueueViewModel)FormatterServices.GetUninitializedObject(typeof(QueueViewModel));
             vm.QueueModelList = new ObservableCollection<QueueModel> { new QueueModel { UserId = 5, AvatarId = 1 }, new QueueModel() };
-            CallPrivate(vm, "UpdateAvatarCallback", "3");
+            TestServer.Invoke(vm, "UpdateAvatarCallback", "3");
             Assert.Equal(3, vm.QueueModelList[0].AvatarId);
             Assert.Equal(5, vm.QueueModelList[0].UserId);
             Assert.Equal("英雄联盟", vm.QueueModelList[0].LolNickName);
@@ -404,8 +377,8 @@ namespace FenneNia.Tests
             var result = GameStateSample();
             var mine = new ObservableCollection<QueueModel>();
             var other = new ObservableCollection<QueueModel>();
-            CallPrivate(vm, "AddItem", Side(result, "teamPlayerParticipantStats"), mine);
-            CallPrivate(vm, "AddItem", Side(result, "otherTeamPlayerParticipantStats"), other);
+            TestServer.Invoke(vm, "AddItem", Side(result, "teamPlayerParticipantStats"), mine);
+            TestServer.Invoke(vm, "AddItem", Side(result, "otherTeamPlayerParticipantStats"), other);
 
             var alice = mine[0];
             Assert.Equal(11, alice.UserId);             // matched by nickname
@@ -422,7 +395,7 @@ namespace FenneNia.Tests
             Assert.Equal(100, carol.Team);
             Assert.Equal(2, carol.Win);
             Assert.Equal("KDA 1", carol.KAD);           // (2 + 4) / 6
-            var detail = (GameDetailModel)CallPrivate(vm, "ToGameDetail", alice);
+            var detail = (GameDetailModel)TestServer.Invoke(vm, "ToGameDetail", alice);
             Assert.Equal(7, detail.Kills);
             Assert.Equal(200, detail.Team);
         }

@@ -49,7 +49,7 @@ namespace FenneNia.Tests
         [InlineData("", null)]
         public void RecordTypesAreParsedFromKeyValuePairs(string text, string[] expected)
         {
-            var parsed = (Dictionary<string, string>)Helpers.Invoke(new ProfileViewModel(), "ParseStr", text);
+            var parsed = (Dictionary<string, string>)TestServer.Invoke(new ProfileViewModel(), "ParseStr", text);
 
             Assert.Equal(expected, parsed == null ? null : new List<string>(System.Linq.Enumerable.Select(parsed, p => p.Key + "=" + p.Value)).ToArray());
         }

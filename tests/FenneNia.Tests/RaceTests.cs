@@ -36,12 +36,6 @@ namespace FenneNia.Tests
         /// <summary>A view model whose constructor touches WPF, without running the constructor.</summary>
         private static T Bare<T>() => (T)FormatterServices.GetUninitializedObject(typeof(T));
 
-        private static object Call(object target, string method, params object[] args)
-        {
-            var m = target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-            return m.Invoke(target, args);
-        }
-
         private static void Set(object target, string field, object value)
         {
             target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
@@ -76,7 +70,7 @@ namespace FenneNia.Tests
             Set(vm, "_selectHasPassword", new BasicModel { ModelId = 1, ModelName = "有密码" });
             Set(vm, "_selectRaceRegion", new RaceRegionModel { AreaId = 7, GameTypeId = 1, AreaName = "电信一区" });
             Set(vm, "_allRaceModelList", new ObservableCollection<WholeRaceModel> { new WholeRaceModel(), new WholeRaceModel() });
-            var req = (GetWholeRaceReq)Call(vm, "GetWholeRaceReqByFilter");
+            var req = (GetWholeRaceReq)TestServer.Invoke(vm, "GetWholeRaceReqByFilter");
 
             var reply = TestServer.Call<GetWholeRaceReq>((onEx, onRes) => new WholeRaceService().GetWholeRaceList(req, onEx, onRes));
             Assert.Equal(71, reply.Header.CommandId);
@@ -226,7 +220,7 @@ namespace FenneNia.Tests
                 new SetRaceInfoModel { Phase = "1/2", RaceDate = fixedTime.ToString("yyyy-M-d H:m:s"), IntervalType = 1 },
                 new SetRaceInfoModel { Phase = "1/1", RaceDate = "上轮比赛后30分钟开始", IntervalType = 2 }
             };
-            var agenda = (List<MatchAgenda>)Call(vm, "ConvertEveryTime", rows);
+            var agenda = (List<MatchAgenda>)TestServer.Invoke(vm, "ConvertEveryTime", rows);
 
             var reply = TestServer.Call<CreateRaceReq>((onEx, onRes) => new CreateRaceService().CreateRace(1, 7, uid, 1, "周末杯", "123456",
                 1, 0, 666, "2030-5-1 0:0:0", "2030-5-2 0:0:0", 1, 8, 3, 10, 1, agenda, onEx, onRes));
@@ -323,8 +317,8 @@ namespace FenneNia.Tests
         [InlineData(16, 4, "8,4,2,1")]
         public void RoundsAndTheirPhasesAreCountedFromTheTeamCount(int teams, int rounds, string phases)
         {
-            Assert.Equal(rounds, (int)Call(Bare<CreateRaceViewModel>(), "CalculateCount", teams));
-            var numbers = (int[])Call(new CreateRaceTimeViewModel(teams, rounds, 1), "GetPhaseNumbers", teams, rounds);
+            Assert.Equal(rounds, (int)TestServer.Invoke(Bare<CreateRaceViewModel>(), "CalculateCount", teams));
+            var numbers = (int[])TestServer.Invoke(new CreateRaceTimeViewModel(teams, rounds, 1), "GetPhaseNumbers", teams, rounds);
             Assert.Equal(phases, string.Join(",", numbers));
         }
 
@@ -376,7 +370,7 @@ namespace FenneNia.Tests
                 new CreateRaceModel { DiagramId = 4, ParentId = 2, TeamName = "C" },
                 new CreateRaceModel { DiagramId = 5, ParentId = 0, TeamName = "other root" }
             };
-            Call(Bare<ScheduleDiagramViewModel>(), "CreateRaceDigram", nodes[0], nodes);
+            TestServer.Invoke(Bare<ScheduleDiagramViewModel>(), "CreateRaceDigram", nodes[0], nodes);
 
             Assert.Equal(new[] { "A", "B" }, nodes[0].ChildNode.Select(n => n.TeamName));
             Assert.Equal(new[] { "C" }, nodes[1].ChildNode.Select(n => n.TeamName));
@@ -387,12 +381,12 @@ namespace FenneNia.Tests
         [Fact]
         public void ConfigStringsParseAsKeyValuePairs()
         {
-            var create = (Dictionary<string, string>)Call(Bare<CreateRaceViewModel>(), "ParseStr", "0:666钻石,1:888钻石");
+            var create = (Dictionary<string, string>)TestServer.Invoke(Bare<CreateRaceViewModel>(), "ParseStr", "0:666钻石,1:888钻石");
             Assert.Equal(new[] { "0", "1" }, create.Keys);
             Assert.Equal(new[] { "666钻石", "888钻石" }, create.Values);
-            Assert.Null(Call(Bare<CreateRaceViewModel>(), "ParseStr", ""));
+            Assert.Null(TestServer.Invoke(Bare<CreateRaceViewModel>(), "ParseStr", ""));
 
-            var filter = (ObservableCollection<BasicModel>)Call(Bare<AllRaceViewModel>(), "ParseStr", "0:无密码,1:有密码");
+            var filter = (ObservableCollection<BasicModel>)TestServer.Invoke(Bare<AllRaceViewModel>(), "ParseStr", "0:无密码,1:有密码");
             Assert.Equal(new[] { -1, 0, 1 }, filter.Select(b => b.ModelId));
             Assert.Equal(new[] { "---请选择---", "无密码", "有密码" }, filter.Select(b => b.ModelName));
         }
@@ -421,7 +415,7 @@ namespace FenneNia.Tests
         public void BattleReportReadsMinionsKilledFromItsOwnField()
         {
             var vm = Bare<RaceReportDetailsViewModel>();
-            Call(vm, "ConvertToRaceReportDetails", new MyRaceReportDetailsInfo
+            TestServer.Invoke(vm, "ConvertToRaceReportDetails", new MyRaceReportDetailsInfo
             {
                 MyTeamId = 100,
                 Gamer_Records = new List<MyRacePlayerReportDetailsInfo>

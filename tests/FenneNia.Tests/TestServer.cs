@@ -1,8 +1,12 @@
 using System;
 using System.Configuration;
+using System.Reflection;
+using System.Threading;
 using System.Threading.Tasks;
+using FenneNia.Domain.Entity;
 using FenneNia.Domain.Entity.Main;
 using FenneNia.Domain.Service;
+using FenneNia.NetCore.Events;
 using FenneNia.NetCore.Packet;
 using FenneNia.NetCore.Utils;
 using Xunit;
@@ -78,6 +82,57 @@ namespace FenneNia.Tests
         public static RpcRespone<T> Call<T>(Action<Action<Exception>, Action<byte[]>> send) where T : IMessage
         {
             return Decode<T>(Call(send));
+        }
+
+        /// <summary>
+        /// Has the stand-in push the body to the user and returns the packet the client receives.
+        /// </summary>
+        public static byte[] Push(long uid, short commandId, object body)
+        {
+            byte[] packet = null;
+            var got = new ManualResetEventSlim();
+            EventHandler<MessageReceivedEventArgs> onPush = (s, e) =>
+            {
+                if (Decode<RpcError>(e.Bytes).Header.CommandId != commandId) return;
+                packet = e.Bytes;
+                got.Set();
+            };
+            SocketClient.Tcp.OnReceivedUnKnowMsgEvent += onPush;
+            try
+            {
+                Assert.True(Server.Push(uid, commandId, body));
+                Assert.True(got.Wait(3000), "no push " + commandId);
+            }
+            finally
+            {
+                SocketClient.Tcp.OnReceivedUnKnowMsgEvent -= onPush;
+            }
+            return packet;
+        }
+
+        public static bool WaitFor(Func<bool> condition, int timeoutMs = 3000)
+        {
+            for (int waited = 0; waited < timeoutMs; waited += 20)
+            {
+                if (condition()) return true;
+                Thread.Sleep(20);
+            }
+            return condition();
+        }
+
+        /// <summary>
+        /// Calls a method of the view model or service under test that is not public.
+        /// </summary>
+        public static object Invoke(object target, string method, params object[] args)
+        {
+            try
+            {
+                return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
+            }
+            catch (TargetInvocationException e)
+            {
+                throw e.InnerException;
+            }
         }
     }
 }

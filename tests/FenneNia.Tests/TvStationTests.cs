@@ -58,7 +58,7 @@ namespace FenneNia.Tests
             try
             {
                 vm.QuitChannelTvChannel();
-                Assert.True(Helpers.WaitFor(() => !vm.IsJoinChannelSuccess));
+                Assert.True(TestServer.WaitFor(() => !vm.IsJoinChannelSuccess));
                 Assert.Equal(stopsLive, stopped);
             }
             finally
@@ -81,7 +81,7 @@ namespace FenneNia.Tests
                 : Helpers.Reply(126, code, new RpcError { ErrorMsg = "no" });
             vm.IsJoinChannelSuccess = !joined;
 
-            Helpers.Invoke(vm, "JoinChannelTvChannelAction", reply);
+            TestServer.Invoke(vm, "JoinChannelTvChannelAction", reply);
 
             Assert.Equal(joined, vm.IsJoinChannelSuccess);
             vm.UnregisterMessage();
@@ -100,7 +100,7 @@ namespace FenneNia.Tests
 
                 vm.MsgContent = "good game$ all";
                 vm.SendMessageCmd.Execute(null);
-                Assert.True(Helpers.WaitFor(() => view.Messages.Count == 1));
+                Assert.True(TestServer.WaitFor(() => view.Messages.Count == 1));
                 Assert.Equal("goodgameall", view.Messages[0].Content);
                 Assert.Equal(me.Uid, view.Messages[0].Uid);
                 Assert.Equal(string.Empty, vm.MsgContent);
@@ -128,7 +128,7 @@ namespace FenneNia.Tests
             var vm = new TvStationViewModel(Helpers.Player(me.Uid, 77)) { View = view };
             try
             {
-                var push = Helpers.Push(me.Uid, 15001, new RecvMessage { From = fromMe ? me.Uid : 77, FromName = "host", Text = "hello", MsgType = msgType });
+                var push = TestServer.Push(me.Uid, 15001, new RecvMessage { From = fromMe ? me.Uid : 77, FromName = "host", Text = "hello", MsgType = msgType });
                 Messenger.Default.Send(push, "RecvChatMsg");
 
                 Assert.Equal(shown ? new[] { "host:hello:77" } : new string[0],
@@ -159,14 +159,14 @@ namespace FenneNia.Tests
             var vm = new TvStationViewModel(Helpers.Player(me.Uid, 77));
             var changed = new List<string>();
             vm.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
-            var reply = Helpers.Push(me.Uid, 113, new RewardGiftConfigResp
+            var reply = TestServer.Push(me.Uid, 113, new RewardGiftConfigResp
             {
                 GiftUrlPrefix = "http://127.0.0.1/gifts",
                 GiftSettings = new List<GiftSetting> { new GiftSetting { Id = 7, Name = "Rose", Photo = "rose.png", Gold = "10", Prestige = "1" } },
                 GiftNumber = new List<GiftNumber> { new GiftNumber { Number = 1 }, new GiftNumber { Number = 10 } }
             });
 
-            Helpers.Invoke(vm, "GetRewardGiftConfigResp", reply);
+            TestServer.Invoke(vm, "GetRewardGiftConfigResp", reply);
 
             Assert.Equal("http://127.0.0.1/gifts/rose.png", Assert.Single(vm.GiftConfigCollection).Photo);
             Assert.Equal(new[] { 1, 10 }, vm.NumberCollection);
@@ -202,10 +202,10 @@ namespace FenneNia.Tests
             var vm = new TvStationViewModel(Helpers.Player(me.Uid, host ? me.Uid : 77)) { View = view };
             try
             {
-                var push = Helpers.Push(me.Uid, 15054, new RewardMsgReq { OperationName = "fan", GiftName = "Rose", GiftNumber = 3, Type = type });
+                var push = TestServer.Push(me.Uid, 15054, new RewardMsgReq { OperationName = "fan", GiftName = "Rose", GiftNumber = 3, Type = type });
                 Messenger.Default.Send(push, "RewardGiftMsg");
 
-                Assert.True(Helpers.WaitFor(() => view.Gifts.Count + view.HostGifts.Count > 0, panel == "" ? 200 : 2000) == (panel != ""));
+                Assert.True(TestServer.WaitFor(() => view.Gifts.Count + view.HostGifts.Count > 0, panel == "" ? 200 : 2000) == (panel != ""));
                 var lines = panel == "host" ? view.HostGifts : view.Gifts;
                 if (panel != "")
                     Assert.Equal("fan:打赏  Rose*  3", lines.Select(m => m.FromName + ":" + m.Content).Single());
@@ -224,7 +224,7 @@ namespace FenneNia.Tests
             var me = TestServer.Login("tv-tabs");
             var vm = new TvStationViewModel(Helpers.Player(me.Uid, host ? me.Uid : 77));
 
-            Helpers.Invoke(vm, "InitModule");
+            TestServer.Invoke(vm, "InitModule");
 
             Assert.Equal(tabs, vm.ModuleList.Select(m => m.Id).ToArray());
             Assert.Equal(giftList, vm.IsDisplayGiftList);
@@ -260,43 +260,6 @@ namespace FenneNia.Tests
             return player;
         }
 
-        public static bool WaitFor(Func<bool> condition, int timeoutMs = 3000)
-        {
-            for (int waited = 0; waited < timeoutMs; waited += 20)
-            {
-                if (condition()) return true;
-                Thread.Sleep(20);
-            }
-            return condition();
-        }
-
-        /// <summary>
-        /// Has the stand-in push the body to the user and returns the packet the client receives.
-        /// </summary>
-        public static byte[] Push(long uid, short commandId, object body)
-        {
-            byte[] received = null;
-            EventHandler<MessageReceivedEventArgs> onPush = (s, e) =>
-            {
-                var copy = e.Bytes;
-                var header = new RespHeader();
-                var h = FenneNia.NetCore.Utils.BytesReader.ReadBuffer(ref copy, 4, 18);
-                header.Deserialize(ref h);
-                if (header.CommandId == commandId) received = e.Bytes;
-            };
-            FenneNia.NetCore.Utils.SocketClient.Tcp.OnReceivedUnKnowMsgEvent += onPush;
-            try
-            {
-                Assert.True(TestServer.Server.Push(uid, commandId, body));
-                Assert.True(WaitFor(() => received != null));
-            }
-            finally
-            {
-                FenneNia.NetCore.Utils.SocketClient.Tcp.OnReceivedUnKnowMsgEvent -= onPush;
-            }
-            return received;
-        }
-
         /// <summary>
         /// A reply packet with the given code (the stand-in answers every request with 200).
         /// </summary>
@@ -310,16 +273,5 @@ namespace FenneNia.Tests
             return packet;
         }
 
-        public static object Invoke(object target, string method, params object[] args)
-        {
-            try
-            {
-                return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
-            }
-            catch (TargetInvocationException e)
-            {
-                throw e.InnerException;
-            }
-        }
     }
 }
