@@ -11,14 +11,14 @@ namespace FenneNia.Domain
 
         Preview = 2,
         BtnClickOpen = 3,
-        AutoAssignGuideOpen = 4,
+        AutoAssignGuideOpen = Preview,
         InstantBarrage = 5,
         Vedio = 6,
         N1 = 7,
         Relive = 8,
         Common = 9,
-        PlayerType = 10,
-        AnchorType = 11
+        PlayerType = Preview,   //接待中的玩家
+        AnchorType = Common     //接单的接待员（主播）
     }
     #endregion
 }

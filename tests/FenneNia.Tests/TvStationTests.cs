@@ -44,9 +44,9 @@ namespace FenneNia.Tests
         }
 
         [Theory]
-        [InlineData(EnumTvOpenType.PlayerType, false, false)]
-        [InlineData(EnumTvOpenType.AnchorType, true, true)]
-        [InlineData(EnumTvOpenType.AnchorType, false, false)]
+        [InlineData(EnumTvOpenType.Preview, false, false)] // the requesting player (MainWindowViewModel)
+        [InlineData(EnumTvOpenType.Common, true, true)]    // the greeter who took the order (MatchingOrderViewModel)
+        [InlineData(EnumTvOpenType.Common, false, false)]
         public void QuitIsChosenByRoleAndItsReplyLeavesTheChannel(EnumTvOpenType role, bool ownChannel, bool stopsLive)
         {
             var me = TestServer.Login("tv-quit");
@@ -75,7 +75,7 @@ namespace FenneNia.Tests
         public void JoinReplyCountsOkAnd403AsJoined(int code, bool joined)
         {
             var me = TestServer.Login("tv-join");
-            var vm = new TvStationViewModel(Helpers.Player(me.Uid, 77)) { OpenWindowType = EnumTvOpenType.AnchorType };
+            var vm = new TvStationViewModel(Helpers.Player(me.Uid, 77)) { OpenWindowType = EnumTvOpenType.Common };
             var reply = code == 200
                 ? TestServer.Call((onEx, onRes) => _service.JoinAnchorChannelArgs(77, onEx, onRes))
                 : Helpers.Reply(126, code, new RpcError { ErrorMsg = "no" });

@@ -18,7 +18,6 @@ namespace FenneNia.Hearthstone.Services
         public const string StrStartMatch = "Start Match";
         public const string StrCancelMatch = "Cancel Match";
         public const string StrConfirmReady = "Confirm Ready";
-        public const string StrMatchSuccessed = "Match Successed";
 
         //申请匹配,服务端有推送
         public void StartMatchReq(int betGold, Action<Exception> onException, Action<byte[]> onResult){
@@ -43,14 +42,10 @@ namespace FenneNia.Hearthstone.Services
             ServiceBase.SendRequest(cmd, req, onException, onResult);
         }
 
-        //匹配成功（对应推送 15033）
+        /// <summary>
+        /// Does nothing and never calls either callback.
+        /// </summary>
         public void MatchSuccessedReq(Action<Exception> onException, Action<byte[]> onResult){
-            var cmd = new CommandModel { Id = (short)RequestCommand.MatchSuccessed, Name = StrMatchSuccessed };
-            var req = new StartMatchArgsReq
-            {
-                GameId = 2
-            };
-            ServiceBase.SendRequest(cmd, req, onException, onResult);
         }
 
         //匹配之后的准备
