@@ -23,9 +23,9 @@ namespace FenneNia.Domain
         ToWarTeamMsg = 0x20, /* 约战房间消息 */
         HsDirectSysMsg = 0x05,  /* 私聊系统消息: Type_Message_Chat_DT; */
 
-        System = 0x40,
-        Referee = 0x41,
-        Alert = 0x42,
+        System = SystemMsg,
+        Referee = RefereeTeamMsg,
+        Alert = HsDirectSysMsg,
         Game = 0x43
     }
 

@@ -10,7 +10,7 @@ namespace FenneNia.Domain
         ReacJoin = 2,  //预订座位
         RefereeJoin = 3,  // 裁判加入
 
-        COMMON = 4,
-        RACE = 5
+        COMMON = DirectJoin,    //约战邀请
+        RACE = ReacJoin         //赛事邀请
     }
 }

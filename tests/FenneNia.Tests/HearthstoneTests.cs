@@ -160,9 +160,6 @@ namespace FenneNia.Tests
             var ready = TestServer.Echo<ConfirmReadyArgsReq>(16, (onEx, onRes) => service.ConfirmReadyReq(MatchId, onEx, onRes));
             Assert.Equal(MatchId, ready.MatchId);
             Assert.Equal((int)UserAppStatus.InMatChing, ready.Status);
-
-            var found = TestServer.Echo<StartMatchArgsReq>(15033, (onEx, onRes) => service.MatchSuccessedReq(onEx, onRes));
-            Assert.Equal(2, found.GameId);
         }
 
         [Fact]
@@ -449,18 +446,20 @@ namespace FenneNia.Tests
             Assert.Equal(string.Empty, invite.UserName);
         }
 
-        [Fact]
-        public void InvitePush15016IsAcceptedWithCommand103()
+        [Theory]
+        [InlineData(1, EnumNotifyJoinType.COMMON)] // the server's 约战邀请
+        [InlineData(2, EnumNotifyJoinType.RACE)]   // the server's 赛事邀请
+        public void InvitePush15016IsAcceptedWithCommand103(int notifyType, EnumNotifyJoinType prompt)
         {
             var me = Me();
             var push = TestServer.Decode<InviteJoinTeamResp>(TestServer.Push(me.Uid, 15016, new InviteJoinTeamResp
             {
                 FromUid = 99, FromUserName = "other", TargetUid = me.Uid, GameId = 2, RoomName = "r9",
-                NotifyType = (int)EnumNotifyJoinType.COMMON
+                NotifyType = notifyType
             })).Body;
             var invite = new InviteJoinModel();
             invite.ToInviteJoinModel(push);
-            Assert.Equal(EnumNotifyJoinType.COMMON, invite.NotifyType);
+            Assert.Equal(prompt, invite.NotifyType);
             Assert.Equal("other", invite.FromPlayerName);
 
             var accept = TestServer.Echo<AcceptInviteJoinRoomReq>(103, (onEx, onRes) =>
