@@ -10,7 +10,6 @@ namespace FenneNia.Hearthstone
         StartMatch = CommandType.StartMatch,
         CancelMatch = CommandType.CancelMatch,
         ConfirmReady = CommandType.ConfirmReady,
-        MatchSuccessed = CommandType.HsNotifyMatchSuccessedCmdId,
         GameOver = CommandType.ReportGameOver,
         PostHsGameResult = CommandType.HsPostGameResultCmdId,
         UnBouneAccount = CommandType.UnBindGameAccountReq,

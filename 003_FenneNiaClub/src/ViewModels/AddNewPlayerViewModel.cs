@@ -22,6 +22,7 @@ using FenneNia.Infrastructure.MVVM;
 using FenneNia.NetCore.Packet;
 using FenneNia.NetCore.Utils;
 using FenneNia.Resources;
+using FenneNia.UI.Controls;
 
 namespace FenneNia.Club.ViewModels
 {
@@ -106,6 +107,7 @@ namespace FenneNia.Club.ViewModels
             {
                 Application.Current.Dispatcher.Invoke(new Action(() =>
                 {
+                    MetroMessageBox.Show("已发送邀请，等待玩家回复!", MetroMessageBoxButton.OK);
                 }));
              
             }

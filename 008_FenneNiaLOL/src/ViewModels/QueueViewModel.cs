@@ -1137,13 +1137,17 @@ namespace FenneNia.LOL.ViewModels
             if (resp.Result != SysMessageResult.Confirm) return;
             Messenger.Default.Send("Games", "NavigationTopMsg");
             Messenger.Default.Send("LOL", "NavigationLeftMsg");
-            // Types 1 and 2 carry an array (uid, room name), type 0 a single uid; the prompt's own
-            // parameter tells them apart, since UserInfo.NotifyType holds the latest invite's type.
-            object[] obj = resp.OutParam as object[];
-            switch (obj == null ? 0 : 1)
+            // The array cast is done only for types 1 and 2, because type 0 carries a single uid,
+            // not an array.
+            object[] obj = null;
+            if (UserInfo.NotifyType != 0)
+                obj = (object[])resp.OutParam;
+            switch (UserInfo.NotifyType)
             {
                 case 0:
-                    // Type 0 accepts a team invite.
+                    // Type 0 accepts a team invite. Since UserInfo.NotifyType holds the type of
+                    // the latest invite, a newer invite changes how an older prompt's result is
+                    // read.
                     _queueService.AcceptInviteJoinTeam(AcceptInviteJoinTeamCallback, (long)resp.OutParam);
                     break;
 
