@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using FenneNia.Client.Services;
@@ -17,6 +18,7 @@ using FenneNia.Domain.Entity.TvStation;
 using FenneNia.Domain.Models;
 using FenneNia.Infrastructure;
 using FenneNia.Infrastructure.Messaging;
+using FenneNia.Infrastructure.MVVM;
 using FenneNia.NetCore.Events;
 using FenneNia.NetCore.Utils;
 using Xunit;
@@ -104,6 +106,64 @@ namespace FenneNia.Tests
             {
                 util.DeletePlayerConfig(new UserConfigModel { UserName = "client-keep" });
                 util.DeletePlayerConfig(new UserConfigModel { UserName = "client-drop" });
+            }
+        }
+
+        [Fact]
+        public void TickedAutoLoginIsSavedAndTheNextStartLogsInWithTheStoredAccount()
+        {
+            var me = TestServer.Login("client-auto");
+            var util = UserConfigUtil.GetInstance();
+            string loggedIn = null;
+            HPSocketCS.OnReceiveEventHandler onReceive = (sender, bytes) =>
+            {
+                var reply = TestServer.Decode<LoginResp>(bytes.Skip(4).ToArray());
+                if (reply.Header.CommandId == 0) loggedIn = reply.Body.UserName;
+                return HPSocketCS.HandleResult.Ok;
+            };
+            try
+            {
+                var first = new LoginViewModel { UserAccount = "client-auto", UserPassword = "pw".ToSecureString(), IsRememberPwd = true, IsAutoLogin = true };
+                TestServer.Invoke(first, "InitPlayerInfo", new LoginResp { Uid = me.Uid, UserName = "client-auto" });
+                TestServer.Invoke(first, "SaveUserConfig"); // as the login reply does
+
+                var next = new LoginViewModel();
+                Assert.False(next.IsShowResult); // nothing runs before LoginView has filled the account
+                Assert.Equal(1, next.LastPlayer.AutoLogin);
+                // LoginView fills the last account, and once the update check lets it through it logs in as a click would.
+                next.UserAccount = next.LastPlayer.UserName;
+                next.UserPassword = DescUtil.Decrypt(next.LastPlayer.UserPwd, DescUtil.GenerateKey()).ToSecureString();
+                SocketClient.Tcp.OnReceive += onReceive;
+                next.LoginCmd.Execute(null);
+
+                Assert.True(TestServer.WaitFor(() => loggedIn == "client-auto"));
+            }
+            finally
+            {
+                SocketClient.Tcp.OnReceive -= onReceive;
+                util.DeletePlayerConfig(new UserConfigModel { UserName = "client-auto" });
+            }
+        }
+
+        [Fact]
+        public void PlayerPanelStatusPickIsSentAndShownByTheImPanel()
+        {
+            var me = TestServer.Login("client-status");
+            var player = new PlayerModel { Uid = me.Uid };
+            var profile = new PlayerProfileViewModel(player);
+            var im = new FenneNia.IM.ViewModels.MainViewModel(player);
+            try
+            {
+                profile.SelectedStatus = profile.StatusList.Single(s => s.Id == 4);
+                profile.SelectedStatusChangedCmd.Execute(new ExCommandParameter { Parameter = profile.SelectedStatus });
+
+                Assert.True(TestServer.WaitFor(() => player.Status.Id == 4));
+                Assert.Equal(4, im.SelectedStatus.Id);
+            }
+            finally
+            {
+                im.Release();
+                Messenger.Default.Unregister(profile);
             }
         }
 

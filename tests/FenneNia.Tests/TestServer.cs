@@ -24,7 +24,7 @@ namespace FenneNia.Tests
 
         private static GameServer.GameServer StartServer()
         {
-            var server = new GameServer.GameServer(0, new Uri(ConfigurationManager.AppSettings["updateWeb"]).Port);
+            var server = new GameServer.GameServer(int.Parse(ConfigurationManager.AppSettings["port"]), new Uri(ConfigurationManager.AppSettings["updateWeb"]).Port);
             server.Start();
             return server;
         }

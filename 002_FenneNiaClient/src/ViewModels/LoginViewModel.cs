@@ -76,12 +76,6 @@ namespace FenneNia.Client.ViewModels
             HideResultCmd = new RelayCommand(HideLoginResultInvoke, () => IsShowResult);
 
             SocketClient.Tcp.OnConnect += OnConnectEventHandler;
-
-            if (Convert.ToBoolean(LastPlayer.AutoLogin))
-            {
-                LoginCmd.Execute(null);
-            }
-
         }
 
         #endregion
@@ -430,7 +424,7 @@ namespace FenneNia.Client.ViewModels
                 {
                     Uid = _player.Uid,
                     UserName = _player.UserName,
-                    AutoLogin = 0,
+                    AutoLogin = Convert.ToInt32(_player.IsAutoLogin),
                     LastLoginTime = _player.LastLoginTime,
                     OnLine = 1,
                     RememberPwd = Convert.ToInt32(_player.IsRememberPwd),

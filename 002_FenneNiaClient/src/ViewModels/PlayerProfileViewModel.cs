@@ -201,7 +201,8 @@ namespace FenneNia.Client.ViewModels
 
         /// <summary>
         /// Closes the list only when the chosen entry differs from the player's current status;
-        /// Player.Status itself is not changed here.
+        /// Player.Status itself is not changed here: the IM panel sends the pick (command 13) and
+        /// applies it, as its own picker does.
         /// </summary>
         private void SelectedStatusChangedInvoke(ExCommandParameter param)
         {
@@ -213,6 +214,7 @@ namespace FenneNia.Client.ViewModels
                 {
                     return;
                 }
+                Messenger.Default.Send(SelectedStatus.Id, "IMSelectedStatusMsg");
             }
         }
 

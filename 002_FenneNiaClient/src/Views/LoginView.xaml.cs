@@ -123,6 +123,11 @@ namespace FenneNia.Client.Views
                     _isOutLine = false;
                     _isNeedUpdate = true;
                     Messenger.Default.Send(false, "CheckVersionMessage");
+                    //自动登录：上次的账户已填入，版本检查放行后如点击登录
+                    if (Convert.ToBoolean(_vm.LastPlayer.AutoLogin))
+                    {
+                        _vm.LoginCmd.Execute(null);
+                    }
                 }
             }
             if (_vm.IsLogging && !_vm.IsCheckVersion)
@@ -361,6 +366,7 @@ namespace FenneNia.Client.Views
             var pwd = DescUtil.Decrypt(model.UserPwd, DescUtil.GenerateKey());
             PwdBox.Password = new string(PwdChar, pwd.Length);
             ChkRemeberPwd.IsChecked = Convert.ToBoolean(model.RememberPwd);
+            ChkAutoLogin.IsChecked = Convert.ToBoolean(model.AutoLogin);
 
             if (_vm == null)
                 return;
