@@ -30,25 +30,6 @@ namespace FenneNia.Tests
     /// </summary>
     public class ClientTests
     {
-        /// <summary>
-        /// Starts the push routing as App.OnStartup does, for one test: other tests deliver their pushes
-        /// themselves, so the routing is detached again at the end (MessagerService has no detach of its own).
-        /// </summary>
-        private static IDisposable RoutePushes()
-        {
-            MessagerService.Start();
-            var handler = (EventHandler<MessageReceivedEventArgs>)Delegate.CreateDelegate(typeof(EventHandler<MessageReceivedEventArgs>),
-                typeof(MessagerService).GetMethod("OnReceivedMsgEventHandler", BindingFlags.NonPublic | BindingFlags.Static));
-            return new Detach(() => SocketClient.Tcp.OnReceivedUnKnowMsgEvent -= handler);
-        }
-
-        private class Detach : IDisposable
-        {
-            private readonly Action _action;
-            public Detach(Action action) { _action = action; }
-            public void Dispose() { _action(); }
-        }
-
         [Theory]
         [InlineData("", "secret", "用户名不能为空！")]
         [InlineData("client-bob", "", "密码不能为空！")]
@@ -175,7 +156,7 @@ namespace FenneNia.Tests
         public void PushReachesItsChannelsByCommandId(short commandId, string messengerName, string managerName)
         {
             var me = TestServer.Login("client-push");
-            var routing = RoutePushes();
+            var routing = TestServer.RoutePushes();
             var recipient = new object();
             byte[] byMessenger = null, byManager = null;
             Messenger.Default.Register<byte[]>(recipient, messengerName ?? "-", b => byMessenger = b);
@@ -204,7 +185,7 @@ namespace FenneNia.Tests
             var me = TestServer.Login("client-wealth");
             var player = new PlayerModel { Uid = me.Uid };
             var profile = new PlayerProfileViewModel(player);
-            var routing = RoutePushes();
+            var routing = TestServer.RoutePushes();
             try
             {
                 TestServer.Server.Push(me.Uid, 15052, new PlayerWealthResp { Uid = me.Uid, NewWealth = 1234 });

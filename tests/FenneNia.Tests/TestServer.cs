@@ -3,6 +3,7 @@ using System.Configuration;
 using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
+using FenneNia.Client.Services;
 using FenneNia.Domain.Entity;
 using FenneNia.Domain.Entity.Main;
 using FenneNia.Domain.Service;
@@ -108,6 +109,25 @@ namespace FenneNia.Tests
                 SocketClient.Tcp.OnReceivedUnKnowMsgEvent -= onPush;
             }
             return packet;
+        }
+
+        /// <summary>
+        /// Starts the push routing as App.OnStartup does, for one test: other tests deliver their pushes
+        /// themselves, so the routing is detached again at the end (MessagerService has no detach of its own).
+        /// </summary>
+        public static IDisposable RoutePushes()
+        {
+            MessagerService.Start();
+            var handler = (EventHandler<MessageReceivedEventArgs>)Delegate.CreateDelegate(typeof(EventHandler<MessageReceivedEventArgs>),
+                typeof(MessagerService).GetMethod("OnReceivedMsgEventHandler", BindingFlags.NonPublic | BindingFlags.Static));
+            return new Detach(() => SocketClient.Tcp.OnReceivedUnKnowMsgEvent -= handler);
+        }
+
+        private class Detach : IDisposable
+        {
+            private readonly Action _action;
+            public Detach(Action action) { _action = action; }
+            public void Dispose() { _action(); }
         }
 
         public static bool WaitFor(Func<bool> condition, int timeoutMs = 3000)
