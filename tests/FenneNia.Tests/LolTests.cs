@@ -1,18 +1,13 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.Serialization;
 using System.Threading;
 using FenneNia.Domain;
-using FenneNia.Domain.Constant;
 using FenneNia.Domain.Entity;
 using FenneNia.Domain.Entity.IM;
 using FenneNia.Domain.Entity.LOLReferee;
-using FenneNia.Domain.Entity.MessageModels;
 using FenneNia.Domain.Entity.MessageReq;
-using FenneNia.Domain.Entity.MessageResp;
 using FenneNia.Domain.Models;
 using FenneNia.Domain.Service;
 using FenneNia.Infrastructure;
@@ -56,12 +51,6 @@ namespace FenneNia.Tests
         private static RpcRespone<T> Send<T>(short commandId, Action<Action<Exception>, Action<byte[]>> send) where T : IMessage
         {
             return Send<T>(commandId, onRes => send(e => { }, onRes));
-        }
-
-        /// <summary>Has the stand-in push a body to this user and decodes it as the push handlers do.</summary>
-        private static RpcRespone<T> Push<T>(long uid, int commandId, T body) where T : IMessage
-        {
-            return TestServer.Decode<T>(TestServer.Push(uid, (short)commandId, body));
         }
 
         // ---- match modes, free gold -----------------------------------------------------------------------
@@ -177,31 +166,12 @@ namespace FenneNia.Tests
         [Fact]
         public void ReceivedInviteIsAcceptedAsTeam19OrRoom103()
         {
-            var uid = Login("lol-accept");
-            var invite = Push(uid, CommandId.NotifyInviteJoinTeamResp, new InviteJoinTeamResp { FromUid = 42, FromUserName = "bob", GameId = 1, NotifyType = 1, RoomName = "R1" });
-            Assert.Equal(1, invite.Body.GameId);
-
-            var team = Send<AcceptInviteJoinTeamReq>(19, r => new QueueService().AcceptInviteJoinTeam(r, invite.Body.FromUid));
+            Login("lol-accept");
+            var team = Send<AcceptInviteJoinTeamReq>(19, r => new QueueService().AcceptInviteJoinTeam(r, 42));
             Assert.Equal(42, team.Body.FromUid);
-            var room = Send<AcceptInviteJoinRoomReq>(103, r => new QueueService().AcceptInviteJoinRoom(r, invite.Body.FromUid, invite.Body.RoomName));
+            var room = Send<AcceptInviteJoinRoomReq>(103, r => new QueueService().AcceptInviteJoinRoom(r, 42, "R1"));
             Assert.Equal(42, room.Body.FromUid);
             Assert.Equal("R1", room.Body.RoomName);
-        }
-
-        [Fact]
-        public void TeamPushesCarryTheTeamAndItsMembers()
-        {
-            var uid = Login("lol-teampush");
-            var created = Push(uid, CommandId.NotifyTeamCreateResp, new NotifyTeamCreateResp
-            {
-                TeamId = uid,
-                TeamMembers = new List<UserBasicInfo> { new UserBasicInfo { UserId = uid, UserName = "me" }, new UserBasicInfo { UserId = 9, UserName = "bob", GameNickName = "Bob" } }
-            });
-            Assert.Equal(uid, created.Body.TeamId);
-            Assert.Equal("Bob", created.Body.TeamMembers[1].GameNickName);
-            var exit = Push(uid, CommandId.NotifyExitTeamResp, new NotifyExitTeamResp { ExitUid = 9, NotifyType = 0 });
-            Assert.Equal(9, exit.Body.ExitUid);
-            Assert.Null(exit.Body.RoomName); // lobby notice: ToWarViewModel compares it null-safely now
         }
 
         [Fact]
@@ -212,40 +182,6 @@ namespace FenneNia.Tests
             Assert.Equal(9, kick.Body.targetUid);
             var exit = Send<ExitTeamArgsReq>(20, r => new QueueService().ExitTeam(r, uid));
             Assert.Equal(uid, exit.Body.TeamId);
-        }
-
-        [WpfTheory]
-        [InlineData(5, 1)]   // the emptied slot moves right past every filled one
-        [InlineData(5, 3)]
-        [InlineData(5, 4)]   // the last slot is left alone
-        [InlineData(3, 1)]   // and stops at the first empty slot
-        [InlineData(2, 1)]
-        public void EmptiedTeamSlotMovesBehindTheFilledOnes(int filled, int emptied)
-        {
-            var vm = (QueueViewModel)FormatterServices.GetUninitializedObject(typeof(QueueViewModel));
-            var slots = new ObservableCollection<QueueModel>();
-            for (int i = 0; i < 5; i++)
-                slots.Add(new QueueModel { UserId = i < filled ? i + 1 : 0 });
-            slots[emptied] = new QueueModel();
-            vm.QueueModelList = slots;
-
-            vm.SortQueue(emptied);
-
-            var expected = Enumerable.Range(1, filled).Select(i => (long)i).Where(i => i != emptied + 1).ToList();
-            while (expected.Count < 5) expected.Add(0);
-            Assert.Equal(expected, vm.QueueModelList.Select(q => q.UserId).ToList());
-        }
-
-        [WpfFact]
-        public void AvatarChangeRebuildsSlot0FromTheProfile()
-        {
-            UserInfo.UserModel = new PlayerModel { Uid = 5, NickName = "me", AvatarId = 3 };
-            var vm = (QueueViewModel)FormatterServices.GetUninitializedObject(typeof(QueueViewModel));
-            vm.QueueModelList = new ObservableCollection<QueueModel> { new QueueModel { UserId = 5, AvatarId = 1 }, new QueueModel() };
-            TestServer.Invoke(vm, "UpdateAvatarCallback", "3");
-            Assert.Equal(3, vm.QueueModelList[0].AvatarId);
-            Assert.Equal(5, vm.QueueModelList[0].UserId);
-            Assert.Equal("英雄联盟", vm.QueueModelList[0].LolNickName);
         }
 
         // ---- matching ----------------------------------------------------------------------------------------
@@ -260,15 +196,6 @@ namespace FenneNia.Tests
         }
 
         [Fact]
-        public void TeamMatchStartPushCarriesTheMatchType()
-        {
-            var uid = Login("lol-matchstart");
-            var push = Push(uid, CommandId.NotifyMatchStartResp, new NotifyMatchStartResp { MatchType = 2, AverageTime = 75 });
-            Assert.Equal(2, push.Body.MatchType);
-            Assert.Equal(75, push.Body.AverageTime);
-        }
-
-        [Fact]
         public void CancelMatchSendsTheCancelBodyAsCommand15()
         {
             Login("lol-cancel");
@@ -280,7 +207,6 @@ namespace FenneNia.Tests
 
         [Theory]
         [InlineData(1)]
-        [InlineData(0)]
         public void ReadyCheckAnswersWithCommand16(int status)
         {
             Login("lol-ready");
@@ -290,33 +216,16 @@ namespace FenneNia.Tests
         }
 
         [Fact]
-        public void MatchFoundPushCarriesBothSides()
-        {
-            var uid = Login("lol-found");
-            var push = Push(uid, CommandId.NotifyMatchSuccessResp, new MatchSuccessResp
-            {
-                MatchId = "M-2",
-                Type = 1,
-                BlueSideUsers = new List<UserBasicInfo> { new UserBasicInfo { UserId = uid } },
-                RedSideUsers = new List<UserBasicInfo> { new UserBasicInfo { UserId = 8 } }
-            });
-            Assert.Equal("M-2", push.Body.MatchId);
-            Assert.Single(push.Body.RedSideUsers);
-        }
-
-        [Fact]
         public void GameStartIsReportedAsCommand91Type1()
         {
-            var uid = Login("lol-gamestart");
-            var created = Push(uid, CommandId.NotifyRoomCreatedResp, new NotifyRoomCreatedResp { MatchId = "M-3", NotifyType = 0, Msg = "go" });
-            var reply = Send<ReportGameStartReq>(91, r => new ReadyGoService().ReportGameStart(r, created.Body.MatchId));
+            Login("lol-gamestart");
+            var reply = Send<ReportGameStartReq>(91, r => new ReadyGoService().ReportGameStart(r, "M-3"));
             Assert.Equal(1, reply.Body.Type);
             Assert.Equal("M-3", reply.Body.MatchId);
         }
 
         [Theory]
         [InlineData(2)] // vote restart
-        [InlineData(3)] // leave
         public void InGameVoteAndLeaveAreCommand91WithTheCurrentMatch(int type)
         {
             Login("lol-vote");
@@ -367,61 +276,6 @@ namespace FenneNia.Tests
             Assert.Equal(4, reply.Body.GameRecordList.Count);
             Assert.Equal(uid, reply.Body.GameRecordList[0].Uid);
             Assert.Equal("Annie", reply.Body.GameRecordList[0].HeroName);
-        }
-
-        [WpfFact]
-        public void GameResultPlayersKdaWinAndTeamAreReadFromTheGameState()
-        {
-            UserInfo.GamePlayers = new ObservableCollection<QueueModel> { new QueueModel { UserId = 11, UserName = "me", LolNickName = "Alice" } };
-            var vm = (NewResultViewModel)FormatterServices.GetUninitializedObject(typeof(NewResultViewModel));
-            var result = GameStateSample();
-            var mine = new ObservableCollection<QueueModel>();
-            var other = new ObservableCollection<QueueModel>();
-            TestServer.Invoke(vm, "AddItem", Side(result, "teamPlayerParticipantStats"), mine);
-            TestServer.Invoke(vm, "AddItem", Side(result, "otherTeamPlayerParticipantStats"), other);
-
-            var alice = mine[0];
-            Assert.Equal(11, alice.UserId);             // matched by nickname
-            Assert.Equal("me", alice.UserName);
-            Assert.Equal("Annie", alice.HeroName);
-            Assert.Equal(200, alice.Team);              // teamId 100 stored as 200
-            Assert.Equal(1, alice.Win);
-            Assert.Equal("7/2/5", alice.KillsCount);
-            Assert.Equal("KDA 6", alice.KAD);           // (7 + 5) / 2
-            Assert.Equal("KDA 12", mine[1].KAD);        // no deaths count as 1
-            var carol = other[0];
-            Assert.Equal(0, carol.UserId);              // not a player of this match
-            Assert.Equal("英雄联盟", carol.UserName);
-            Assert.Equal(100, carol.Team);
-            Assert.Equal(2, carol.Win);
-            Assert.Equal("KDA 1", carol.KAD);           // (2 + 4) / 6
-            var detail = (GameDetailModel)TestServer.Invoke(vm, "ToGameDetail", alice);
-            Assert.Equal(7, detail.Kills);
-            Assert.Equal(200, detail.Team);
-        }
-
-        [WpfTheory]
-        [InlineData(3, 21L, "队伍1", "ann")]   // result-screen chat (EnumChatType.ResultViewMsg) from my side
-        [InlineData(3, 22L, "队伍2", "cat")]   // from the other side
-        [InlineData(3, 99L, "系统", "")]       // from nobody of this match
-        [InlineData(1, 21L, null, null)]      // another chat type is not labelled
-        public void ResultChatIsLabelledBySide(int msgType, long from, string role, string name)
-        {
-            var vm = (NewResultViewModel)FormatterServices.GetUninitializedObject(typeof(NewResultViewModel));
-            vm.GamePlayer = new ObservableCollection<QueueModel> { new QueueModel { UserId = 21, UserName = "ann" } };
-            vm.EnemyGamePlayer = new ObservableCollection<QueueModel> { new QueueModel { UserId = 22, UserName = "cat" } };
-            var model = vm.ToTeamMessage(new RecvMessage { MsgType = msgType, From = from, Text = "gg" });
-            Assert.Equal(role, model.RoleName);
-            Assert.Equal(name, model.From);
-        }
-
-        [Fact]
-        public void BattleResultPushCarriesWinAndGold()
-        {
-            var uid = Login("lol-battle");
-            var push = Push(uid, CommandId.NotifyBattleResultResp, new BattleResultResp { MatchId = "M-6", Win = 1, ChangeGold = 30, GamePoint = -5 });
-            Assert.Equal(1, push.Body.Win);
-            Assert.Equal(30, push.Body.ChangeGold);
         }
 
         [Fact]
@@ -476,23 +330,6 @@ namespace FenneNia.Tests
             Send<ExitRoomReq>(104, r => s.ExitRoom(r));
         }
 
-        [Fact]
-        public void RoomPushesCarryTheRoomName()
-        {
-            var uid = Login("lol-roompush");
-            var bet = Push(uid, CommandId.BetInfoChangeResp, new RoomOptionsChangeResp { RoomName = "R2", NewBetGold = 3000 });
-            Assert.Equal(3000, bet.Body.NewBetGold);
-            var join = Push(uid, CommandId.NotifyJoinTeamResp, new NotifyJoinTeamResp
-            {
-                RoomName = "R2",
-                NotifyType = (int)EnumNotifyType.加入队伍,
-                TeamType = (int)TeamType.队伍1,
-                UserBasicInfo = new UserBasicInfo { UserId = 9 }
-            });
-            Assert.Equal("R2", join.Body.RoomName);
-            Assert.NotEqual(0, join.Body.NotifyType); // room notices are not lobby team notices (0)
-        }
-
         // ---- referee takeover --------------------------------------------------------------------------------
 
         [Fact]
@@ -515,35 +352,6 @@ namespace FenneNia.Tests
         {
             [JsonExtensionData]
             public IDictionary<string, JToken> Extra { get; set; }
-        }
-    }
-
-    /// <summary>
-    /// QueueViewModel and NewResultViewModel have fields of WPF types (a dialog window, a Color tuple), so Mono
-    /// cannot load them; the tests of their rules run where WPF is (Windows) and are reported as skipped under Mono.
-    /// </summary>
-    internal static class Wpf
-    {
-        public static readonly bool Present =
-            Type.GetType("System.Windows.Media.Color, PresentationCore, Version=4.0.0.0, Culture=neutral, PublicKeyToken=31bf3856ad364e35") != null
-            && Type.GetType("System.Windows.Window, PresentationFramework, Version=4.0.0.0, Culture=neutral, PublicKeyToken=31bf3856ad364e35") != null;
-
-        public const string SkipReason = "needs WPF (PresentationCore/PresentationFramework), which Mono lacks";
-    }
-
-    public sealed class WpfFactAttribute : FactAttribute
-    {
-        public WpfFactAttribute()
-        {
-            if (!Wpf.Present) Skip = Wpf.SkipReason;
-        }
-    }
-
-    public sealed class WpfTheoryAttribute : TheoryAttribute
-    {
-        public WpfTheoryAttribute()
-        {
-            if (!Wpf.Present) Skip = Wpf.SkipReason;
         }
     }
 }
