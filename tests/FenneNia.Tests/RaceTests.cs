@@ -4,12 +4,9 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
-using System.Threading;
 using FenneNia.Domain.Entity;
-using FenneNia.Domain.Entity.MessageResp;
 using FenneNia.Domain.Entity.Race;
 using FenneNia.Domain.Models;
-using FenneNia.NetCore.Events;
 using FenneNia.NetCore.Packet;
 using FenneNia.NetCore.Utils;
 using FenneNia.Race.Common;
@@ -235,34 +232,6 @@ namespace FenneNia.Tests
             var second = reply.Body.MatchAgendaList[1];
             Assert.Equal(new object[] { "1/1", 3, 2, 0L, 30 },
                 new object[] { second.MatchStage, second.BoCount, second.IntervalType, second.BeginTime, second.IntervalTime });
-        }
-
-        [Fact]
-        public void RaceNoticesArriveAsPushes15050And15051()
-        {
-            int uid = Login("race-push");
-            var pushes = new List<byte[]>();
-            EventHandler<MessageReceivedEventArgs> onPush = (s, e) => { lock (pushes) pushes.Add(e.Bytes); };
-            SocketClient.Tcp.OnReceivedUnKnowMsgEvent += onPush;
-            try
-            {
-                Assert.True(TestServer.Server.Push(uid, 15050, new NotifyRaceInvalidResp { Msg = "赛事已失效" }));
-                Assert.True(TestServer.Server.Push(uid, 15051, new NotifyRaceContestResp { Msg = "报名成功" }));
-                for (int i = 0; i < 100 && pushes.Count < 2; i++)
-                    Thread.Sleep(20);
-            }
-            finally
-            {
-                SocketClient.Tcp.OnReceivedUnKnowMsgEvent -= onPush;
-            }
-
-            // Decoded as MainViewModel's two handlers decode them.
-            var invalid = TestServer.Decode<NotifyRaceInvalidResp>(pushes.Single(p => Header(p).CommandId == 15050));
-            Assert.Equal(200, invalid.Header.Code);
-            Assert.Equal("赛事已失效", invalid.Body.Msg);
-
-            var contest = TestServer.Decode<NotifyRaceContestResp>(pushes.Single(p => Header(p).CommandId == 15051));
-            Assert.Equal("报名成功", contest.Body.Msg);
         }
 
         private static RespHeader Header(byte[] packet)

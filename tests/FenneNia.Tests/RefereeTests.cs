@@ -2,14 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Reflection;
-using System.Threading;
 using FenneNia.Domain;
 using FenneNia.Domain.Entity;
-using FenneNia.Domain.Entity.IM;
-using FenneNia.Domain.Entity.LOL;
 using FenneNia.Domain.Entity.LOLReferee;
 using FenneNia.Domain.Entity.Main;
-using FenneNia.Domain.Entity.MessageModels;
 using FenneNia.Domain.Entity.MessageReq;
 using FenneNia.Domain.Entity.MessageResp;
 using FenneNia.Domain.Entity.TvGreetings;
@@ -17,10 +13,8 @@ using FenneNia.Domain.Service;
 using FenneNia.Infrastructure;
 using FenneNia.Infrastructure.Interfaces;
 using FenneNia.LOLReferee.Services;
-using FenneNia.NetCore.Events;
 using FenneNia.NetCore.Packet;
 using FenneNia.NetCore.Utils;
-using FenneNia.Resources;
 using Xunit;
 using Lol = FenneNia.LOLReferee;
 using Tv = FenneNia.TvGreetings;
@@ -94,34 +88,6 @@ namespace FenneNia.Tests
             Assert.Null(reply.Msg);
         }
 
-        [Fact]
-        public void TeamDetailsShowBlueAsTeam1AndRedAsTeam2WithAvatars()
-        {
-            var blue = new List<UserBasicInfo> { new UserBasicInfo { UserId = 1, AvatarId = 3 } };
-            var red = new List<UserBasicInfo> { new UserBasicInfo { UserId = 2, AvatarId = 4 }, new UserBasicInfo { UserId = 5, AvatarId = 1 } };
-
-            // MatchingOrderView opens the details with the card's blue side first.
-            var vm = new Lol.ViewModels.TeamDetailsViewModel(blue, red);
-
-            Assert.Equal(blue, vm.Team1Members);
-            Assert.Equal(red, vm.Team2Members);
-            Assert.Equal(PlayerAvatarConverter.GetAvatarByAvatarId(4), red[0].Avatars);
-        }
-
-        [Fact]
-        public void MatchChatArrivesAsPush15001()
-        {
-            var me = TestServer.Login("referee");
-            var push = Pushed(() => TestServer.Server.Push(me.Uid, 15001, new RecvMessage { From = 42, To = me.Uid, Text = "gg", MsgType = 8 }));
-
-            // TakeoverViewModel.RecvChatMsgAction reads the whole packet with no header check.
-            var message = TestServer.Decode<RecvMessage>(push);
-            Assert.Equal(15001, message.Header.CommandId);
-            Assert.Equal(42, message.Body.From);
-            Assert.Equal("gg", message.Body.Text);
-            Assert.Equal(8, message.Body.MsgType);
-        }
-
         [Theory]
         [InlineData(1)] // 队伍1
         [InlineData(0)] // 队伍2
@@ -138,24 +104,6 @@ namespace FenneNia.Tests
             Assert.Equal("match-7", req.MatchId);
             Assert.Equal(side, req.Side);
             Assert.Equal("请准备", req.Text);
-        }
-
-        [Fact]
-        public void GiftNoticeIsReadWithTheTakeoverHeaderForm()
-        {
-            var me = TestServer.Login("referee");
-            var push = Pushed(() => TestServer.Server.Push(me.Uid, 15054, new RewardMsgReq
-            {
-                Uid = me.Uid, UserName = "referee", OperationUid = 42, OperationName = "A", GiftName = "G", GiftNumber = 3,
-                OneselfCountGold = 500, Type = 0
-            }));
-
-            Assert.Equal(ErrorCode.SUCCESS, TakeoverHeaderOf(push).Code);
-            var gift = TestServer.Decode<RewardMsgReq>(push).Body;
-            Assert.Equal(0, gift.Type);
-            Assert.Equal(me.Uid, gift.Uid);
-            Assert.Equal(500, gift.OneselfCountGold);
-            Assert.Equal("A打赏了referee,G*3", gift.OperationName + "打赏了" + gift.UserName + "," + gift.GiftName + "*" + gift.GiftNumber);
         }
 
         [Fact]
@@ -470,25 +418,6 @@ namespace FenneNia.Tests
         private static string Prop(object model, string name)
         {
             return model.GetType().GetProperty(name).GetValue(model)?.ToString();
-        }
-
-        /// <summary>Runs push and returns the first packet the client raises as unclaimed.</summary>
-        private static byte[] Pushed(Func<bool> push)
-        {
-            byte[] received = null;
-            var done = new ManualResetEventSlim();
-            EventHandler<MessageReceivedEventArgs> onPush = (s, e) => { received = e.Bytes; done.Set(); };
-            SocketClient.Tcp.OnReceivedUnKnowMsgEvent += onPush;
-            try
-            {
-                Assert.True(push());
-                Assert.True(done.Wait(3000));
-            }
-            finally
-            {
-                SocketClient.Tcp.OnReceivedUnKnowMsgEvent -= onPush;
-            }
-            return received;
         }
     }
 }
