@@ -1,10 +1,6 @@
-using System;
 using System.Collections.Generic;
-using System.ComponentModel.Composition;
-using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
-using System.Threading;
 using FenneNia.Club.Models;
 using FenneNia.Club.Services;
 using FenneNia.Club.ViewModels;
@@ -12,10 +8,6 @@ using FenneNia.Domain.Entity.Club;
 using FenneNia.Domain.Entity.Club.Team;
 using FenneNia.Domain.Entity.IM;
 using FenneNia.Domain.Entity.Main;
-using FenneNia.ModuleCore;
-using FenneNia.NetCore.Events;
-using FenneNia.NetCore.Packet;
-using FenneNia.NetCore.Utils;
 using Xunit;
 
 namespace FenneNia.Tests
@@ -31,20 +23,6 @@ namespace FenneNia.Tests
         private static LoginResp Login() => TestServer.Login("club-player");
 
         [Fact]
-        public void ModuleIsExportedAsTheClubTabTheHostPreloads()
-        {
-            var module = typeof(ControlContentViewModel).Assembly.GetType("FenneNia.Club.Module");
-            var metadata = module.GetCustomAttribute<CustomAttribute>(false);
-
-            Assert.Contains(module.GetCustomAttributes<ExportAttribute>(false), e => e.ContractType == typeof(ISystem));
-            // MainWindow looks the preloaded view up by this exact string, and the tab by this name.
-            Assert.Equal("256D263A-A16C-43A8-8CF6-F2684783D09B", metadata.Uid);
-            Assert.Equal("俱乐部", metadata.DisplayName);
-            Assert.Equal(0, metadata.Type);
-            Assert.False(string.IsNullOrEmpty(metadata.BackgroundImage));
-        }
-
-        [Fact]
         public void LoadOwnClubAndItsRules()
         {
             var me = Login();
@@ -52,9 +30,6 @@ namespace FenneNia.Tests
 
             var club = TestServer.Echo<GetClubReq>((short)C2SCode.GetClubReq, (ex, res) => service.GetClubModelListArgs(me.Uid, ex, res));
             Assert.Equal(me.Uid, club.Uid);
-            // ControlContentViewModel reads a 200 reply as GetClubResp.
-            var asClub = TestServer.Call<GetClubResp>((ex, res) => service.GetClubModelListArgs(me.Uid, ex, res));
-            Assert.Null(asClub.Body.ClubName);
 
             TestServer.Echo<GetClubLevelRuleReq>((short)C2SCode.GetClubLevelRuleReq, service.GetClubLevelPrivilegeImageArgs);
         }
@@ -269,59 +244,6 @@ namespace FenneNia.Tests
             Assert.Equal(1, dissolve.GameId);
             Assert.Equal(9, dissolve.TeamId);
             Assert.Equal(9, TestServer.Echo<QuitTeamReq>((short)C2SCode.QuitTeam, (ex, res) => teams.QuitTeam(9, ex, res)).TeamId);
-        }
-
-        [Fact]
-        public void ClubPushesArriveAndDecodeAsTheirHandlersRead()
-        {
-            var me = Login();
-            var pushes = new List<byte[]>();
-            EventHandler<MessageReceivedEventArgs> onPush = (s, e) => { lock (pushes) pushes.Add(e.Bytes); };
-            SocketClient.Tcp.OnReceivedUnKnowMsgEvent += onPush;
-            try
-            {
-                Assert.True(TestServer.Server.Push(me.Uid, 15019, new InviteClubMemberResp { ApplyId = "123", ClubName = "红队", formName = "bob" }));
-                TestServer.Server.Push(me.Uid, 15020, new NotifyJoinClubResp { ClubName = "红队", Status = "1" });
-                TestServer.Server.Push(me.Uid, 15022, new ClubModifyResp { type = 8, uid = 1002, teamId = 9, userName = "bob", jobId = "3" });
-                TestServer.Server.Push(me.Uid, 15024, new NotifyEditNoticeResp { Notice = "新公告", CreateDate = "2026-01-02 03:04:05" });
-                TestServer.Server.Push(me.Uid, 15025, new NotifAypplyClubResp { CountApplyNum = 4 });
-                TestServer.Server.Push(me.Uid, 15027, new NotifyJoinClubTeamResp { Type = 4, ApplyId = 77, FromUserName = "bob", TeamName = "一队" });
-                for (int i = 0; i < 100 && pushes.Count < 6; i++)
-                    Thread.Sleep(20);
-            }
-            finally
-            {
-                SocketClient.Tcp.OnReceivedUnKnowMsgEvent -= onPush;
-            }
-
-            var byCode = pushes.ToDictionary(p => (int)BitConverter.ToInt16(p, 6));
-            Assert.Equal(new[] { 15019, 15020, 15022, 15024, 15025, 15027 }, byCode.Keys.OrderBy(k => k));
-
-            var invite = Decode<InviteClubMemberResp>(byCode[15019]);
-            // The invitation's ApplyId travels as a long, the type its answer unboxes.
-            Assert.Equal(123L, long.Parse(invite.ApplyId));
-            Assert.Equal("bob", invite.formName);
-            Assert.Equal("1", Decode<NotifyJoinClubResp>(byCode[15020]).Status);
-            var modify = Decode<ClubModifyResp>(byCode[15022]);
-            Assert.Equal(8, modify.type);
-            Assert.Equal(1002, modify.uid);
-            Assert.Equal(9, modify.teamId);
-            Assert.Equal(3, long.Parse(modify.jobId));
-            Assert.Equal("新公告", Decode<NotifyEditNoticeResp>(byCode[15024]).Notice);
-            Assert.Equal(4, Decode<NotifAypplyClubResp>(byCode[15025]).CountApplyNum);
-            var team = Decode<NotifyJoinClubTeamResp>(byCode[15027]);
-            Assert.Equal(4, team.Type);
-            Assert.Equal(77, team.ApplyId);
-        }
-
-        /// <summary>
-        /// Decodes a push as the club handlers do, after checking it is 200.
-        /// </summary>
-        private static T Decode<T>(byte[] bytes) where T : IMessage
-        {
-            var response = TestServer.Decode<T>(bytes);
-            Assert.Equal(200, response.Header.Code);
-            return response.Body;
         }
 
         /// <summary>

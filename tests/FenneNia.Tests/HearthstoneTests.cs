@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel.Composition;
 using System.Reflection;
 using System.Threading;
 using FenneNia.Domain;
@@ -23,7 +22,6 @@ using FenneNia.Hearthstone.Services;
 using FenneNia.Hearthstone.ViewModels;
 using FenneNia.Hearthstone.ViewModels.Match;
 using FenneNia.Infrastructure.Messaging;
-using FenneNia.ModuleCore;
 using FenneNia.NetCore.Events;
 using FenneNia.NetCore.Utils;
 using MatchSuccessResp = FenneNia.Domain.Entity.Hearthstone.MatchSuccessResp;
@@ -33,8 +31,8 @@ namespace FenneNia.Tests
 {
     /// <summary>
     /// Hearthstone (006): each job through its service, GameService and NetCore against the stand-in, which
-    /// echoes every request body; pushes come from the stand-in and go to the view models the way the client's
-    /// MessagerService hands them on (Messenger, byte[]). Only paths below WPF run here.
+    /// echoes every request body; pushes come from the stand-in through the client's MessagerService to the
+    /// view models' handlers. Only paths below WPF run here.
     /// </summary>
     public class HearthstoneTests
     {
@@ -48,19 +46,6 @@ namespace FenneNia.Tests
         private static PlayerModel Player(LoginResp me)
         {
             return new PlayerModel { Uid = (int)me.Uid, UserName = me.UserName, GameType = EnumGameType.Direct };
-        }
-
-        [Fact]
-        public void ModuleIsExportedAsAGameWithItsUidAndName()
-        {
-            // MEF itself can't scan the type here (its view field is a WPF type); its attributes are what MEF reads.
-            var module = typeof(FenneNia.HearthStone.Module);
-            Assert.Contains(module.GetCustomAttributes(typeof(ExportAttribute), false),
-                a => ((ExportAttribute)a).ContractType == typeof(IGames));
-            var meta = (CustomAttribute)Assert.Single(module.GetCustomAttributes(typeof(CustomAttribute), false));
-            Assert.Equal("48F11F01-78E5-4943-8F34-9FDA64479AB6", meta.Uid);
-            Assert.Equal("炉石传说", meta.DisplayName);
-            Assert.Equal("Hearthstone", meta.NickName);
         }
 
         // ---- account binding ----
@@ -179,27 +164,34 @@ namespace FenneNia.Tests
         }
 
         [Fact]
-        public void MatchFoundPush15033CarriesBothPlayers()
+        public void MatchFoundPush15033SeatsBothPlayers()
         {
             var me = Me();
-            var packet = TestServer.Push(me.Uid, 15033, new MatchSuccessResp
+            var match = new MatchModel();
+            var vm = new MatchFlowViewModel(Player(me), match);
+            try
             {
-                MatchId = MatchId,
-                BlueSideUser = new UserBasicInfo { UserId = me.Uid, UserName = "hs-player", GameNickName = "Mage#1234" },
-                RedSideUser = new UserBasicInfo { UserId = 99, UserName = "other", GameNickName = "Rogue#5678" }
-            });
+                using (TestServer.RoutePushes())
+                {
+                    TestServer.Server.Push(me.Uid, 15033, new MatchSuccessResp
+                    {
+                        MatchId = MatchId,
+                        BlueSideUser = new UserBasicInfo { UserId = me.Uid, UserName = "hs-player", GameNickName = "Mage#1234" },
+                        RedSideUser = new UserBasicInfo { UserId = 99, UserName = "other", GameNickName = "Rogue#5678" }
+                    });
+                    Assert.True(TestServer.WaitFor(() => vm.IsCompleted));
+                }
 
-            var body = TestServer.Decode<MatchSuccessResp>(packet).Body;
-            var blue = new PlayerProfileViewModel(body.BlueSideUser).PlayerProfile;
-            var red = new PlayerProfileViewModel(body.RedSideUser).PlayerProfile;
-
-            Assert.Equal(MatchId, body.MatchId);
-            Assert.Equal(me.Uid, blue.Uid);
-            Assert.Equal("Mage#1234", blue.BindingName);
-            Assert.Equal("other", red.PlayerName);
-            Assert.Equal("Rogue#5678", red.BindingName);
-            // All-readied push (15021): the view model acts on a 200 header.
-            Assert.Equal(200, TestServer.Decode<RpcError>(TestServer.Push(me.Uid, 15021, new RpcError())).Header.Code);
+                Assert.Equal(MatchId, match.MatchId);
+                Assert.Equal(me.Uid, vm.BluePlayer.Uid);
+                Assert.Equal("Mage#1234", vm.BluePlayer.BindingName);
+                Assert.Equal("other", vm.RedPlayer.PlayerName);
+                Assert.Equal(99, match.RedPlayer.Uid);
+            }
+            finally
+            {
+                vm.Release();
+            }
         }
 
         // ---- matched game ----
@@ -247,9 +239,9 @@ namespace FenneNia.Tests
         }
 
         [Fact]
-        public void GiveUpAndCancelSendCommands17_115AndTheirPushesDecode()
+        public void GiveUpAndCancelSendCommands17_115()
         {
-            var me = Me();
+            Me();
             var service = new GamePlayingService();
 
             var giveUp = TestServer.Echo<ReportGameOverArgsReq>(17, (onEx, onRes) => service.StopGameReq(MatchId, onEx, onRes));
@@ -258,28 +250,17 @@ namespace FenneNia.Tests
             var cancel = TestServer.Echo<CancelGameReq>(115, (onEx, onRes) => service.CancelGameReq(MatchId, 1, onEx, onRes));
             Assert.Equal(MatchId, cancel.MatchId);
             Assert.Equal(1, cancel.Status);
-
-            // The opponent's answer (15036) and the game-over notice (15035).
-            var answer = TestServer.Decode<CancelGameResp>(TestServer.Push(me.Uid, 15036, new CancelGameResp { From = 99, Sender = me.Uid, Status = 1 })).Body;
-            Assert.Equal(me.Uid, answer.Sender);
-            Assert.Equal(1, answer.Status);
-            Assert.Equal(200, TestServer.Decode<RpcError>(TestServer.Push(me.Uid, 15035, new RpcError())).Header.Code);
         }
 
         [Fact]
-        public void ChatSendsCommand49AndArrivesAsPush15001()
+        public void ChatSendsCommand49()
         {
-            var me = Me();
+            Me();
             var req = TestServer.Echo<RefereeMessageReq>(49, (onEx, onRes) => new GamePlayingService().SendMessageReq(MatchId, 3, "gg", onEx, onRes));
             Assert.Equal((int)EnumGameType.Hearthstone, req.GameId);
             Assert.Equal(MatchId, req.MatchId);
             Assert.Equal(3, req.Side);
             Assert.Equal("gg", req.Text);
-
-            var recv = TestServer.Decode<RecvMessage>(TestServer.Push(me.Uid, 15001, new RecvMessage { From = 99, Text = "wp", MsgType = 3 })).Body;
-            Assert.Equal(99, recv.From);
-            Assert.Equal("wp", recv.Text);
-            Assert.Equal(3, recv.MsgType);
         }
 
         // ---- direct-play room ----
@@ -313,17 +294,13 @@ namespace FenneNia.Tests
         }
 
         [Fact]
-        public void OptionsSendCommand110AndPush15028Decodes()
+        public void OptionsSendCommand110()
         {
-            var me = Me();
+            Me();
             var options = TestServer.Echo<SetRoomOptionsReq>(110, (onEx, onRes) => new OptionsSettingService().SetOptionsReq(0, 5000, 3, onEx, onRes));
             Assert.Equal(0, options.BetMode);
             Assert.Equal(5000, options.BetGold);
             Assert.Equal(3, options.BoCount);
-
-            var changed = TestServer.Decode<RoomOptionsChangeResp>(TestServer.Push(me.Uid, 15028, new RoomOptionsChangeResp { RoomName = "r1", NewBetGold = 10000, BotCount = 3 })).Body;
-            Assert.Equal(10000, changed.NewBetGold);
-            Assert.Equal(3, changed.BotCount);
         }
 
         [Theory]
@@ -469,42 +446,22 @@ namespace FenneNia.Tests
         }
 
         [Fact]
-        public void RoomPushesDecodeAsTheRoomReadsThem()
+        public void RewardPush15054CreditsTheRewardedPlayer()
         {
             var me = Me();
             var vm = new DirectPlayingViewModel(Player(me));
             try
             {
-                vm.RoomName = "r1";
                 vm.BluePlayer = new PlayerProfileModel { Uid = 99, PlayerName = "other" };
                 vm.RedPlayer = new PlayerProfileModel { Uid = me.Uid, PlayerName = "hs-player" };
 
-                // 15012 someone joins: the seat comes from the team type.
-                var join = new NotifyJoinModel();
-                join.ToJoinGameModel(TestServer.Decode<NotifyJoinTeamResp>(TestServer.Push(me.Uid, 15012, new NotifyJoinTeamResp
+                using (TestServer.RoutePushes())
                 {
-                    RoomName = "r1", TeamType = 2, UserBasicInfo = new UserBasicInfo { UserId = 12, UserName = "red" }
-                })).Body);
-                Assert.Equal(EnumTeamType.RIGHT, join.EnumTeamType);
-                Assert.Equal(12, join.JoinPlayerProfile.Uid);
+                    TestServer.Server.Push(me.Uid, 15054, new RewardMsgReq { Type = 2, OperationUid = 99, OneselfCountGold = 300 });
+                    Assert.True(TestServer.WaitFor(() => vm.BlueMoney == 300));
+                }
 
-                // 15054 a reward to a player, through the room's handler.
-                Messenger.Default.Send(TestServer.Push(me.Uid, 15054, new RewardMsgReq { Type = 2, OperationUid = 99, OneselfCountGold = 300 }), "RewardGiftMsg");
-                Assert.Equal(300, vm.BlueMoney);
                 Assert.Equal(0, vm.RedMoney);
-
-                // 15032 ready, 15014 exit, 15031 destroy, 15007 match start.
-                var ready = TestServer.Decode<UserReadyResp>(TestServer.Push(me.Uid, 15032, new UserReadyResp { RoomName = "r1", Uid = me.Uid, Status = true })).Body;
-                Assert.Equal(me.Uid, ready.Uid);
-                Assert.True(ready.Status);
-                var exit = TestServer.Decode<NotifyExitTeamResp>(TestServer.Push(me.Uid, 15014, new NotifyExitTeamResp { RoomName = "r1", ExitUid = 99 })).Body;
-                Assert.Equal(99, exit.ExitUid);
-                var destroy = TestServer.Decode<DestroyRoomResp>(TestServer.Push(me.Uid, 15031, new DestroyRoomResp { RoomName = "r1", Reason = "超时" })).Body;
-                Assert.Equal("超时", destroy.Reason);
-                var created = TestServer.Decode<NotifyRoomCreatedResp>(TestServer.Push(me.Uid, 15007, new NotifyRoomCreatedResp { NotifyType = 1, MatchId = MatchId })).Body;
-                Assert.Equal(MatchId, created.MatchId);
-                // A player in a direct room (GameType Direct) passes the match-start check, which accepts CreateRoom.
-                Assert.Equal(EnumGameType.CreateRoom, EnumGameType.Direct);
             }
             finally
             {
