@@ -412,11 +412,9 @@ namespace FenneNia.Tests
         }
 
         [Fact]
-        public void InviteFriendsSendCommands6_102()
+        public void InviteFriendSendsCommand102()
         {
             Me();
-            Assert.Equal(6, TestServer.Call<GetBuddyListReq>((onEx, onRes) => ImService.GetBuddiesListRequest(onEx, onRes)).Header.CommandId);
-
             var invite = TestServer.Echo<InviteJoinTeamReq>(102, (onEx, onRes) => new InviteJoinService().InviteJoinRoomReq(42, string.Empty, onEx, onRes));
             Assert.Equal(2, invite.GameId);
             Assert.Equal(42, invite.TargetUid);

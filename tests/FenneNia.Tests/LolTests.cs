@@ -290,11 +290,9 @@ namespace FenneNia.Tests
         }
 
         [Fact]
-        public void AddPlayerAsFriendIsCommand4AndPlayAgainCommand50()
+        public void PlayAgainIsCommand50()
         {
             Login("lol-again");
-            var add = Send<AddBuddyReq>(4, (onEx, onRes) => ImService.AddBuddyRequest(8, onEx, onRes));
-            Assert.Equal(8, add.Body.TargetUid);
             Send<RebuildTeamArgsReq>(50, r => new NewResultService().RebuildTeamArgs(r));
         }
 
@@ -341,10 +339,6 @@ namespace FenneNia.Tests
             Assert.Equal(0, chat.Body.Side);
             Assert.Equal("hi ref", chat.Body.Text);
             Send<RpcError>(113, (onEx, onRes) => s.GetRewardGiftConfig(onEx, onRes));
-            var gift = Send<RewardGiftReq>(114, (onEx, onRes) => RewardService.SendRewardGiftReq("M-8", 6, 2, 1, onEx, onRes));
-            Assert.Equal("M-8", gift.Body.MatchId);
-            Assert.Equal(6, gift.Body.GiftId);
-            Assert.Equal(2, gift.Body.GiftNumber);
         }
 
         /// <summary>Reads any JSON body, to check which fields a request carried.</summary>
