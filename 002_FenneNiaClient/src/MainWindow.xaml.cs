@@ -775,7 +775,18 @@ namespace FenneNia.Client
                     // The window is closed only on a close request when it was opened by the
                     // auto-assign guide type.
                     if(tvMsg.IsNeedCloseTvWindow && _tvWindow.OpenWindowType == EnumTvOpenType.AutoAssignGuideOpen){
-                        _tvWindow.Close();
+                        var closedTvWindow = _tvWindow;
+                        closedTvWindow.Close();
+                        if (_tvWindow == null)
+                        {
+                            var tvEle = closedTvWindow.Content;
+                            closedTvWindow.Content = null;
+                            _tvWindow = new TvStationWindow();
+                            _tvWindow.ApplyTemplate();
+                            _tvWindow.Closed += (o, args) => { _tvWindow = null; };
+                            _tvWindow.Content = tvEle;
+                            _tvWindow.Visibility = Visibility.Hidden;
+                        }
                     }
                     // A width under 300 is reset to a size of 1200 by 634.
                     if (_tvWindow.Width < 300)
