@@ -87,7 +87,7 @@ namespace FenneNia.Client.Views
         {
             MouseMove -= OnMouseMove;
             MouseLeave -= OnMouseLeave;
-            Dispose();
+            StopAnimation();
         }
         private void OnMouseLeave(object sender, MouseEventArgs e)
         {
