@@ -158,11 +158,12 @@ namespace FenneNia.Client.Views
                 _isShowed = true;
             }
 
-            // A minimized window is only restored; Show is called only when the window is not
-            // minimized.
+            // A minimized window is restored and then shown; a window that is not minimized is
+            // shown directly.
             if (WindowState == WindowState.Minimized)
             {
                 WindowState = WindowState.Normal;
+                Show();
             }
             else
             {
