@@ -225,7 +225,7 @@ namespace FenneNia.Club.ViewModels
                             applay.PlayerName = item.Name;
                             if (!string.IsNullOrEmpty(item.ApplyId))
                             {
-                                applay.ApplyId = int.Parse(item.ApplyId);
+                                applay.ApplyId = long.Parse(item.ApplyId);
                             }
                             applay.Status = item.Status;
                             ApplyModelList.Add(applay);
