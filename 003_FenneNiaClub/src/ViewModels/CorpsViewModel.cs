@@ -874,11 +874,18 @@ namespace FenneNia.Club.ViewModels
                     // Any answer other than Yes leaves the team and _currentCorpModel untouched.
                     if (result == MetroMessageBoxResult.Yes)
                     {
-                        // The field is set before the request so QuitCorpsResultAction knows which
-                        // entry to remove. It always holds the team of the most recent quit
-                        // request.
+                        // The field is set before the request and again on the UI thread when
+                        // its reply arrives, so QuitCorpsResultAction removes the team that the
+                        // reply belongs to.
                         _currentCorpModel = corps;
-                        _iTeamService.QuitTeam(corps.CorpsId, ex => { InvokeExceptionAction(ex.Message); }, QuitCorpsResultAction);
+                        _iTeamService.QuitTeam(corps.CorpsId, ex => { InvokeExceptionAction(ex.Message); }, bytes =>
+                        {
+                            System.Windows.Application.Current.Dispatcher.Invoke(() =>
+                            {
+                                _currentCorpModel = corps;
+                                QuitCorpsResultAction(bytes);
+                            });
+                        });
                     }
                 }
                 catch (Exception exception)
