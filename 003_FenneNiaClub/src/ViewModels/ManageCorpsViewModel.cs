@@ -813,9 +813,9 @@ namespace FenneNia.Club.ViewModels
                 result.Deserialize(ref bytes);
 
                GetTeamMemberListResp body = result.Body;
-                CorpsModel tempModel =
+                CorpsModel tempModel = Application.Current.Dispatcher.Invoke(() =>
                     ManageCorpsList.FirstOrDefault(
-                        r => r.CorpsId == body.TeamId);
+                        r => r.CorpsId == body.TeamId));
                 if (tempModel != null)
                 {
                     Application.Current.Dispatcher.Invoke(() =>
@@ -884,7 +884,7 @@ namespace FenneNia.Club.ViewModels
         {
             GetCountTeamNumber();
             AddNewCorps.CorpsName = "";
-            AddNewCorps.CorpsGameInfo = GameInfoList[0];
+            AddNewCorps.CorpsGameInfo = GameInfoList.Count > 0 ? GameInfoList[0] : new BasicInfo();
         }
 
         /// <summary>
