@@ -174,7 +174,8 @@ namespace FenneNia.Club.ViewModels
             }
             catch (Exception ex)
             {
-                // On this path failures are only logged; ErrorDescription is left unchanged.
+                // On this path failures are shown in ErrorDescription and logged.
+                ErrorDescription = ex.Message;
                 Loger.ErrorFormat("(Club)Remove Corps Member is Failed {0}", ex.Message);
             }
         }
