@@ -48,9 +48,9 @@ namespace FenneNia.Club.Views
                 // A leading space is kept, e.g. the points column ascending gives " integral asc".
                 if (!String.IsNullOrEmpty(sortString))
                 {
-                    // Only Ascending yields asc; any other value, including an unsorted column's
-                    // null, yields desc.
-                    if (e.Column.SortDirection == ListSortDirection.Ascending)
+                    // The grid has not changed the direction yet: only Ascending yields desc; any
+                    // other value, including an unsorted column's null, yields asc.
+                    if (e.Column.SortDirection != ListSortDirection.Ascending)
                     {
                         sortString += " asc";
                     }
