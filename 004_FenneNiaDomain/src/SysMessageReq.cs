@@ -14,9 +14,11 @@ namespace FenneNia.Domain
 
         private const int Timeout = 3000;
 
+        private readonly DateTime _createTime = DateTime.Now;
+
         public DateTime CreateTime
         {
-            get { return DateTime.Now; }
+            get { return _createTime; }
         }
 
         public int MillisecondsTimeout { get; private set; }
