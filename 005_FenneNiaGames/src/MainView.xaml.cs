@@ -223,7 +223,7 @@ namespace FenneNia.Games
 
         private async void NavigationLeftTabAction( string nickName )
         {
-            await Task.Run(() =>
+            await Dispatcher.InvokeAsync(() =>
             {
                 foreach (ItemModel target in GamesTabCtrl.Items)
                 {
