@@ -22,10 +22,10 @@ namespace FenneNia.Hearthstone.Common
                     y = 0;
                 }
 
-                // Example: main window Left 100, Width 1000 and dialog ActualWidth 400 give a
+                // Example: main window Left 100, ActualWidth 1000 and dialog ActualWidth 400 give a
                 // dialog Left of 100 + 300 = 400.
-                thisWin.Left = x + (win.Width - thisWin.ActualWidth) / 2;
-                thisWin.Top = y + (win.Height - thisWin.ActualHeight) / 2;
+                thisWin.Left = x + (win.ActualWidth - thisWin.ActualWidth) / 2;
+                thisWin.Top = y + (win.ActualHeight - thisWin.ActualHeight) / 2;
 
                 (Application.Current.MainWindow as MetroWindow).ShowOverlayAsync();
             }
