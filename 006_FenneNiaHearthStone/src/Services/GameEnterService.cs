@@ -16,7 +16,7 @@ namespace FenneNia.Hearthstone.Services{
     class GameEnterService : IGameEnterService, IService{
         //请求积分赛列表
         public void GetMatchModelList(int version, Action<Exception> onException, Action<byte[]> onResult){
-            GameService.GetMatchModelList(EnumGameType.Hearthstone, 0, onException, onResult);
+            GameService.GetMatchModelList(EnumGameType.Hearthstone, version, onException, onResult);
         }
     }
 }
