@@ -153,7 +153,6 @@ namespace FenneNia.Hearthstone.ViewModels
         private void OnExceptionAction(string message)
         {
             if (View == null) return;
-            View.SetDialogResult(false);
 
             TextColor = _errorColor;
             ShowResDescription(message);
