@@ -89,6 +89,9 @@ namespace FenneNia.Hearthstone.ViewModels
             {
                 var packet = new RpcRespone<RpcError>();
                 packet.Deserialize(ref bytes);
+
+                Loger.ErrorFormat("(Hs)Invite Buddy Failed. {0}", packet.Body.ErrorMsg);
+                Application.Current.Dispatcher.BeginInvoke(new Action(() => MetroMessageBox.Show("提示", packet.Body.ErrorMsg)));
             }
         }
 
