@@ -420,6 +420,13 @@ namespace FenneNia.Hearthstone.ViewModels
 
         private void ExceptionAction(string msg)
         {
+            Loger.ErrorFormat("(Hs)Match Request Failed. {0}", msg);
+            Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                StopMatchTimer();
+                MetroMessageBox.Show("匹配失败", msg, MetroMessageBoxButton.OK, MetroMessageBoxDefaultButton.OK);
+                Messenger.Default.Send("游戏主页", "HsChangeWorkSpace");
+            }));
         }
     }
 }
