@@ -929,10 +929,10 @@ namespace FenneNia.Hearthstone.ViewModels
         /// </summary>
         private void StopDelayTimer()
         {
-            if (_delayTimer!= null)
+            var delayTimer = System.Threading.Interlocked.Exchange(ref _delayTimer, null);
+            if (delayTimer != null)
             {
-                _delayTimer.Dispose();
-                _delayTimer = null;
+                delayTimer.Dispose();
             }
         }
 
