@@ -17,6 +17,7 @@ using FenneNia.Domain.Models.Hearthstone;
 using FenneNia.Domain.Service;
 using FenneNia.Hearthstone;
 using FenneNia.Hearthstone.Common;
+using FenneNia.Hearthstone.Interfaces;
 using FenneNia.Hearthstone.Models;
 using FenneNia.Hearthstone.Services;
 using FenneNia.Hearthstone.ViewModels;
@@ -341,10 +342,14 @@ namespace FenneNia.Tests
             };
             var room = new RoomModel();
             room.ToRoomModel(info);
-            var vm = new OptionsSettingViewModel();
+            var vm = new OptionsSettingViewModel { IsOptionsEnable = true };
+            var sent = new CountingOptionsService();
+            typeof(OptionsSettingViewModel).GetField("_optionsSettingService", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(vm, sent);
             try
             {
+                // The room owner's options follow the room without sending them back; a pick sends.
                 vm.Refresh(room);
+                Assert.Equal(0, sent.Count);
 
                 Assert.Equal("r1", room.RoomName);
                 Assert.Equal(11, room.BluePlayer.Uid);
@@ -360,6 +365,8 @@ namespace FenneNia.Tests
                 Assert.Equal("0：0", vm.CurrScore);
                 Assert.Equal(2, vm.CurrBoCount);
                 Assert.Equal(1, vm.TurnNumber);
+                vm.SelBetGold = 10000;
+                Assert.Equal(1, sent.Count);
             }
             finally
             {
@@ -502,6 +509,16 @@ namespace FenneNia.Tests
             Assert.Equal(MatchId, reward.MatchId);
             Assert.Equal(7, reward.GiftId);
             Assert.Equal(10, reward.GiftNumber);
+        }
+
+        private class CountingOptionsService : IOptionsSettingService
+        {
+            public int Count;
+
+            public void SetOptionsReq(int betMode, int betGold, int blackOps, Action<Exception> onException, Action<byte[]> onResult)
+            {
+                Count++;
+            }
         }
     }
 }

@@ -44,6 +44,7 @@ namespace FenneNia.Hearthstone.ViewModels
         private string _raceName;
         private string _raceStage;
         private bool _isOptionVisible = true;
+        private bool _isSyncingOptions;
         private List<int> _betGoldList;
         private List<string> _blackOpsList;
         private readonly IOptionsSettingService _optionsSettingService;
@@ -160,7 +161,7 @@ namespace FenneNia.Hearthstone.ViewModels
             get { return _selBetGold; }
             set
             {
-                if (IsOptionsEnable)
+                if (IsOptionsEnable && !_isSyncingOptions)
                     _optionsSettingService.SetOptionsReq(0, value, BlackOpsSplit(_selBlackOps), ex => ExceptionAction(ex.Message), SetOptionsAction);
                 SetProperty(ref _selBetGold, value);
             }
@@ -173,7 +174,7 @@ namespace FenneNia.Hearthstone.ViewModels
             get { return _selBlackOps; }
             set
             {
-                if (IsOptionsEnable)
+                if (IsOptionsEnable && !_isSyncingOptions)
                     _optionsSettingService.SetOptionsReq(0, _selBetGold, BlackOpsSplit(value), ex => ExceptionAction(ex.Message), SetOptionsAction);
                 SetProperty(ref _selBlackOps, value);
             }
@@ -221,8 +222,16 @@ namespace FenneNia.Hearthstone.ViewModels
             RaceName = roomModel.RaceName;
             RaceStage = roomModel.Stage;
             GameType = roomModel.MatchMode;
-            BlackOps = roomModel.BlackOps;
-            SelBetGold = roomModel.BetGold;
+            _isSyncingOptions = true;
+            try
+            {
+                BlackOps = roomModel.BlackOps;
+                SelBetGold = roomModel.BetGold;
+            }
+            finally
+            {
+                _isSyncingOptions = false;
+            }
             CurrScore = roomModel.TeamScore;
             CurrBoCount = roomModel.CurrentBoCount;
         }
@@ -276,6 +285,7 @@ namespace FenneNia.Hearthstone.ViewModels
             {
                 var error = new RpcRespone<RpcError>();
                 error.Deserialize(ref bytes);
+                Loger.ErrorFormat("(Hs)Options Changed Failed. {0}", error.Body.ErrorMsg);
                 return;
             }
             var packet = new RpcRespone<RoomOptionsChangeResp>();
@@ -284,8 +294,16 @@ namespace FenneNia.Hearthstone.ViewModels
                 return;
             Application.Current.Dispatcher.Invoke(() =>
             {
-                SelBetGold = BetGoldList.FirstOrDefault(p => p == packet.Body.NewBetGold);
-                BlackOps = packet.Body.BotCount;
+                _isSyncingOptions = true;
+                try
+                {
+                    SelBetGold = BetGoldList.FirstOrDefault(p => p == packet.Body.NewBetGold);
+                    BlackOps = packet.Body.BotCount;
+                }
+                finally
+                {
+                    _isSyncingOptions = false;
+                }
             });
         }
         private void ExceptionAction(string msg)
