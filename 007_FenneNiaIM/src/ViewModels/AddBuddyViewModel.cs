@@ -92,16 +92,18 @@ namespace FenneNia.IM.ViewModels
             // passes this check and goes to the server.
             if (_player.UserName.Equals(name))
             {
+                TextColor = _errorColor;
                 ShowResDescription("不能添加自己为好友！");
                 return;
             }
             if (_buddiesList.Any(model => model.Name.Equals(name)))
             {
+                TextColor = _errorColor;
                 ShowResDescription($"“{name}”已经是好友！");
                 return;
             }
-            // Failures reported by ImService arrive through the exception callback and keep the
-            // current color, while a synchronous throw here is caught and forces the error brush.
+            // Failures reported by ImService arrive through the exception callback and use the
+            // error brush, and a synchronous throw here is caught and forces the error brush.
             try
             {
                 ImService.FindBuddyRequest(name, ex =>
@@ -202,6 +204,7 @@ namespace FenneNia.IM.ViewModels
 
         private void InvokeExceptionAction(string message)
         {
+            TextColor = _errorColor;
             ShowResDescription(message);
         }
         private DispatcherTimer _timer;
