@@ -2,7 +2,7 @@
  * Wraps a request body in an RpcRequest with a fresh request id and the current user's Uid,
  * serializes it and passes it to the shared TCP client along with the caller's result callback.
  * Failures reported through the send's exception callback are shown in a message box and logged. A
- * throw from the send call itself is only kept in ErrorDescription.
+ * throw from the send call itself is reported the same way.
  */
 using System;
 using HPSocketCS;
@@ -59,8 +59,8 @@ namespace FenneNia.LOL.Services
             }
             catch (Exception ex)
             {
-                // A throw here is recorded without a message box or log entry.
-                ErrorDescription = ex.Message;
+                // A throw here is reported like a failure from the exception callback.
+                InvokeExceptionAction(ex.Message);
             }
         }
     }
