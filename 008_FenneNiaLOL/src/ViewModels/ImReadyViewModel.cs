@@ -286,6 +286,7 @@ namespace FenneNia.LOL.ViewModels
             {
                 Application.Current.Dispatcher.Invoke(() =>
                 {
+                    _secondTimer.Stop();
                     MessageManager.SendMessage("LolOpenView", "GetReadyToWar");
                     if (RequestClose != null)
                         RequestClose(null, null);
