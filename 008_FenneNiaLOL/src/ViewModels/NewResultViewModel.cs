@@ -342,6 +342,8 @@ namespace FenneNia.LOL.ViewModels
                     }
                     catch (Exception ex)
                     {
+                        UserInfo.UnmapViewOfFile(pView);
+                        UserInfo.CloseHandle(hFile);
                         iMessageBox.Show(ex.Message);
                     }
                 }));
