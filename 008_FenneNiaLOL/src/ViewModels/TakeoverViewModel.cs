@@ -66,6 +66,10 @@ namespace FenneNia.LOL.ViewModels
         /// echoed line uses the team that was found when the message was sent.
         /// </summary>
         private Tuple<int, string, Color> _teamTuple;
+        /// <summary>
+        /// Text saved by SendMessageInvoke and echoed by SendMessageResp.
+        /// </summary>
+        private string _sentContent;
         #endregion
         #region Property
         /// <summary>
@@ -214,7 +218,6 @@ namespace FenneNia.LOL.ViewModels
             // until GetRewardGiftConfigResp runs.
             GetRewardGiftConfig();
             Messenger.Default.Register<byte[]>(this, "RewardGiftMsg", GetRewardGiftMessageInvoke);
-            InitDataTemp();
         }
 
         /// <summary>
@@ -567,6 +570,7 @@ namespace FenneNia.LOL.ViewModels
             {
                 // A user in neither team gets team id -1, and that value is still sent.
                 _teamTuple = GetTeamFromUserId(UserInfo.Uid);
+                _sentContent = MsgContent;
                 _takeoverService.SendMessageReq(
                         UserInfo.MatchId,
                         _teamTuple.Item1,
@@ -594,16 +598,16 @@ namespace FenneNia.LOL.ViewModels
             {
                 Application.Current.Dispatcher.Invoke(() =>
                 {
-                    // Uses the current MsgContent and then clears it, so whatever is in the box
-                    // when the response arrives is what gets echoed.
+                    // Echoes the text that was sent and clears the box only if it still holds
+                    // that text.
                     Paragraph currentMessage = ParagraphHelper.CreateGameMsgParagraph(
                         _teamTuple.Item2,
                         UserInfo.UserModel.UserName,
-                        MsgContent,
+                        _sentContent,
                         _teamTuple.Item3);
                     FlowDocument.Blocks.Add(currentMessage);
                     this.OnPropertyChanged(() => FlowDocument);
-                    MsgContent = "";
+                    if (MsgContent == _sentContent) MsgContent = "";
                 });
             }
             else
@@ -626,12 +630,11 @@ namespace FenneNia.LOL.ViewModels
             packet.Deserialize(ref bytes);
             if (packet.Body == null) return;
             RecvMessage msg = packet.Body;
-            // The sender's label and color are worked out on the network thread, from the team
-            // lists and the referee info as they are at this moment.
-            MessageModel model = ToTeamMessage(msg);
-
+            // The sender's label and color are worked out on the UI dispatcher, from the team
+            // lists and the referee info as they are at that moment.
             Application.Current.Dispatcher.Invoke(new Action(() =>
             {
+                MessageModel model = ToTeamMessage(msg);
                 Paragraph currentMessage = ParagraphHelper.CreateGameMsgParagraph(
                         model.RoleName,
                         model.From,
