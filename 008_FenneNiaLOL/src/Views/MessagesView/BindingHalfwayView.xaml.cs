@@ -45,6 +45,7 @@ namespace FenneNia.LOL.Views.MessagesView
 
         private void OnClosing(object sender, CancelEventArgs cancelEventArgs)
         {
+            _selectThread?.Stop();
             (Application.Current.MainWindow as MetroWindow)?.HideOverlay();
         }
 
