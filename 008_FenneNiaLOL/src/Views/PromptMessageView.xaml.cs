@@ -29,8 +29,8 @@ namespace FenneNia.LOL.Views
         #region Private Fields
 
         /// <summary>
-        /// Polling timer created in OnLoaded; it stops only after the confirmation box has been
-        /// shown.
+        /// Polling timer created in OnLoaded; it stops just before the confirmation box is shown,
+        /// or when the dialog closes.
         /// </summary>
         private DispatcherTimer _selectThread;
         private PromptMessageView _promptMessage;
@@ -93,21 +93,24 @@ namespace FenneNia.LOL.Views
                         if (_promptMessage != null)
                             _promptMessage.Close();
                         // MessageBox.Show blocks until the user answers, so the timer is stopped
-                        // only after the box closes.
+                        // before the box opens.
+                        _selectThread.Stop();
                         MessageBox.Show("区服信息：" + serverInfo + "\r\n" +
                                         "玩家ID：" + playerName + "\r\n" +
                                         "段位信息：" + rankLevel + "\r\n" +
                                         "玩家等级：" + rankLevelInfo + "\r\n\r\n" +
                                         "确认账户信息并绑定吗？", "绑定账户确认", MessageBoxButton.OKCancel);
-                        _selectThread.Stop();
                     });
                 }
+                if (jsonText != IntPtr.Zero) UserInfo.UnmapViewOfFile(jsonText);
+                if (ptr != IntPtr.Zero) UserInfo.CloseHandle(ptr);
             };
             _selectThread.Start();
         }
 
         private void OnClosing(object sender, CancelEventArgs cancelEventArgs)
         {
+            if (_selectThread != null) _selectThread.Stop();
             var mainWindow = Application.Current.MainWindow as MetroWindow;
             if (mainWindow != null) mainWindow.HideOverlay();
         }
