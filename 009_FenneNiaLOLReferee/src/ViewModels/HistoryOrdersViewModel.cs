@@ -324,6 +324,7 @@ namespace FenneNia.LOLReferee.ViewModels
 
         private void OnExceptionAction(string message)
         {
+            Loger.ErrorFormat("(LOLReferee)Get History Orders Failed. {0}", message);
         }
         #endregion
 
