@@ -48,6 +48,7 @@ namespace FenneNia.LOLReferee.ViewModels
         /// </summary>
         private readonly ISettingService _settingService;
         private readonly ITakeoverService _takeoverService;
+        private string _sentContent;
 
         public TakeoverViewModel()
         {
@@ -474,10 +475,15 @@ namespace FenneNia.LOLReferee.ViewModels
             {
                 return;
             }
-            _takeoverService.SendMessageReq(RefereeData.MatchResultId, TeamType.Id, MsgContent, ex =>
+            var content = MsgContent;
+            _takeoverService.SendMessageReq(RefereeData.MatchResultId, TeamType.Id, content, ex =>
             {
                 OnExceptionAction(ex.Message);
-            }, SendMessageResp);
+            }, bytes =>
+            {
+                _sentContent = content;
+                SendMessageResp(bytes);
+            });
         }
 
         /// <summary>
@@ -495,17 +501,20 @@ namespace FenneNia.LOLReferee.ViewModels
 
             if (respHeader.Code == ErrorCode.SUCCESS)
             {
-                // The echoed text is read from MsgContent when the reply arrives, not when the
-                // request was sent. The box is cleared only on success, so after a failure the
+                // The echoed text is the text taken when the request was sent. The box is cleared
+                // only on success and only if it still holds that text, so after a failure the
                 // typed text stays for another try.
                 var msg = new MessageModel
                 {
                     RoleName = "裁判",
                     From = RefereeData.Player.UserName,
-                    Content = MsgContent,
+                    Content = _sentContent,
                     TextColor = Colors.DarkOrange
                 };
-                MsgContent = string.Empty;
+                if (MsgContent == _sentContent)
+                {
+                    MsgContent = string.Empty;
+                }
                 MessageManager.SendMessage("AddMsgToView", msg);
             }
             else
