@@ -41,6 +41,7 @@ namespace FenneNia.Profile.ViewModels
         private PlayerModel _player;
         private ObservableCollection<PlayerAvatarModel> _playerAvatarlList;
         private PlayerAvatarModel _selectPlayerAvatar;
+        private PlayerAvatarModel _submittedPlayerAvatar;
         private string _resDescription;        
         #endregion
 
@@ -168,7 +169,8 @@ namespace FenneNia.Profile.ViewModels
                 if (_player.AvatarId != SelectPlayerAvatar.AvatarId)
                 {
                     //提交
-                    playerInfoService.ChangePlayerAvatar(_player.Uid, SelectPlayerAvatar.AvatarId, (ex) => { OnExceptionAction(ex.Message); }, ChangePlayerAvatarAction);
+                    _submittedPlayerAvatar = SelectPlayerAvatar;
+                    playerInfoService.ChangePlayerAvatar(_player.Uid, _submittedPlayerAvatar.AvatarId, (ex) => { OnExceptionAction(ex.Message); }, ChangePlayerAvatarAction);
                 }
                 else
                 {
@@ -198,13 +200,13 @@ namespace FenneNia.Profile.ViewModels
             if (header.Code == 200)
             {
                 // Invoke runs the player update, the message and the close on the UI thread and
-                // waits for them; SelectPlayerAvatar is read at the moment the reply arrives.
+                // waits for them; the avatar used is the one captured when the request was sent.
                 Application.Current.Dispatcher.Invoke(() =>
                 {
-                    _player.AvatarId = SelectPlayerAvatar.AvatarId;
-                    _player.Avatar = SelectPlayerAvatar.AvatarPath;
+                    _player.AvatarId = _submittedPlayerAvatar.AvatarId;
+                    _player.Avatar = _submittedPlayerAvatar.AvatarPath;
                     //回调刷新界面
-                    MessageManager.SendMessage("UpdateAvatar", SelectPlayerAvatar.AvatarPath);
+                    MessageManager.SendMessage("UpdateAvatar", _submittedPlayerAvatar.AvatarPath);
                     //关闭界面
                     CancelPlayerAvatarInvoke();
                 });
