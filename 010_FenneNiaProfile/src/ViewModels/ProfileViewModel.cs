@@ -549,14 +549,12 @@ namespace FenneNia.Profile.ViewModels
                         break;
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                
-                // Any exception above lands here, and bytes is parsed again as an RpcError so its
-                // message can be logged before the failure notice is shown.
-                RpcRespone<RpcError> rpcrsp = new RpcRespone<RpcError>();
-                rpcrsp.Deserialize(ref bytes);
-                LogerHepler.Loger.Error("(Profile)ProfileViewModel.GetUserRecordAction(" + rpcrsp.Body.ErrorMsg + ")");
+                // Any exception above lands here, and its stack trace is logged before the
+                // failure notice is shown.
+                LogerHepler.Loger.Error("(Profile)ProfileViewModel.GetUserRecordAction(" + ex.StackTrace + ")");
                 ShowMessages("获取用户记录失败！");
             }
         }
@@ -625,6 +623,7 @@ namespace FenneNia.Profile.ViewModels
                             // Takes the first enumerated key of each lookup; with no games or no
                             // record types the value is null, so no filtering and no record
                             // request happen.
+                            CurrentRecordType = null;
                             CurrentGameId = DicGameInfo.Count > 0 ? DicGameInfo.First().Key : null;
                             CurrentRecordType = DicRecordType.Count > 0 ? DicRecordType.First().Key : null;
                         });
@@ -713,7 +712,7 @@ namespace FenneNia.Profile.ViewModels
         /// </summary>
         private void ClearAll()
         {
-            // Runs on the UI thread and clears in place; the empty ids stop ScreeningRaceInfo, and
+            // Runs on the UI thread and clears or replaces the data; the empty ids stop ScreeningRaceInfo, and
             // setting CurrentDetailed to null also runs its own reset.
             Application.Current.Dispatcher.Invoke(delegate
             {
@@ -727,8 +726,8 @@ namespace FenneNia.Profile.ViewModels
                 CurrentAccountPicture = string.Empty;
                 CurrentHonorImage = string.Empty;
                 UserRecordInfoCollection.Clear();
-                DicGameInfo.Clear();
-                DicRecordType.Clear();
+                DicGameInfo = new Dictionary<string, GameInfoModel>();
+                DicRecordType = new Dictionary<string, string>();
                 CurrentMatchInfoCollection.Clear();
                 IsHidePhase = false;
                 IsHideMatch = false;
