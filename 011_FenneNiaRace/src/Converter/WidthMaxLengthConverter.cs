@@ -13,9 +13,9 @@ namespace FenneNia.Race.Converter
         public object Convert(object value, Type targetType, object parameter,
                               CultureInfo culture)
         {
-            // Null gives the int 0, not a double.
+            // Null gives the double 0.
             if (value == null)
-                return 0;
+                return 0d;
 
             int val;
             if(parameter!=null && int.TryParse(parameter.ToString(),out val))
