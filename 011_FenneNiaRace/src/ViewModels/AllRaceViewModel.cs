@@ -459,10 +459,11 @@ namespace FenneNia.Race.ViewModels
 
         private void FetchMoreDataInvoke()
         {
-            if (_raceTotal == AllRaceModelList.Count)
+            if (Busy || _raceTotal == AllRaceModelList.Count)
             {
                 return;
             }
+            Busy = true;
             ThreadPool.QueueUserWorkItem(param =>
                 {
                     Application.Current.Dispatcher.BeginInvoke(new Action(InitWholeRaceData), null);
@@ -696,7 +697,7 @@ namespace FenneNia.Race.ViewModels
                             AllRaceModelList.Add(tempModel);
                         }
 
-                        if (AllRaceModelList.Any(r => r.TimeModel == ShowTimeModel.CountDown))
+                        if (_dispatcherTimer != null && AllRaceModelList.Any(r => r.TimeModel == ShowTimeModel.CountDown))
                         {
                             _dispatcherTimer.Start();
                         }
