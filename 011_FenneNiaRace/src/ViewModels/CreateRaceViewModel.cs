@@ -379,7 +379,7 @@ namespace FenneNia.Race.ViewModels
             }
 
             // Any failing conversion, such as a non-numeric selection, or an empty sign-up method
-            // list is caught below and only logged; the user sees no message.
+            // list is caught below, logged and reported to the user.
             try
             {
                 int gameTypeId = Convert.ToInt32(RaceInfoVm.CurrentRaceProject);
@@ -412,6 +412,7 @@ namespace FenneNia.Race.ViewModels
             catch (Exception ex)
             {
                 OnExceptionAction(ex.Message, "Create Race");
+                ShowMessages("赛事创建失败，" + ex.Message + "。");
             }
         }
 
