@@ -253,7 +253,7 @@ namespace FenneNia.Race.ViewModels
             }
             catch (Exception e)
             {
-                // Send failures are only logged; the user gets no message box for them.
+                // Send failures are logged and shown to the user in a message box.
                 OnExceptionAction(e.Message);
             }
         }
@@ -303,6 +303,7 @@ namespace FenneNia.Race.ViewModels
         private void OnExceptionAction(string message)
         {
             Loger.ErrorFormat("(Race)Race Register Model Action Exception. {0}", message);
+            ResDescription = "报名失败：" + message;
         }
         #endregion
 
