@@ -244,6 +244,30 @@ namespace FenneNia.Tests
 
         // ---- rules ------------------------------------------------------------------------
 
+        [Fact]
+        public void MyRacesShowEachScheduleOnceWhenTwoRefreshesAnswer()
+        {
+            Login("race-mine");
+            var vm = new MyRaceViewModel();
+            var reply = new GetMyWholeRaceResp
+            {
+                CountTimeAndMatch = new MyRaceInfo
+                {
+                    ScheduleList = new List<MyRaceScheduleInfo>
+                    {
+                        new MyRaceScheduleInfo { MatchId = 5, MatchName = "cup" },
+                        new MyRaceScheduleInfo { MatchId = 8, MatchName = "league" }
+                    }
+                }
+            };
+            TestServer.Invoke(vm, "InitViewData", reply);
+            TestServer.Invoke(vm, "InitViewData", reply);
+
+            Assert.Equal(new long[] { -1, 5, 8 }, vm.RaceNameList.Select(r => r.RaceId).ToArray());
+            Assert.Equal(2, vm.MyRaceItemList.Count);
+        }
+
+
         [Theory]
         [InlineData("12345", "12345")]
         [InlineData("12a45", null)]

@@ -313,6 +313,7 @@ namespace FenneNia.Race.ViewModels
 
         private void InitViewData(GetMyWholeRaceResp races)
         {
+            ClearViewData();
             IsNoRace = false;
             IsWholeRace = true;
             // The all-races entry is added first so that it sits at index 0, which is then
@@ -384,9 +385,9 @@ namespace FenneNia.Race.ViewModels
                 else if(model.GameId==EnumGameType.Game_NBA)
                 {
                     model.MyTeamLogo = PlayerAvatarConverter.GetAvatarByAvatarId(scheduleInfo.JoinMatchTeamA.AvatarId);
-                    // For NBA the enemy logo is set only when RiseStatus, which comes from
-                    // MyTeamIsWin, is 0.
-                    if (model.RiseStatus == 0)
+                    // For NBA the enemy logo is set unless RiseStatus, which comes from
+                    // MyTeamIsWin, is 1, a direct advance.
+                    if (model.RiseStatus != 1)
                     {
                         model.EnemyTeamLogo = PlayerAvatarConverter.GetAvatarByAvatarId(scheduleInfo.JoinMatchTeamB.AvatarId);
                     }
