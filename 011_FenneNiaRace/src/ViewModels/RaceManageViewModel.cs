@@ -241,8 +241,8 @@ namespace FenneNia.Race.ViewModels
 
             header.Deserialize(ref headerBytes);
 
-            // Only code 200 counts as success. Any other code is read as an RpcError and only
-            // logged: the user sees nothing and the list stays empty.
+            // Only code 200 counts as success. Any other code is read as an RpcError, logged and
+            // shown to the user, and the list gets only the create placeholder.
             if (header.Code == 200)
             {
                 var respone = new RpcRespone<RaceManageResp>();
@@ -278,6 +278,8 @@ namespace FenneNia.Race.ViewModels
                 error.Deserialize(ref bytes);
 
                 Loger.ErrorFormat("(Race)Get Race Manage Failed. {0}", error.Body.ErrorMsg);
+                ResDescription = error.Body.ErrorMsg;
+                Application.Current.Dispatcher.Invoke(() => this.RaceManageModelList.Add(CreateNewRaceModel()));
             }
         }
 
