@@ -98,8 +98,8 @@ namespace FenneNia.Race.ViewModels
 
             try
             {
-                // The error callback and the catch both only log. The user sees a message only
-                // when a reply with a non-200 code arrives.
+                // The error callback and the catch both log and show a message to the user.
+                // A reply with a non-200 code shows the server's error.
                 _wholeRaceService.CheckRaceRegisterPwd(RaceData.RaceId,this.RacePwd, ex => OnExceptionAction(ex.Message), RaceRegisterPwdAction);
             }
             catch (Exception ex)
@@ -147,6 +147,7 @@ namespace FenneNia.Race.ViewModels
         private void OnExceptionAction(string message)
         {
             Loger.ErrorFormat("(Race)Race Register Pwd Model Action Exception. {0}", message);
+            this.ResDescription = "赛事密码验证失败，请稍后重试";
         }
 
         /// <summary>
