@@ -476,6 +476,7 @@ namespace FenneNia.Race.ViewModels
         private void OnExceptionAction(string message)
         {
             Loger.ErrorFormat("(Race)Race Register Model Action Exception. {0}", message);
+            ResDescription = message;
         }
 
         /// <summary>
