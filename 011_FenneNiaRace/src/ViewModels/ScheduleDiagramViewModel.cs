@@ -170,13 +170,16 @@ namespace FenneNia.Race.ViewModels
 
                     // Only the first node with ParentId 0 is used as the root, and any other root
                     // nodes are left out of the tree.
-                    var parent = models.FirstOrDefault(o => o.ParentId == 0);
+                    var parent = models == null ? null : models.FirstOrDefault(o => o.ParentId == 0);
 
                     // The tree is built completely before the root is added, so the view receives
                     // a finished tree in a single Add.
-                    CreateRaceDigram(parent, models);
+                    if (parent != null)
+                    {
+                        CreateRaceDigram(parent, models);
 
-                    DetailscCollection.Add(parent);
+                        DetailscCollection.Add(parent);
+                    }
 
                     InitBeginTime(packet.Body.IntervalTimeList);
                 }));
