@@ -331,6 +331,7 @@ namespace FenneNia.TvGreetings.ViewModels
 
         private void OnExceptionAction(string message)
         {
+            Loger.ErrorFormat("(TvGreetings)Get History Orders Failed. {0}", message);
         }
 
         /// <summary>
