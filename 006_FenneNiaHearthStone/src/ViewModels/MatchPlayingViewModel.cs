@@ -1160,6 +1160,7 @@ namespace FenneNia.Hearthstone.ViewModels
 
         private void ExceptionAction(string msg)
         {
+            Loger.ErrorFormat("(Hs)Match Playing Request Failed. {0}", msg);
         }
         #endregion
     }
