@@ -110,6 +110,11 @@ namespace FenneNia.Tests
                 Assert.Equal("5", Assert.Single(view.Times).Content);
                 Thread.Sleep(200);
                 Assert.Single(view.Messages);
+
+                // A reply that arrives after new typing echoes the sent text and keeps the new one.
+                TestServer.Invoke(vm, "SendMessageRespAction", TestServer.Call((onEx, onRes) => new TvStationService().SendAnchorMsgArgs("x", onEx, onRes)));
+                Assert.Equal("goodgameall", view.Messages[1].Content);
+                Assert.Equal("again", vm.MsgContent);
             }
             finally
             {

@@ -66,6 +66,7 @@ namespace FenneNia.Hearthstone.ViewModels
         private bool _isRightVictoryCmdEnable;
         private bool _isRightVictoryCmdVisible;
         private string _msgContent = string.Empty;
+        private string _sentContent;
         private string _statusDescription;
         private string _switchPanelText = StrRewardPanel;
         private string _totalTime;
@@ -1337,6 +1338,7 @@ namespace FenneNia.Hearthstone.ViewModels
             if (string.IsNullOrEmpty(MsgContent))
                 return;
 
+            _sentContent = MsgContent;
             _playGameService.SendMessageReq(_matchId, 3, MsgContent, ex => { ExceptionAction(ex.Message); }, SendMessageResp);
         }
 
@@ -1408,13 +1410,13 @@ namespace FenneNia.Hearthstone.ViewModels
 
             if (header.Code == 200)
             {
-                MessageModel model = CreateChatMsg(_player.Uid, MsgContent);
+                MessageModel model = CreateChatMsg(_player.Uid, _sentContent);
 
                 if (View == null)
                     return;
 
                 View.ShowMessage(model);
-                MsgContent = string.Empty;
+                if (MsgContent == _sentContent) MsgContent = string.Empty;
             }
             else
             {

@@ -45,6 +45,7 @@ namespace FenneNia.Hearthstone.ViewModels
         private System.Threading.Timer _gameTimer;
         private System.Threading.Timer _delayTimer;
         private string _msgContent = string.Empty;
+        private string _sentContent;
         private string _sysContent = string.Empty;
         private readonly PlayerModel _player;
         private PlayerProfileModel _bluePlayer;
@@ -713,6 +714,7 @@ namespace FenneNia.Hearthstone.ViewModels
             }
 
             //发送聊天消息
+            _sentContent = MsgContent;
             _playGameService.SendMessageReq(_matchId, 3, MsgContent, ex =>
             {
                 ExceptionAction(ex.Message);
@@ -814,11 +816,11 @@ namespace FenneNia.Hearthstone.ViewModels
             header.Deserialize(ref headBytes);
             if (header.Code == 200)
             {
-                var revMsg = CreateChatMsg(_player.Uid, MsgContent);
+                var revMsg = CreateChatMsg(_player.Uid, _sentContent);
                 if (View != null)
                 {
                     View.ShowMessage(revMsg);
-                    MsgContent = string.Empty;
+                    if (MsgContent == _sentContent) MsgContent = string.Empty;
                 }
             }
             else

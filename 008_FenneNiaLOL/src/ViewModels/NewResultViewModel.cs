@@ -65,6 +65,7 @@ namespace FenneNia.LOL.ViewModels
         private ICommand _returnHomeCommand;
         private FlowDocument _myFlowDocument;
         private string _msgContent;
+        private string _sentContent;
         /// <summary>
         /// Polls shared memory for a finished game's result. It is created once in the constructor.
         /// </summary>
@@ -579,6 +580,7 @@ namespace FenneNia.LOL.ViewModels
             // The team is captured before sending, so SendMessageResp can style the local line
             // when the reply arrives.
             _teamTuple = GetTeamFromUserId(UserInfo.Uid);
+            _sentContent = MsgContent;
             // Transport exceptions go to ResDescription through OnExceptionAction.
             _newResultService.SendMessageReq(UserInfo.MatchId, MsgContent, ex => OnExceptionAction(ex.Message), SendMessageResp);
         }
@@ -592,12 +594,13 @@ namespace FenneNia.LOL.ViewModels
             {
                 Application.Current.Dispatcher.Invoke(new Action(() =>
                 {
-                    // On success, MsgContent is appended under the current user's name with the
-                    // captured team label and color, and the input is then cleared.
-                    Paragraph paragraph = ParagraphHelper.CreateGameMsgParagraph(_teamTuple.Item2, UserInfo.UserModel.UserName, MsgContent, _teamTuple.Item3);
+                    // On success, the sent text is appended under the current user's name with the
+                    // captured team label and color, and the input is then cleared if it still
+                    // holds that text.
+                    Paragraph paragraph = ParagraphHelper.CreateGameMsgParagraph(_teamTuple.Item2, UserInfo.UserModel.UserName, _sentContent, _teamTuple.Item3);
                     FlowDocument.Blocks.Add(paragraph);
                     OnPropertyChanged(() => FlowDocument);
-                    MsgContent = "";
+                    if (MsgContent == _sentContent) MsgContent = "";
                 }));
                 return;
             }

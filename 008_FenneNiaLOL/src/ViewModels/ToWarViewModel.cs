@@ -107,6 +107,7 @@ namespace FenneNia.LOL.ViewModels
         private int _myBetGold;
 
         private string _msgContent;
+        private string _sentContent;
 
         private FlowDocument _myFlowDocument;
 
@@ -140,6 +141,7 @@ namespace FenneNia.LOL.ViewModels
                     if (!string.IsNullOrEmpty(MsgContent))
                     {
                         _teamTuple = GetTeamFromUserId(UserInfo.Uid);
+                        _sentContent = MsgContent;
                         _iServiec.SendRoomMsg(SendRoomCallback, MsgContent, _teamTuple.Item1);
                     }
                 }));
@@ -859,8 +861,9 @@ namespace FenneNia.LOL.ViewModels
 
         /// <summary>
         /// Echoes the local user's own message into the chat once the server accepts it, using the
-        /// label and colour captured in _teamTuple and the current MsgContent. The input box is
-        /// cleared only on success, so a failed send leaves the text in place.
+        /// label and colour captured in _teamTuple and the text that was sent. The input box is
+        /// cleared only on success and only if it still holds that text, so a failed send leaves
+        /// the text in place.
         /// </summary>
         private void SendRoomCallback(byte[] bytes)
         {
@@ -873,10 +876,10 @@ namespace FenneNia.LOL.ViewModels
                 packet.Deserialize(ref bytes);
                 Application.Current.Dispatcher.Invoke(() =>
                 {
-                    Paragraph oneline = ParagraphHelper.CreateGameMsgParagraph(_teamTuple.Item2, UserInfo.UserModel.UserName, MsgContent, _teamTuple.Item3);
+                    Paragraph oneline = ParagraphHelper.CreateGameMsgParagraph(_teamTuple.Item2, UserInfo.UserModel.UserName, _sentContent, _teamTuple.Item3);
                     FlowDocument.Blocks.Add(oneline);
                     OnPropertyChanged(() => FlowDocument);
-                    MsgContent = "";
+                    if (MsgContent == _sentContent) MsgContent = "";
                 });
             }
             else

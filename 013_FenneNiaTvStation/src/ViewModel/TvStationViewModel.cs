@@ -50,6 +50,7 @@ namespace FenneNia.TvStation.ViewModel
         /// "$", space and bad-word filtering applies to every value stored here.
         /// </summary>
         private string _msgContent;
+        private string _sentContent;
         private string _webUrl;
 
         private bool _isCompleted;
@@ -778,6 +779,7 @@ namespace FenneNia.TvStation.ViewModel
                     if (string.IsNullOrEmpty(content))
                         return;
                     {
+                        _sentContent = MsgContent;
                         _tvStationService.SendAnchorMsgArgs(content, ex => { OnExceptionAction(ex.Message); }, SendMessageRespAction);
 
                     }
@@ -817,13 +819,12 @@ namespace FenneNia.TvStation.ViewModel
             if (head.Code == 200)
             {
 
-                // The local echo uses MsgContent as it is when the response arrives, since the
-                // sent text itself is not kept.
+                // The local echo uses MsgContent as it was when the request was sent.
                 MessageModel model = new MessageModel
                 {
                     Uid = _player.Uid,
                     FromName = _player.NickName,
-                    Content = MsgContent,
+                    Content = _sentContent,
 
                 };
                 if (View != null)
@@ -834,7 +835,7 @@ namespace FenneNia.TvStation.ViewModel
                 // Starting the clock here begins the cooldown. Clearing the box afterwards goes
                 // through the filtered setter.
                 _watch.Start();
-                MsgContent = string.Empty;
+                if (MsgContent == _sentContent) MsgContent = string.Empty;
             }
             else
             {
