@@ -26,7 +26,7 @@ using Xunit;
 namespace FenneNia.Tests
 {
     /// <summary>
-    /// The client's jobs (002) below its WPF types, against the stand-in server.
+    /// The client's jobs (FenneNia.Client) below its WPF types, against the stand-in server.
     /// </summary>
     public class ClientTests
     {

@@ -31,7 +31,7 @@ using Xunit;
 namespace FenneNia.Tests
 {
     /// <summary>
-    /// Hearthstone (006): each job through its service, GameService and NetCore against the stand-in, which
+    /// Hearthstone (FenneNia.Hearthstone): each job through its service, GameService and NetCore against the stand-in, which
     /// echoes every request body; pushes come from the stand-in through the client's MessagerService to the
     /// view models' handlers. Only paths below WPF run here.
     /// </summary>

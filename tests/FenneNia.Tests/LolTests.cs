@@ -25,7 +25,7 @@ using Xunit;
 namespace FenneNia.Tests
 {
     /// <summary>
-    /// LOL (008): each job through its LOL service (BaseService) or the Domain services it calls, NetCore and the
+    /// LOL (FenneNia.LOL): each job through its LOL service (BaseService) or the Domain services it calls, NetCore and the
     /// stand-in server, with the values the view models send; the reply is decoded as the view models decode it.
     /// </summary>
     public class LolTests

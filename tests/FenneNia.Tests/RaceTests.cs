@@ -18,7 +18,7 @@ using Xunit;
 namespace FenneNia.Tests
 {
     /// <summary>
-    /// Race (011): each job through the Race services and NetCore to the stand-in (which echoes the
+    /// Race (FenneNia.Race): each job through the Race services and NetCore to the stand-in (which echoes the
     /// request body), and the Race rules that run without WPF.
     /// </summary>
     public class RaceTests

@@ -22,12 +22,12 @@ using Tv = FenneNia.TvGreetings;
 namespace FenneNia.Tests
 {
     /// <summary>
-    /// The referee parts (009 LOLReferee, 012 TvGreetings): each job through its service and the stand-in
+    /// The referee parts (FenneNia.LOLReferee, FenneNia.TvGreetings): each job through its service and the stand-in
     /// server, decoded as the view models decode it, and the rules that run without WPF.
     /// </summary>
     public class RefereeTests
     {
-        // ---------- 009 LOLReferee jobs ----------
+        // ---------- LOLReferee jobs ----------
 
         [Fact]
         public void PollingAsksForTheMissingLolMatchingOrders()
@@ -225,7 +225,7 @@ namespace FenneNia.Tests
         [Fact]
         public void ChangeWorkSpaceSwitchesOnlyThePartOnScreen()
         {
-            // Both parts answer "ChangeWorkSpace" with the same code; 012's runs here (009's builds the WPF-bound
+            // Both parts answer "ChangeWorkSpace" with the same code; TvGreetings' runs here (LOLReferee's builds the WPF-bound
             // RefereeViewModel). The page built last is the one on screen; unregistering clears it.
             var hidden = new Tv.ViewModels.MainViewModel();
             var shown = new Tv.ViewModels.MainViewModel();
@@ -251,7 +251,7 @@ namespace FenneNia.Tests
             }
         }
 
-        // ---------- 012 TvGreetings jobs ----------
+        // ---------- TvGreetings jobs ----------
 
         [Fact]
         public void ReceptionOrdersAreAskedForTheMissingCards()
