@@ -101,7 +101,7 @@ namespace FenneNia.LOL.Views.MessagesView
             }
             // TimeSpan(days, hours, minutes, seconds), so 0,0,0,2 gives a two-second interval.
             _selectThread = new DispatcherTimer { Interval = new TimeSpan(0, 0, 0, 2) };
-            _selectThread.Tick += (param0, param1) =>
+            _selectThread.Tick += (tickSender, tickArgs) =>
             {
                 var hFile = UserInfo.OpenFileMapping((uint)UserInfo.FileMapAccess.FileMapAllAccess, false, "LOL_LOCAL_PLAYER_INFO");
                 var jsonText = UserInfo.MapViewOfFile(hFile, UserInfo.FileMapAccess.FileMapAllAccess, 0, 0, 0);
