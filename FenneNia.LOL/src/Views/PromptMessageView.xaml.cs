@@ -3,7 +3,7 @@
  * data that the running game publishes in a named shared-memory section. When data appears, it
  * parses the JSON and skips players already listed in UserInfo.AreaList by nickname. Otherwise it
  * flashes the main window, asks the user to confirm binding that account, and then stops polling.
- * The poller is held in _selectThread and rebuilt on each load. Closing the dialog removes the
+ * The poller is held in _pollTimer and rebuilt on each load. Closing the dialog removes the
  * dim.
  */
 using System;
@@ -32,7 +32,7 @@ namespace FenneNia.LOL.Views
         /// Polling timer created in OnLoaded; it stops just before the confirmation box is shown,
         /// or when the dialog closes.
         /// </summary>
-        private DispatcherTimer _selectThread;
+        private DispatcherTimer _pollTimer;
         private PromptMessageView _promptMessage;
 
         #endregion Private Fields
@@ -55,13 +55,13 @@ namespace FenneNia.LOL.Views
 
             // An earlier timer is stopped first, so a repeated Loaded event never leaves two
             // pollers ticking.
-            if (_selectThread != null)
+            if (_pollTimer != null)
             {
-                _selectThread.Stop();
-                _selectThread = null;
+                _pollTimer.Stop();
+                _pollTimer = null;
             }
-            _selectThread = new DispatcherTimer {Interval = new TimeSpan(0, 0, 0, 2)};
-            _selectThread.Tick += (tickSender, tickArgs) =>
+            _pollTimer = new DispatcherTimer {Interval = new TimeSpan(0, 0, 0, 2)};
+            _pollTimer.Tick += (tickSender, tickArgs) =>
             {
                 // Opens the named section and maps a read view of all of it, since the size
                 // argument is 0.
@@ -94,7 +94,7 @@ namespace FenneNia.LOL.Views
                             _promptMessage.Close();
                         // MessageBox.Show blocks until the user answers, so the timer is stopped
                         // before the box opens.
-                        _selectThread.Stop();
+                        _pollTimer.Stop();
                         MessageBox.Show("区服信息：" + serverInfo + "\r\n" +
                                         "玩家ID：" + playerName + "\r\n" +
                                         "段位信息：" + rankLevel + "\r\n" +
@@ -105,12 +105,12 @@ namespace FenneNia.LOL.Views
                 if (jsonText != IntPtr.Zero) UserInfo.UnmapViewOfFile(jsonText);
                 if (ptr != IntPtr.Zero) UserInfo.CloseHandle(ptr);
             };
-            _selectThread.Start();
+            _pollTimer.Start();
         }
 
         private void OnClosing(object sender, CancelEventArgs cancelEventArgs)
         {
-            if (_selectThread != null) _selectThread.Stop();
+            if (_pollTimer != null) _pollTimer.Stop();
             var mainWindow = Application.Current.MainWindow as MetroWindow;
             if (mainWindow != null) mainWindow.HideOverlay();
         }

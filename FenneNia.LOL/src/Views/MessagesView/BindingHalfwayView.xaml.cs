@@ -33,7 +33,7 @@ namespace FenneNia.LOL.Views.MessagesView
         /// Polling timer started in OnLoaded and stopped on every exit, so ticks do not outlive the
         /// dialog.
         /// </summary>
-        private DispatcherTimer _selectThread;
+        private DispatcherTimer _pollTimer;
         private PromptMessageView _promptMessage;
 
         public BindingHalfwayView()
@@ -45,13 +45,13 @@ namespace FenneNia.LOL.Views.MessagesView
 
         private void OnClosing(object sender, CancelEventArgs cancelEventArgs)
         {
-            _selectThread?.Stop();
+            _pollTimer?.Stop();
             (Application.Current.MainWindow as MetroWindow)?.HideOverlay();
         }
 
         private void GridClose_MouseUp(object sender, MouseButtonEventArgs e)
         {
-            _selectThread?.Stop();
+            _pollTimer?.Stop();
             Close();
         }
 
@@ -94,14 +94,14 @@ namespace FenneNia.LOL.Views.MessagesView
             (Application.Current.MainWindow as MetroWindow)?.ShowOverlay();
 
             // Drops any earlier timer, so a second Loaded cannot leave two timers polling.
-            if (_selectThread != null)
+            if (_pollTimer != null)
             {
-                _selectThread.Stop();
-                _selectThread = null;
+                _pollTimer.Stop();
+                _pollTimer = null;
             }
             // TimeSpan(days, hours, minutes, seconds), so 0,0,0,2 gives a two-second interval.
-            _selectThread = new DispatcherTimer { Interval = new TimeSpan(0, 0, 0, 2) };
-            _selectThread.Tick += (tickSender, tickArgs) =>
+            _pollTimer = new DispatcherTimer { Interval = new TimeSpan(0, 0, 0, 2) };
+            _pollTimer.Tick += (tickSender, tickArgs) =>
             {
                 var hFile = UserInfo.OpenFileMapping((uint)UserInfo.FileMapAccess.FileMapAllAccess, false, "LOL_LOCAL_PLAYER_INFO");
                 var jsonText = UserInfo.MapViewOfFile(hFile, UserInfo.FileMapAccess.FileMapAllAccess, 0, 0, 0);
@@ -126,7 +126,7 @@ namespace FenneNia.LOL.Views.MessagesView
                         {
                             // The packet is taken before any dialog opens, so ticks during the
                             // dialog see no packet.
-                            _selectThread.Stop();
+                            _pollTimer.Stop();
                             var loginDataPacket = (JObject)JsonConvert.DeserializeObject(Marshal.PtrToStringUni(jsonText));
                             UserInfo.RtlZeroMemory(jsonText, 4);
 
@@ -146,7 +146,7 @@ namespace FenneNia.LOL.Views.MessagesView
                             var al = UserInfo.AreaList.FirstOrDefault(i => i.GameNickName == UserInfo.AccountModel.NickName);
                             if (al != null)
                             {
-                                _selectThread.Stop();
+                                _pollTimer.Stop();
                                 this.Close();
                                 var view = new BingdingFailView { Owner = (Window)Application.Current.MainWindow, WindowStartupLocation = WindowStartupLocation.CenterOwner };
                                 view.ShowDialog();
@@ -166,7 +166,7 @@ namespace FenneNia.LOL.Views.MessagesView
 
                 }
             };
-            _selectThread.Start();
+            _pollTimer.Start();
         }
 
         /// <summary>
@@ -174,7 +174,7 @@ namespace FenneNia.LOL.Views.MessagesView
         /// </summary>
         private void Button_Click(object sender, RoutedEventArgs e)
         {
-            _selectThread?.Stop();
+            _pollTimer?.Stop();
             this.Close();
         }
 
