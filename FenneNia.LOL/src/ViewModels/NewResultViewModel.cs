@@ -280,7 +280,7 @@ namespace FenneNia.LOL.ViewModels
                     return;
                 }
 
-                IntPtr hFile = UserInfo.OpenFileMapping(983071u, false, "LOL_GAME_STATE");
+                IntPtr hFile = UserInfo.OpenFileMapping((uint)UserInfo.FileMapAccess.FileMapAllAccess, false, "LOL_GAME_STATE");
                 // Zero offsets and a zero length map the whole mapping from its start. A zero
                 // view, as when the named mapping cannot be opened, ends the tick.
                 IntPtr pView = UserInfo.MapViewOfFile(hFile, UserInfo.FileMapAccess.FileMapAllAccess, 0u, 0u, 0u);
