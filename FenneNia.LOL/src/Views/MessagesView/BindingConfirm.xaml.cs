@@ -69,7 +69,7 @@ namespace FenneNia.LOL.Views.MessagesView
             // Closing first lifts the overlay, and the next dialog's OnLoaded shows it again.
             // DataContext is passed on as is.
             this.Close();
-            var view = new BindingHalfwayView { DataContext = DataContext, Owner = (Window)Application.Current.MainWindow, WindowStartupLocation = WindowStartupLocation.CenterOwner };
+            var view = new BindingHalfwayView { DataContext = DataContext, Owner = Application.Current.MainWindow, WindowStartupLocation = WindowStartupLocation.CenterOwner };
             view.ShowDialog();
         }
 

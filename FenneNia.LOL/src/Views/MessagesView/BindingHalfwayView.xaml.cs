@@ -148,7 +148,7 @@ namespace FenneNia.LOL.Views.MessagesView
                             {
                                 _pollTimer.Stop();
                                 this.Close();
-                                var view = new BingdingFailView { Owner = (Window)Application.Current.MainWindow, WindowStartupLocation = WindowStartupLocation.CenterOwner };
+                                var view = new BingdingFailView { Owner = Application.Current.MainWindow, WindowStartupLocation = WindowStartupLocation.CenterOwner };
                                 view.ShowDialog();
                             }
                             else
@@ -156,7 +156,7 @@ namespace FenneNia.LOL.Views.MessagesView
                                 // Flashes the main window before the success dialog opens.
                                 FlashWindowHepler.StartFlash(Application.Current.MainWindow);
                                 this.Close();
-                                var view = new BingdingSuccessView { DataContext = DataContext, Owner = (Window)Application.Current.MainWindow, WindowStartupLocation = WindowStartupLocation.CenterOwner };
+                                var view = new BingdingSuccessView { DataContext = DataContext, Owner = Application.Current.MainWindow, WindowStartupLocation = WindowStartupLocation.CenterOwner };
                                 view.ShowDialog();
                             }
                             UserInfo.UnmapViewOfFile(jsonText);
