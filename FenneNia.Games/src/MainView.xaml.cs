@@ -229,10 +229,9 @@ namespace FenneNia.Games
                 {
                     if (target != null && string.Equals(target.NickName, nickName))
                     {
-                        var tmp = target;
                         Dispatcher.Invoke(() =>
                         {
-                            GamesTabCtrl.SelectedItem = tmp;
+                            GamesTabCtrl.SelectedItem = target;
                         });
                         break;
                     }
