@@ -390,9 +390,10 @@ namespace FenneNia.LOL.ViewModels
                 Application.Current.Dispatcher.Invoke(() =>
                 {
                     // Removes the entry with the id saved in DeleteBingdingEvent; once the list is
-                    // empty, DefaultArea goes back to the placeholder.
+                    // empty, or the removed entry was the default, DefaultArea goes back to the
+                    // placeholder.
                     AreaList.Remove(AreaList.FirstOrDefault(o => o.Id == UnBindGameAccountId));
-                    if (AreaList.Count <= 0)
+                    if (AreaList.Count <= 0 || DefaultArea.Id == UnBindGameAccountId)
                     {
                         DefaultArea = new AreaModel { GameNickName = "请设置默认大区", AreaName = "" };
                     }
@@ -473,22 +474,23 @@ namespace FenneNia.LOL.ViewModels
             var header = new RespHeader();
             header.Deserialize(ref headBytes);
             // On success, DefaultArea switches to the entry whose id equals TemporaryId, compared
-            // as text.
+            // as text, and that entry is marked default (the radio button binds one way).
             if (header.Code == 200)
             {
                 Application.Current.Dispatcher.Invoke(() =>
                 {
                     DefaultArea = AreaList.Where(x => x.Id.ToString() == TemporaryId.ToString()).ToList()[0];
+                    DefaultArea.IsDefault = true;
                 });
             }
             else
             {
-                // On failure the same entry still becomes DefaultArea but its IsDefault is
-                // cleared; the other default that CheckedUpdateEvent unset stays unset.
+                // On failure the entry's IsDefault is cleared and DefaultArea, which stays the
+                // previous default, gets back the flag that CheckedUpdateEvent cleared.
                 Application.Current.Dispatcher.Invoke(() =>
                 {
-                    DefaultArea = AreaList.Where(x => x.Id.ToString() == TemporaryId.ToString()).ToList()[0];
-                    DefaultArea.IsDefault = false;
+                    AreaList.Where(x => x.Id.ToString() == TemporaryId.ToString()).ToList()[0].IsDefault = false;
+                    DefaultArea.IsDefault = true;
                 });
                 var packet = new RpcRespone<RpcError>();
                 packet.Deserialize(ref bytes);
