@@ -253,6 +253,37 @@ namespace FenneNia.Tests
         }
 
         [Theory]
+        [InlineData(7L, 7)]
+        [InlineData(null, -1)] // no channel info
+        public void RefereeOrderPushMovesTheTvToItsUrl(long? channelId, int shownChannel)
+        {
+            var me = TestServer.Login("client-referee-order");
+            var player = new PlayerModel { Uid = me.Uid };
+            var main = new MainWindowViewModel(player);
+            var recipient = new object();
+            SetTvStationMsg told = null;
+            Messenger.Default.Register<SetTvStationMsg>(recipient, "TvSetStatusMsg", m => told = m);
+            try
+            {
+                var packet = TestServer.Push(me.Uid, (short)CommandType.NotifyRefereeOrderCmdId, new NotifyRefereeOrderEntity
+                {
+                    Url = "http://localhost/tv/7",
+                    ChannelInfo = channelId == null ? null : new Domain.Entity.TvGreetings.ChannelInfo { ChannelId = channelId.Value }
+                });
+                TestServer.Invoke(main, "NotifyRefereeOrderAction", packet);
+
+                Assert.Equal("http://localhost/tv/7", player.TvInfo.CommonTvUrl);
+                Assert.Equal(shownChannel, player.TvInfo.ChannelId);
+                Assert.True(told.IsChangeTvUrl);
+            }
+            finally
+            {
+                Messenger.Default.Unregister(recipient);
+                main.Dispose();
+            }
+        }
+
+        [Theory]
         [InlineData(EnumPlayerType.Referee, "游戏库,赛事,俱乐部,主播,活动,商城")]
         [InlineData(EnumPlayerType.Nomal, "游戏库,赛事,俱乐部,活动,商城")]
         public void TabsFollowThePlayerType(EnumPlayerType type, string tabs)

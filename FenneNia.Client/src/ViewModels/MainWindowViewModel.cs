@@ -247,8 +247,9 @@ namespace FenneNia.Client.ViewModels
                 Messenger.Default.Send<bool>(true, "IsOrderManageMessage");
                 this.Player.TvInfo.CommonTvUrl = response.Body.Url;
                 // Convert.ToInt32 throws OverflowException for a value outside the int range, and
-                // FormatException for non-numeric text.
-                this.Player.TvInfo.ChannelId = Convert.ToInt32(response.Body.ChannelInfo.ChannelId);
+                // FormatException for non-numeric text. Without ChannelInfo the id is -1, as in
+                // ChangeTvAddressAction.
+                this.Player.TvInfo.ChannelId = response.Body.ChannelInfo == null ? -1 : Convert.ToInt32(response.Body.ChannelInfo.ChannelId);
                 Messenger.Default.Send<SetTvStationMsg>(new SetTvStationMsg() { TvOpenType = EnumTvOpenType.Preview, IsChangeTvUrl = true }, "TvSetStatusMsg");
             }
 
