@@ -1531,32 +1531,32 @@ namespace FenneNia.Hearthstone.ViewModels
 
         private MessageModel CreateChatMsg(long uid, string content)
         {
-            if (uid == _bluePlayer.Uid)
+            if (uid == BluePlayer.Uid)
             {
                 return new MessageModel()
                 {
                     RoleName = StrBlueRole,
-                    From = _bluePlayer.PlayerName,
+                    From = BluePlayer.PlayerName,
                     Content = content,
                     TextColor = Colors.Yellow
                 };
             }
-            if (uid == _redPlayer.Uid)
+            if (uid == RedPlayer.Uid)
             {
                 return new MessageModel()
                 {
                     RoleName = StrRedRole,
-                    From = _redPlayer.PlayerName,
+                    From = RedPlayer.PlayerName,
                     Content = content,
                     TextColor = Colors.DeepSkyBlue
                 };
             }
-            if (_refereeInfo.RefereeId == uid)
+            if (RefereeInfo.RefereeId == uid)
             {
                 return new MessageModel()
                 {
                     RoleName = StrRefereeRole,
-                    From = _refereeInfo.RefereeName,
+                    From = RefereeInfo.RefereeName,
                     Content = content,
                     TextColor = Colors.HotPink
                 };
@@ -1749,11 +1749,11 @@ namespace FenneNia.Hearthstone.ViewModels
 
                 if (packet.Body.Type == 2)
                 {
-                    if (_bluePlayer.Uid == packet.Body.OperationUid)
+                    if (BluePlayer.Uid == packet.Body.OperationUid)
                     {
                         BlueMoney = packet.Body.OneselfCountGold;
                     }
-                    else if (_redPlayer.Uid == packet.Body.OperationUid)
+                    else if (RedPlayer.Uid == packet.Body.OperationUid)
                     {
                         RedMoney = packet.Body.OneselfCountGold;
                     }
