@@ -271,7 +271,8 @@ namespace FenneNia.Client
         /// <summary>
         /// Selects the navigation item whose NickName matches exactly, using ordinal and
         /// case-sensitive comparison, then shows it. The loop runs on a worker task over a copy of
-        /// the items taken on the UI thread, and only the assignment is sent to the UI thread. After the await, execution is back on the UI thread
+        /// the items taken on the UI thread, and only the assignment is sent to the UI thread. After
+        /// the await, execution is back on the UI thread
         /// and the handler is called by hand. Setting SelectedItem also raises SelectionChanged, so
         /// a match shows the module twice, and the second time it reuses the cached view. When
         /// nothing matches, the current item is reloaded.
