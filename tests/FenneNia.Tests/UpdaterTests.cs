@@ -44,7 +44,8 @@ namespace FenneNia.Tests
             Assert.Equal("new FenneNia.exe.config", File.ReadAllText(Path.Combine(_install, "FenneNia.exe.config")));
             Assert.Equal("new Modules/new.dll", File.ReadAllText(Path.Combine(_install, "Modules", "new.dll")));
             Assert.Equal("untouched", File.ReadAllText(Path.Combine(_install, "keep.txt")));
-            Assert.Equal(100, vm.CurrentPercent);
+            // Progress<int> reports land on the thread pool, so the last one may come after the status.
+            Assert.True(TestServer.WaitFor(() => vm.CurrentPercent == 100), "percent " + vm.CurrentPercent);
         }
 
         [Fact]
